@@ -1,0 +1,259 @@
+using ZENTEVEL.BE.ViewModel;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Web;
+using Responsive.VelsaTo.Utilities;
+using ZENTEVEL.Utilities;
+using System.Data.Entity;
+using ZENTEVEL.DAL;
+using System.IO;
+namespace ZENTEVEL.BLL
+{
+    /// <summary>
+    /// ItemImageServices to handle all the item Imgs functioalities
+    /// </summary>
+    public class ItemImageServices
+    {
+        #region Variable declearation
+        ZENTEVELEntities dbContext;
+        #endregion
+
+        #region constructor
+        public ItemImageServices()
+        {
+            dbContext = new ZENTEVELEntities();
+        }
+        #endregion
+
+
+        /// <summary>
+        /// method to upload the item img into specified folder according to category and item folder
+        /// </summary>
+        /// <param name="Itemimg">Posted image files</param>
+        /// <param name="ItemimgBulkUploadPath">Folder where the uploaded files are saved first</param>
+        /// <param name="NewFilePath">Folder where the resized images are saved</param>
+        /// <param name="AttachmentToBeUploaded">Comma separated names of the files to be uploaded</param>
+        /// <returns>Result messages as HTML</returns>
+        public string UploadItemimg(List<HttpPostedFileBase> Itemimg, string ItemimgBulkUploadPath,
+            string NewFilePath, string AttachmentToBeUploaded)
+        {
+            string logMessage = "";
+            string ItemimgName = string.Empty;
+            string ObjectID = string.Empty;
+            string ItemimgFileName = null;
+            string NewItemimgName = null;
+            string ObjectabsolutePath = null;
+            string ItemimgErrorFileName = "";
+            StockItemImageBE objStockItemImageBE = new StockItemImageBE();
+            int ReplacedCount = 0;
+            try
+            {
+                foreach (var item in Itemimg)
+                {
+                    if (item != null && Array.Exists(AttachmentToBeUploaded.Split(','),
+                        s => s.Equals(item.FileName)))
+                    {
+                        ItemimgName = item.FileName;
+                        ItemimgName = ItemimgName.ToLower();
+                        logMessage = ItemimgName;
+
+                        if (ItemimgName.Contains(".jpg") | ItemimgName.Contains(".jpeg") |
+                            ItemimgName.Contains(".gif") | ItemimgName.Contains(".png"))
+                        {
+                            string[] images = null;
+                            images = GetImageInfoFromFile(logMessage);
+                            if (images.Count() == 2)
+                            {
+                                List<ItemDetails> itemList = new List<ItemDetails>();
+                                itemList = dbContext.Database.SqlQuery<ItemDetails>("GetStockItemDetails @ObjectID", new SqlParameter("@ObjectID", SqlDbType.NVarChar, 20) { Value = images[0] }).ToList();
+                               
+                                if (itemList != null && itemList.Count > 0)
+                                {
+                                    var item1  = itemList.FirstOrDefault();
+                                    ObjectID = item1.APMOBJECTID; 
+                                    ItemimgFileName = logMessage;
+                                    bool blnAddImage = false;
+                                    //Check for this item File already exist or not 
+                                    List<int> ids = dbContext.Database.SqlQuery<int>("GetItemImageDetailsByImageName @APMOBJECTID,@ImageName",
+                                new SqlParameter("@APMOBJECTID", SqlDbType.NVarChar, 100) { Value = ObjectID }
+                                , new SqlParameter("@ImageName", SqlDbType.NVarChar, 255) { Value = ItemimgFileName }
+                                ).ToList();
+
+
+                                    if (ids.Count <= 0)
+                                    {
+                                        //save in  table if not exist...
+                                        blnAddImage = true;
+                                    }
+
+
+                                    //Replace if image already exist......
+                                    NewItemimgName = ItemimgBulkUploadPath + "/" + ItemimgName;
+                                    ObjectabsolutePath = NewFilePath;
+                                    item.SaveAs(NewItemimgName);
+                                    //Resize the original image
+                                    if (ResizeAndSaveItemimg(ItemimgFileName, NewItemimgName, ObjectabsolutePath))
+                                    {
+
+                                        if (blnAddImage)
+                                        {
+                                            //add in DB if not in DB .. as images are independent
+                                            objStockItemImageBE.APMOBJECTID = ObjectID;
+                                            objStockItemImageBE.ImageName = ItemimgFileName;
+                                            objStockItemImageBE.IsActive = true;
+                                            AddItemImage(objStockItemImageBE);
+                                        }
+
+                                        ReplacedCount = ReplacedCount + 1;
+
+                                    }
+                                    else
+                                    {
+                                        ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">Error uploading Item Image: <b>" + logMessage + "</b></span>";
+                                    }
+                                }
+                                else
+                                {
+
+                                    ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">Item information not found for the image: <b>" + logMessage + "</b></span>";
+                                }
+
+                            }
+                            else
+                            {
+                                ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">Incorrect file name format of the image: <b>" + logMessage + "</b></span>";
+
+                            }
+
+                        }
+                        else
+                        {
+                            ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">In correct file extension for file: <b>" + logMessage + "</b></span>";
+                        }
+
+                        DeleteFile(ItemimgName, ItemimgBulkUploadPath);
+                    }
+                }
+
+            }
+            catch (Exception exc)
+            {
+                SystemMessaging.WriteToLog("Error in AddItemImage() method of Item Image Service. ", exc);
+            }
+
+            if (ReplacedCount > 0)
+            {
+                ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"success-text\"><b>" + Convert.ToString(ReplacedCount) + "</b> img uploaded successfully.</span>";
+            }
+
+            return ItemimgErrorFileName;
+        }
+
+        /// <summary>
+        /// Function to save the item image record in the database
+        /// </summary>
+        /// <param name="objStockItemImageBE">Item image details to be saved</param>
+
+        private void AddItemImage(StockItemImageBE objStockItemImageBE)
+        {
+            try
+            {
+                dbContext.Database.ExecuteSqlCommand("AddStockItemImage @APMOBJECTID,@ImageName,@IsActive",
+                   new SqlParameter("@APMOBJECTID", SqlDbType.NVarChar, 100) { Value = objStockItemImageBE.APMOBJECTID },
+                    new SqlParameter("@ImageName", SqlDbType.VarChar, 200) { Value = objStockItemImageBE.ImageName },
+                   new SqlParameter("@IsActive", SqlDbType.Bit) { Value = objStockItemImageBE.IsActive }
+
+                    );
+
+            }
+            catch (Exception exc)
+            {
+                SystemMessaging.WriteToLog("Error in AddItemImage() method of Item Image Service. ", exc);
+            }
+        }
+
+        /// <summary>
+        /// This method will delete a file
+        /// </summary>
+        /// <param name="FileNamePath">Name of the file to delete</param>
+        /// <param name="ItemimgBulkUploadPath">Folder of the file</param>
+        private void DeleteFile(string FileNamePath, string ItemimgBulkUploadPath)
+        {
+            try
+            {
+                FileNamePath = ItemimgBulkUploadPath + FileNamePath;
+                if (File.Exists(FileNamePath))
+                {
+                    //Delete the file
+                    File.Delete(FileNamePath);
+                }
+            }
+            catch (Exception exc)
+            {
+                SystemMessaging.WriteToLog("Error in DeleteFile() method of Item Image Service. ", exc);
+            }
+        }
+
+        /// <summary>
+        /// Function to resize the image and resave into the specified folder
+        /// </summary>
+        /// <param name="FileNameToBeSave">Name of the image to save</param>
+        /// <param name="OriginalFilePath">Path of the original image</param>
+        /// <param name="NewFilePath">Folder where the resized image and thumbnail are saved</param>
+        /// <returns></returns>
+        public bool ResizeAndSaveItemimg(string FileNameToBeSave, string OriginalFilePath, string NewFilePath)
+        {
+            bool resultValue = true;
+            string ThumbImagePath = string.Empty;
+            string ImagePath = string.Empty;
+            try
+            {
+                if (!String.IsNullOrEmpty(FileNameToBeSave) & !String.IsNullOrEmpty(OriginalFilePath))
+                {
+                    ImagePath = NewFilePath + "\\" + FileNameToBeSave;
+                    ThumbImagePath = NewFilePath + "\\" + FileNameToBeSave.Replace(".", "_thumb.");
+                    if (!ImageResize.ResizeImage(OriginalFilePath, ImagePath, Convert.ToInt32(Utility.GetWebConfigVar("StockItemMainMaxPhotoWidth")), Convert.ToInt32(Utility.GetWebConfigVar("StockItemMainMaxPhotoHeight")), true))
+                    {
+                        resultValue = false;
+                    }
+
+                    if (!ImageResize.ResizeImage(OriginalFilePath, ThumbImagePath, Convert.ToInt32(Utility.GetWebConfigVar("AssetThumbMaxPhotoWidth")), Convert.ToInt32(Utility.GetWebConfigVar("AssetThumbMaxPhotoHeight")), true))
+                    {
+                        resultValue = false;
+                    }
+                }
+            }
+            catch (Exception exc)
+            {
+                SystemMessaging.WriteToLog("Error in ResizeAndSaveItemImag() method of Item Image Service. ", exc);
+            }
+            return resultValue;
+        }
+
+        /// <summary>
+        /// This method will fetch the ObjectID from whole file name
+        /// </summary>
+        /// <param name="ImageName">Stores the file name</param>
+        /// <returns></returns>
+        private string[] GetImageInfoFromFile(string ImageName)
+        {
+            string[] ObjectID = null;
+            string[] Image = null;
+            char[] ImageSeparator = { '.' };
+            char[] ObjectSeparator = { '_' };
+            if (!String.IsNullOrEmpty(ImageName))
+            {
+                Image = ImageName.Split(ImageSeparator);
+                if (Image.Count() > 0)
+                {
+                    ObjectID = Image[0].Split(ObjectSeparator);
+                   }
+            }
+            return ObjectID;
+        }
+    }
+
+}

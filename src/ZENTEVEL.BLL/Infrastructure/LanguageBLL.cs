@@ -1,0 +1,8 @@
+using ZENTEVEL.BE;
+
+namespace ZENTEVEL.BLL
+{
+    public class LanguageBLL
+    {
+    }
+}
