@@ -213,8 +213,8 @@ namespace ZENTEVEL.BLL
             {
                 if (!String.IsNullOrEmpty(FileNameToBeSave) & !String.IsNullOrEmpty(OriginalFilePath))
                 {
-                    ImagePath = NewFilePath + "\\" + FileNameToBeSave;
-                    ThumbImagePath = NewFilePath + "\\" + FileNameToBeSave.Replace(".", "_thumb.");
+                    ImagePath = Path.Combine(NewFilePath, FileNameToBeSave);
+                    ThumbImagePath = Path.Combine(NewFilePath, FileNameToBeSave.Replace(".", "_thumb."));
                     if (!ImageResize.ResizeImage(OriginalFilePath, ImagePath, Convert.ToInt32(Utility.GetWebConfigVar("StockItemMainMaxPhotoWidth")), Convert.ToInt32(Utility.GetWebConfigVar("StockItemMainMaxPhotoHeight")), true))
                     {
                         resultValue = false;

@@ -1,0 +1,11 @@
+using System;
+
+namespace ZENTEVEL.BE.Models
+{
+    public class Salesman
+    {
+        public Guid UserID { get; set; }
+        public string SalesmanName { get; set; }
+        public string Email { get; set; }
+    }
+}

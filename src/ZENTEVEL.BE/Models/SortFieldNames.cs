@@ -1,0 +1,7 @@
+namespace ZENTEVEL.BE.Models
+{
+    public class SortFieldNames
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZENTEVEL.BE
+{
+    public class OpportunityFunnelStageBE
+    {
+        public int OpportunityFunnelStageID { get; set; }
+        public string StageName { get; set; }
+    }
+}

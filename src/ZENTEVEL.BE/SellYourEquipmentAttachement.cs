@@ -1,0 +1,7 @@
+namespace ZENTEVEL.BE
+{
+    public class SellYourEquipmentAttachement
+    {
+        public string AttachmentName { get; set; }
+    }
+}

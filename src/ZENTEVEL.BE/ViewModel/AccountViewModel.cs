@@ -1,0 +1,7 @@
+namespace ZENTEVEL.BE.ViewModel
+{
+    public class AccountViewModel
+    {
+
+    }
+}

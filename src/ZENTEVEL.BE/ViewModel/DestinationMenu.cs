@@ -1,0 +1,7 @@
+namespace ZENTEVEL.BE.ViewModel
+{
+    public class DestinationMenu
+    {
+        public int DestinationMenuID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZENTEVEL.BE.ViewModel
+{
+    public class EmailUsAttachment
+    {
+        public string FileName { get; set; }
+    }
+}

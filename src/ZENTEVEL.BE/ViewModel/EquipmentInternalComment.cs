@@ -1,0 +1,9 @@
+namespace ZENTEVEL.BE.ViewModel
+{
+    public class EquipmentInternalComment
+    {
+        public string APMOBJECTID { get; set; }
+        public string Comment { get; set; }
+        public int EquipmentInternalCommentID { get; set; }
+    }
+}

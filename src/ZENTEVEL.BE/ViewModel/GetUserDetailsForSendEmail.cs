@@ -1,0 +1,9 @@
+namespace ZENTEVEL.BE.ViewModel
+{
+    public class GetUserDetailsForSendEmail
+    {
+        public string Email { get; set; }
+        public string Password { get; set; }
+        public string UserName { get; set; }
+    }
+}

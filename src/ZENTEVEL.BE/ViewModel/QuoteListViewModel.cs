@@ -1,0 +1,9 @@
+namespace ZENTEVEL.BE.ViewModel
+{
+    public class QuoteListViewModel
+    {
+        public bool IsEbayLead { get; set; }
+        public int QuoteStatusID { get; set; }
+        public int View { get; set; }
+    }
+}

@@ -1,0 +1,34 @@
+namespace ZENTEVEL.Utilities
+{
+    /// <summary>
+    /// This class holds constant texts of the application
+    /// </summary>
+    public static class Constants
+    {
+        /// <summary>
+        /// First level of the quote look up URL, by language ID
+        /// </summary>
+        public static readonly string[] QuoteLookUpFirstLevelText = { string.Empty, "quote-lookup" };
+
+        /// <summary>
+        /// Actions recorded when a contact is added or updated from a request form
+        /// </summary>
+        public static readonly string[] CRMContactActionText = { "Contact added from request form", "Contact updated from request form" };
+    }
+
+    /// <summary>
+    /// Status of a quote in the CRM
+    /// </summary>
+    public enum CRMStatus
+    {
+        Saved = 1
+    }
+
+    /// <summary>
+    /// Where a CRM activity comes from
+    /// </summary>
+    public enum ActivityFrom
+    {
+        EmailBelvanor = 1
+    }
+}
