@@ -12,5 +12,6 @@ namespace ZENTEVEL.BE
         public string SEOMetaKeyWords { get; set; }
         public string SEOTitle { get; set; }
         public int ItemCount { get; set; }
+        public string Image { get; set; }
     }
 }

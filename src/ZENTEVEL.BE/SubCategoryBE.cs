@@ -16,5 +16,7 @@ namespace ZENTEVEL.BE
         public string SortField1 { get; set; }
         public string SortField2 { get; set; }
         public string SortField3 { get; set; }
+        public string Image { get; set; }
+        public string Logo { get; set; }
     }
 }

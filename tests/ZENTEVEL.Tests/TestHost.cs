@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Web;
 using System.Web.Hosting;
@@ -11,35 +12,80 @@ using ZENTEVEL.Utilities;
 namespace ZENTEVEL.Tests
 {
     /// <summary>
-    /// Plays the website's part: the request, its session with the logged-in user, the site folder for MapPath and the mail folder.
+    /// Plays the website's part: an ASP.NET application domain on the site folder (its web.config holds the
+    /// settings of this assembly's config file), requests with a session and the logged-in user, and the mail folder.
     /// </summary>
-    public static class TestHost
+    public class TestHost : MarshalByRefObject
     {
         public static readonly string SiteRoot = Path.Combine(Path.GetTempPath(), "zentevel-tests", "site");
         public static readonly string MailFolder = Path.Combine(Path.GetTempPath(), "zentevel-tests", "mail");
+        private static TestHost _site;
 
-        static TestHost()
+        /// <summary>
+        /// Runs a job of the website in the site's application domain, in a request whose session has the given user
+        /// logged in; an exception there fails the calling test
+        /// </summary>
+        public static void RunInSite(Action job, Guid loggedInUserID = default(Guid), string role = "superadmin")
         {
-            AppDomain.CurrentDomain.SetData(".appPath", SiteRoot + "/");
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            foreach (string folder in new[] { "Content/img/Category", "Content/img/SubCategory", "Content/img/Item/OriginalImages", "Content/Attachments", "Content/SellYourEquipment" })
+            if (_site == null)
             {
-                Directory.CreateDirectory(Path.Combine(SiteRoot, folder));
+                foreach (string folder in new[] { "bin", "Content/img/Category", "Content/img/SubCategory", "Content/img/Item/OriginalImages", "Content/Attachments", "Content/SellYourEquipment" })
+                {
+                    Directory.CreateDirectory(Path.Combine(SiteRoot, folder));
+                }
+                foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+                {
+                    File.Copy(file, Path.Combine(SiteRoot, "bin", Path.GetFileName(file)), true);
+                }
+                File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, Path.Combine(SiteRoot, "web.config"), true);
+                _site = (TestHost)ApplicationHost.CreateApplicationHost(typeof(TestHost), "/", SiteRoot);
             }
-            Directory.CreateDirectory(MailFolder);
+            string error = _site.Run(job, loggedInUserID, role);
+            if (error != null)
+            {
+                throw new Exception("The job failed in the site: " + error);
+            }
+        }
+
+        public string Run(Action job, Guid loggedInUserID, string role)
+        {
+            try
+            {
+                HttpContext context = new HttpContext(new SimpleWorkerRequest("default.aspx", "", TextWriter.Null));
+                SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(Guid.NewGuid().ToString(),
+                    new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+                HttpContext.Current = context;
+                SessionValues.LoggedInUserID = loggedInUserID;
+                SessionValues.LoggedInUserRole = role;
+                job();
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return ex.ToString();
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
         }
 
         /// <summary>
-        /// Starts a request with a new session in which the given user is logged in
+        /// Runs SQL on the database directly, as the website's other parts do
         /// </summary>
-        public static void StartRequest(Guid loggedInUserID, string role = "superadmin")
+        public static int ExecuteSql(string sql)
         {
-            HttpContext context = new HttpContext(new SimpleWorkerRequest("default.aspx", "", TextWriter.Null));
-            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(Guid.NewGuid().ToString(),
-                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            HttpContext.Current = context;
-            SessionValues.LoggedInUserID = loggedInUserID;
-            SessionValues.LoggedInUserRole = role;
+            using (SqlConnection connection = new SqlConnection(Utility.GetDBConnectionString()))
+            using (SqlCommand command = new SqlCommand(sql, connection))
+            {
+                connection.Open();
+                return command.ExecuteNonQuery();
+            }
         }
 
         /// <summary>
@@ -47,6 +93,7 @@ namespace ZENTEVEL.Tests
         /// </summary>
         public static string[] TakeMails()
         {
+            Directory.CreateDirectory(MailFolder);
             string[] files = Directory.GetFiles(MailFolder, "*.eml");
             string[] mails = Array.ConvertAll(files, File.ReadAllText);
             Array.ForEach(files, File.Delete);

@@ -11,5 +11,10 @@ namespace ZENTEVEL.BE.ViewModel
         public string Title { get; set; }
         public string EmailSignature { get; set; }
         public Guid UserId { get; set; }
+        public string UserName { get; set; }
+        public bool IsActiveSalesman { get; set; }
+        public bool DisableUser { get; set; }
+        public DateTime? LastLoginDate { get; set; }
+        public DateTime? LastLogoutDate { get; set; }
     }
 }

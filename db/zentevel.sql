@@ -1,0 +1,510 @@
+-- ZENTEVEL database for MariaDB 10.11: tables, stored procedures and reference data.
+-- The library calls these procedures through SQL Server's stand-in (stubs/SqlServer).
+-- Procedure parameters are the code's parameter names with a p_ prefix, in the order of the
+-- command text; the result columns are named like the properties the code reads.
+-- Reloading this file drops and recreates the database.
+
+DROP DATABASE IF EXISTS ZENTEVEL;
+CREATE DATABASE ZENTEVEL CHARACTER SET utf8mb4 COLLATE utf8mb4_unicode_ci;
+USE ZENTEVEL;
+
+-- A computed truth value as TINYINT(1), which the stand-in hands back as bit (a bool property).
+CREATE FUNCTION AsBit(v INT) RETURNS TINYINT(1) DETERMINISTIC RETURN IFNULL(v, 0) <> 0;
+
+-- ---------------------------------------------------------------------------------------
+-- Languages, countries and states
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE Language (
+  LanguageID INT PRIMARY KEY,
+  Name VARCHAR(50) NOT NULL
+);
+
+CREATE TABLE Country (
+  CountryID INT AUTO_INCREMENT PRIMARY KEY,
+  CountryName VARCHAR(100) NOT NULL,
+  DisplayOrder INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE State (
+  StateID INT AUTO_INCREMENT PRIMARY KEY,
+  CountryID INT NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  DisplayOrder INT NOT NULL DEFAULT 0,
+  KEY (CountryID)
+);
+
+INSERT INTO Language (LanguageID, Name) VALUES (1, 'English');
+
+INSERT INTO Country (CountryID, CountryName, DisplayOrder) VALUES
+  (1, 'United States', 1), (2, 'Canada', 2), (3, 'Mexico', 3), (4, 'United Kingdom', 4), (5, 'Germany', 5);
+
+INSERT INTO State (CountryID, Name, DisplayOrder) VALUES
+  (1, 'Alabama', 1), (1, 'Alaska', 2), (1, 'Arizona', 3), (1, 'Arkansas', 4), (1, 'California', 5),
+  (1, 'Colorado', 6), (1, 'Connecticut', 7), (1, 'Delaware', 8), (1, 'Florida', 9), (1, 'Georgia', 10),
+  (1, 'Hawaii', 11), (1, 'Idaho', 12), (1, 'Illinois', 13), (1, 'Indiana', 14), (1, 'Iowa', 15),
+  (1, 'Kansas', 16), (1, 'Kentucky', 17), (1, 'Louisiana', 18), (1, 'Maine', 19), (1, 'Maryland', 20),
+  (1, 'Massachusetts', 21), (1, 'Michigan', 22), (1, 'Minnesota', 23), (1, 'Mississippi', 24), (1, 'Missouri', 25),
+  (1, 'Montana', 26), (1, 'Nebraska', 27), (1, 'Nevada', 28), (1, 'New Hampshire', 29), (1, 'New Jersey', 30),
+  (1, 'New Mexico', 31), (1, 'New York', 32), (1, 'North Carolina', 33), (1, 'North Dakota', 34), (1, 'Ohio', 35),
+  (1, 'Oklahoma', 36), (1, 'Oregon', 37), (1, 'Pennsylvania', 38), (1, 'Rhode Island', 39), (1, 'South Carolina', 40),
+  (1, 'South Dakota', 41), (1, 'Tennessee', 42), (1, 'Texas', 43), (1, 'Utah', 44), (1, 'Vermont', 45),
+  (1, 'Virginia', 46), (1, 'Washington', 47), (1, 'West Virginia', 48), (1, 'Wisconsin', 49), (1, 'Wyoming', 50),
+  (2, 'Alberta', 1), (2, 'British Columbia', 2), (2, 'Manitoba', 3), (2, 'New Brunswick', 4),
+  (2, 'Newfoundland and Labrador', 5), (2, 'Nova Scotia', 6), (2, 'Ontario', 7), (2, 'Prince Edward Island', 8),
+  (2, 'Quebec', 9), (2, 'Saskatchewan', 10),
+  (3, 'Baja California', 1), (3, 'Jalisco', 2), (3, 'Nuevo Leon', 3);
+
+DELIMITER //
+
+CREATE PROCEDURE GetCountryList()
+BEGIN
+  SELECT CountryID, CountryName, DisplayOrder FROM Country ORDER BY DisplayOrder, CountryName;
+END //
+
+CREATE PROCEDURE GetStateListByCountryID(IN p_countryID INT)
+BEGIN
+  SELECT StateID, Name, DisplayOrder FROM State WHERE CountryID = p_countryID ORDER BY DisplayOrder, Name;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Old URL redirects
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE URLRedirect (
+  URLRedirectID INT AUTO_INCREMENT PRIMARY KEY,
+  OldURL VARCHAR(500) NOT NULL,
+  NewURL VARCHAR(500) NOT NULL,
+  KEY (OldURL)
+);
+
+DELIMITER //
+
+CREATE PROCEDURE Get_NewURLByOldURL(IN p_OldURL VARCHAR(500), IN p_ErrorNo INT)
+BEGIN
+  SELECT OldURL, NewURL FROM URLRedirect WHERE OldURL = p_OldURL;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Categories and subcategories
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE Category (
+  CategoryID INT AUTO_INCREMENT PRIMARY KEY,
+  Image VARCHAR(250) NULL,
+  SortOrder INT NOT NULL DEFAULT 0,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1
+);
+
+CREATE TABLE CategoryML (
+  CategoryID INT NOT NULL,
+  LanguageID INT NOT NULL,
+  Name VARCHAR(500) NOT NULL,
+  DisplayName VARCHAR(250) NULL,
+  Description TEXT NULL,
+  SEOTitle VARCHAR(255) NULL,
+  SEOMetaKeyWords VARCHAR(2000) NULL,
+  SEOMetaDescription VARCHAR(4000) NULL,
+  PRIMARY KEY (CategoryID, LanguageID)
+);
+
+CREATE TABLE SubCategory (
+  SubCategoryID INT AUTO_INCREMENT PRIMARY KEY,
+  CategoryID INT NOT NULL,
+  Image VARCHAR(250) NULL,
+  Logo VARCHAR(250) NULL,
+  SortOrder INT NOT NULL DEFAULT 0,
+  SortField1 VARCHAR(250) NULL,
+  SortField2 VARCHAR(250) NULL,
+  SortField3 VARCHAR(250) NULL,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1,
+  KEY (CategoryID)
+);
+
+CREATE TABLE SubCategoryML (
+  SubCategoryID INT NOT NULL,
+  LanguageID INT NOT NULL,
+  Name VARCHAR(500) NOT NULL,
+  DisplayName VARCHAR(250) NULL,
+  Description TEXT NULL,
+  SEOTitle VARCHAR(255) NULL,
+  SEOMetaKeyWords VARCHAR(2000) NULL,
+  SEOMetaDescription VARCHAR(4000) NULL,
+  PRIMARY KEY (SubCategoryID, LanguageID)
+);
+
+DELIMITER //
+
+-- Adds a category (p_CategoryID 0) or updates one; p_RetVal is the category's ID.
+CREATE PROCEDURE AddUpdateCategoryDetails(IN p_CategoryID INT, IN p_LanguageID INT, IN p_Name VARCHAR(500),
+  IN p_DisplayName VARCHAR(250), IN p_Description TEXT, IN p_SEOTitle VARCHAR(255), IN p_SEOMetaKeyWords VARCHAR(2000),
+  IN p_SEOMetaDescription VARCHAR(4000), OUT p_RetVal INT)
+BEGIN
+  IF IFNULL(p_CategoryID, 0) = 0 THEN
+    INSERT INTO Category (SortOrder) SELECT IFNULL(MAX(SortOrder), 0) + 1 FROM Category;
+    SET p_CategoryID = LAST_INSERT_ID();
+  END IF;
+  CALL AddUpdateCategoryML(p_CategoryID, p_Name, p_LanguageID, p_Description, p_SEOTitle, p_SEOMetaKeyWords,
+    p_SEOMetaDescription, p_DisplayName);
+  SET p_RetVal = p_CategoryID;
+END //
+
+CREATE PROCEDURE AddUpdateCategoryML(IN p_CategoryID INT, IN p_Name VARCHAR(500), IN p_LanguageID INT,
+  IN p_Description TEXT, IN p_SEOTitle VARCHAR(255), IN p_SEOMetaKeyWords VARCHAR(2000),
+  IN p_SEOMetaDescription VARCHAR(4000), IN p_DisplayName VARCHAR(250))
+BEGIN
+  INSERT INTO CategoryML (CategoryID, LanguageID, Name, DisplayName, Description, SEOTitle, SEOMetaKeyWords, SEOMetaDescription)
+  VALUES (p_CategoryID, p_LanguageID, p_Name, p_DisplayName, p_Description, p_SEOTitle, p_SEOMetaKeyWords, p_SEOMetaDescription)
+  ON DUPLICATE KEY UPDATE Name = p_Name, DisplayName = p_DisplayName, Description = p_Description, SEOTitle = p_SEOTitle,
+    SEOMetaKeyWords = p_SEOMetaKeyWords, SEOMetaDescription = p_SEOMetaDescription;
+END //
+
+CREATE PROCEDURE GetCategoryDetailsML(IN p_CategoryID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT c.CategoryID, ml.LanguageID, ml.Name, ml.DisplayName, ml.Description, ml.SEOTitle, ml.SEOMetaKeyWords,
+    ml.SEOMetaDescription, c.Image, c.SortOrder
+  FROM Category c JOIN CategoryML ml ON ml.CategoryID = c.CategoryID AND ml.LanguageID = p_LanguageID
+  WHERE c.CategoryID = p_CategoryID;
+END //
+
+CREATE PROCEDURE GetCategoryListML(IN p_LanguageID INT)
+BEGIN
+  SELECT c.CategoryID, ml.Name
+  FROM Category c JOIN CategoryML ml ON ml.CategoryID = c.CategoryID AND ml.LanguageID = p_LanguageID
+  ORDER BY c.SortOrder, ml.Name;
+END //
+
+-- p_OrderedCategoeryList: [[CategoryID, SortOrder], ...]
+CREATE PROCEDURE UpdateCategorySortOrder(IN p_OrderedCategoeryList LONGTEXT)
+BEGIN
+  UPDATE Category c
+  JOIN JSON_TABLE(p_OrderedCategoeryList, '$[*]' COLUMNS (CategoryID INT PATH '$[0]', SortOrder INT PATH '$[1]')) o
+    ON o.CategoryID = c.CategoryID
+  SET c.SortOrder = o.SortOrder;
+END //
+
+CREATE PROCEDURE UpdateCategoryImage(IN p_CategoryID VARCHAR(250), IN p_Image VARCHAR(250), OUT p_RetVal INT)
+BEGIN
+  UPDATE Category SET Image = p_Image WHERE CategoryID = p_CategoryID;
+  SET p_RetVal = ROW_COUNT();
+END //
+
+-- Returns 0 once the image is cleared, 1 for an unknown category.
+CREATE PROCEDURE DeleteCategoryImage(IN p_CategoryID INT, IN p_ErrorNo INT, OUT p_ReturnValue INT)
+BEGIN
+  IF EXISTS (SELECT 1 FROM Category WHERE CategoryID = p_CategoryID) THEN
+    UPDATE Category SET Image = NULL WHERE CategoryID = p_CategoryID;
+    SET p_ReturnValue = 0;
+  ELSE
+    SET p_ReturnValue = 1;
+  END IF;
+END //
+
+-- Returns 0 once the category is deleted, 547 (reference error) while subcategories use it.
+CREATE PROCEDURE DeleteCategory(IN p_CategoryID INT, IN p_ErrorNo INT, OUT p_ReturnValue INT)
+BEGIN
+  IF EXISTS (SELECT 1 FROM SubCategory WHERE CategoryID = p_CategoryID) THEN
+    SET p_ReturnValue = 547;
+  ELSE
+    DELETE FROM CategoryML WHERE CategoryID = p_CategoryID;
+    DELETE FROM Category WHERE CategoryID = p_CategoryID;
+    SET p_ReturnValue = 0;
+  END IF;
+END //
+
+-- Adds a subcategory (p_SubCategoryID 0) or updates one; p_RetVal 1 when saved, the new ID in p_SubCategoryIDOUT.
+CREATE PROCEDURE UpdateSubCategoryML(IN p_SubCategoryID INT, IN p_CategoryID INT, IN p_LanguageID INT, IN p_Name VARCHAR(500),
+  IN p_DisplayName VARCHAR(250), IN p_Description TEXT, IN p_SEOTitle VARCHAR(255), IN p_SEOMetaKeyWords VARCHAR(2000),
+  IN p_SEOMetaDescription VARCHAR(4000), IN p_SortField1 VARCHAR(250), IN p_SortField2 VARCHAR(250),
+  IN p_SortField3 VARCHAR(250), OUT p_RetVal INT, OUT p_SubCategoryIDOUT INT)
+BEGIN
+  IF IFNULL(p_SubCategoryID, 0) = 0 THEN
+    INSERT INTO SubCategory (CategoryID, SortOrder)
+    SELECT p_CategoryID, IFNULL(MAX(SortOrder), 0) + 1 FROM SubCategory WHERE CategoryID = p_CategoryID;
+    SET p_SubCategoryID = LAST_INSERT_ID();
+  END IF;
+  UPDATE SubCategory SET CategoryID = p_CategoryID, SortField1 = p_SortField1, SortField2 = p_SortField2,
+    SortField3 = p_SortField3
+  WHERE SubCategoryID = p_SubCategoryID;
+  INSERT INTO SubCategoryML (SubCategoryID, LanguageID, Name, DisplayName, Description, SEOTitle, SEOMetaKeyWords, SEOMetaDescription)
+  VALUES (p_SubCategoryID, p_LanguageID, p_Name, p_DisplayName, p_Description, p_SEOTitle, p_SEOMetaKeyWords, p_SEOMetaDescription)
+  ON DUPLICATE KEY UPDATE Name = p_Name, DisplayName = p_DisplayName, Description = p_Description, SEOTitle = p_SEOTitle,
+    SEOMetaKeyWords = p_SEOMetaKeyWords, SEOMetaDescription = p_SEOMetaDescription;
+  SET p_RetVal = 1;
+  SET p_SubCategoryIDOUT = p_SubCategoryID;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Stock items (APMOBJECT) and their images
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE ObjectStatus (
+  ObjectStatusID INT PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE APMOBJECTTYPE (
+  APMOBJECTTYPEID INT PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL
+);
+
+-- APMOBJSTAGE is an ObjectStatus; stage 1 (Active) items are the ones the website shows.
+CREATE TABLE APMOBJECT (
+  ItemID INT AUTO_INCREMENT PRIMARY KEY,
+  APMOBJECTID VARCHAR(100) NOT NULL,
+  NFAARONASKINGPRICE DECIMAL(18,2) NOT NULL DEFAULT 0,
+  APMOBJSTAGE INT NOT NULL DEFAULT 0,
+  APMOBJECTTYPEID INT NOT NULL DEFAULT 0,
+  CategoryID INT NOT NULL DEFAULT 0,
+  SubCategoryID INT NOT NULL DEFAULT 0,
+  Quantity INT NOT NULL DEFAULT 0,
+  NFMANUFACTURER VARCHAR(60) NULL,
+  NFMODEL VARCHAR(60) NULL,
+  NFMFRSERIALNUMBER VARCHAR(60) NULL,
+  NFLENGTH INT NOT NULL DEFAULT 0,
+  NFWIDTH INT NOT NULL DEFAULT 0,
+  NFHEIGHT INT NOT NULL DEFAULT 0,
+  NFZPSORTFIELD1 VARCHAR(100) NULL,
+  NFZPSORTFIELD2 VARCHAR(100) NULL,
+  NFZPSORTFIELD3 VARCHAR(100) NULL,
+  VIDEOURL VARCHAR(1000) NULL,
+  UpdatedBy CHAR(36) NULL,
+  AddedBy CHAR(36) NULL,
+  CountryID INT NOT NULL DEFAULT 0,
+  StateID INT NOT NULL DEFAULT 0,
+  ADDRESS VARCHAR(500) NULL,
+  CITY VARCHAR(120) NULL,
+  YardLocation VARCHAR(60) NULL,
+  PurchasedFrom VARCHAR(120) NULL,
+  ZIPCODE VARCHAR(40) NULL,
+  PurchaseDate DATETIME NULL,
+  INSTOCK INT NOT NULL DEFAULT 0,
+  Filter INT NOT NULL DEFAULT 0,
+  SortOrder INT NOT NULL DEFAULT 0,
+  AddedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UNIQUE KEY (APMOBJECTID),
+  KEY (SubCategoryID)
+);
+
+CREATE TABLE APMOBJECTML (
+  ItemID INT NOT NULL,
+  LanguageID INT NOT NULL,
+  APMObjectTitle VARCHAR(500) NULL,
+  APMOBJECTDESCRIPTION TEXT NULL,
+  MetaTitle VARCHAR(255) NULL,
+  MetaKeyWord VARCHAR(500) NULL,
+  MetaDescription VARCHAR(500) NULL,
+  PRIMARY KEY (ItemID, LanguageID)
+);
+
+CREATE TABLE ObjectImage (
+  ObjectImageID INT AUTO_INCREMENT PRIMARY KEY,
+  APMOBJECTID VARCHAR(100) NOT NULL,
+  ImageName VARCHAR(400) NOT NULL,
+  IsDefault TINYINT(1) NOT NULL DEFAULT 0,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1,
+  SortOrder INT NOT NULL DEFAULT 0,
+  KEY (APMOBJECTID)
+);
+
+INSERT INTO ObjectStatus (ObjectStatusID, Name) VALUES (1, 'Active'), (2, 'On Hold'), (3, 'Sold'), (4, 'Inactive');
+INSERT INTO APMOBJECTTYPE (APMOBJECTTYPEID, Name) VALUES (1, 'Equipment'), (2, 'Parts'), (3, 'Smallwares');
+
+DELIMITER //
+
+-- Adds an item (p_ItemID 0) or updates one: p_RetVal 1 when saved, -1 when another item has the stock number;
+-- p_ItemID_Return is the item's ID.
+CREATE PROCEDURE AddUpdateItemDetails(IN p_LanguageID INT, IN p_ItemID INT, IN p_APMOBJECTID VARCHAR(100),
+  IN p_NFAARONASKINGPRICE DECIMAL(18,2), IN p_APMOBJSTAGE INT, IN p_APMOBJECTTYPEID INT, IN p_CategoryID INT,
+  IN p_SubCategoryID INT, IN p_Quantity INT, IN p_NFMANUFACTURER VARCHAR(60), IN p_NFMODEL VARCHAR(60),
+  IN p_NFMFRSERIALNUMBER VARCHAR(60), IN p_NFLENGTH INT, IN p_NFWIDTH INT, IN p_NFHEIGHT INT,
+  IN p_NFZPSORTFIELD1 VARCHAR(100), IN p_NFZPSORTFIELD2 VARCHAR(100), IN p_NFZPSORTFIELD3 VARCHAR(100),
+  IN p_APMObjectTitle VARCHAR(500), IN p_APMOBJECTDESCRIPTION TEXT, IN p_VIDEOURL VARCHAR(1000),
+  IN p_UpdatedBy CHAR(36), IN p_AddedBy CHAR(36), IN p_CountryID INT, IN p_StateID INT, IN p_ADDRESS VARCHAR(500),
+  IN p_CITY VARCHAR(120), IN p_YardLocation VARCHAR(60), IN p_PurchasedFrom VARCHAR(120), IN p_ZIPCODE VARCHAR(40),
+  IN p_PurchaseDate DATETIME, IN p_MetaTitle VARCHAR(255), IN p_MetaKeyWord VARCHAR(500),
+  IN p_MetaDescription VARCHAR(500), IN p_INSTOCK INT, IN p_Filter INT, OUT p_RetVal INT, OUT p_ItemID_Return INT)
+BEGIN
+  IF EXISTS (SELECT 1 FROM APMOBJECT WHERE APMOBJECTID = p_APMOBJECTID AND ItemID <> IFNULL(p_ItemID, 0)) THEN
+    SET p_RetVal = -1;
+    SET p_ItemID_Return = IFNULL(p_ItemID, 0);
+  ELSE
+    IF IFNULL(p_ItemID, 0) = 0 THEN
+      INSERT INTO APMOBJECT (APMOBJECTID, AddedBy, SortOrder)
+      SELECT p_APMOBJECTID, p_AddedBy, IFNULL(MAX(SortOrder), 0) + 1 FROM APMOBJECT;
+      SET p_ItemID = LAST_INSERT_ID();
+    END IF;
+    UPDATE APMOBJECT SET APMOBJECTID = p_APMOBJECTID, NFAARONASKINGPRICE = IFNULL(p_NFAARONASKINGPRICE, 0),
+      APMOBJSTAGE = IFNULL(p_APMOBJSTAGE, 0), APMOBJECTTYPEID = IFNULL(p_APMOBJECTTYPEID, 0),
+      CategoryID = IFNULL(p_CategoryID, 0), SubCategoryID = IFNULL(p_SubCategoryID, 0), Quantity = IFNULL(p_Quantity, 0),
+      NFMANUFACTURER = p_NFMANUFACTURER, NFMODEL = p_NFMODEL, NFMFRSERIALNUMBER = p_NFMFRSERIALNUMBER,
+      NFLENGTH = IFNULL(p_NFLENGTH, 0), NFWIDTH = IFNULL(p_NFWIDTH, 0), NFHEIGHT = IFNULL(p_NFHEIGHT, 0),
+      NFZPSORTFIELD1 = p_NFZPSORTFIELD1, NFZPSORTFIELD2 = p_NFZPSORTFIELD2, NFZPSORTFIELD3 = p_NFZPSORTFIELD3,
+      VIDEOURL = p_VIDEOURL, UpdatedBy = p_UpdatedBy, CountryID = IFNULL(p_CountryID, 0), StateID = IFNULL(p_StateID, 0),
+      ADDRESS = p_ADDRESS, CITY = p_CITY, YardLocation = p_YardLocation, PurchasedFrom = p_PurchasedFrom,
+      ZIPCODE = p_ZIPCODE, PurchaseDate = p_PurchaseDate, INSTOCK = IFNULL(p_INSTOCK, 0), Filter = IFNULL(p_Filter, 0)
+    WHERE ItemID = p_ItemID;
+    INSERT INTO APMOBJECTML (ItemID, LanguageID, APMObjectTitle, APMOBJECTDESCRIPTION, MetaTitle, MetaKeyWord, MetaDescription)
+    VALUES (p_ItemID, p_LanguageID, p_APMObjectTitle, p_APMOBJECTDESCRIPTION, p_MetaTitle, p_MetaKeyWord, p_MetaDescription)
+    ON DUPLICATE KEY UPDATE APMObjectTitle = p_APMObjectTitle, APMOBJECTDESCRIPTION = p_APMOBJECTDESCRIPTION,
+      MetaTitle = p_MetaTitle, MetaKeyWord = p_MetaKeyWord, MetaDescription = p_MetaDescription;
+    SET p_RetVal = 1;
+    SET p_ItemID_Return = p_ItemID;
+  END IF;
+END //
+
+-- The product page of an active item, found by its stock number. The category arguments are not
+-- needed to find it, so callers that pass them in either order get the same item.
+CREATE PROCEDURE GetProductInformation(IN p_LanguageID INT, IN p_SubCategoryID INT, IN p_CategoryID INT,
+  IN p_APMObjectID VARCHAR(100))
+BEGIN
+  SELECT o.ItemID, o.APMOBJECTID, o.NFAARONASKINGPRICE, o.APMOBJSTAGE, o.APMOBJECTTYPEID, o.CategoryID,
+    o.SubCategoryID, o.Quantity, o.NFMANUFACTURER, o.NFMODEL, o.NFMFRSERIALNUMBER, o.NFLENGTH, o.NFWIDTH,
+    o.NFHEIGHT, o.VIDEOURL, o.CITY, o.INSTOCK, ml.LanguageID, ml.APMObjectTitle, ml.APMOBJECTDESCRIPTION,
+    ml.MetaTitle, ml.MetaKeyWord, ml.MetaDescription, cml.Name AS CategoryName, sml.Name AS SubCategoryName,
+    (SELECT i.ImageName FROM ObjectImage i WHERE i.APMOBJECTID = o.APMOBJECTID AND i.IsActive = 1
+     ORDER BY i.IsDefault DESC, i.SortOrder, i.ObjectImageID LIMIT 1) AS ItemImage
+  FROM APMOBJECT o
+  JOIN APMOBJECTML ml ON ml.ItemID = o.ItemID AND ml.LanguageID = p_LanguageID
+  LEFT JOIN CategoryML cml ON cml.CategoryID = o.CategoryID AND cml.LanguageID = p_LanguageID
+  LEFT JOIN SubCategoryML sml ON sml.SubCategoryID = o.SubCategoryID AND sml.LanguageID = p_LanguageID
+  WHERE o.APMOBJECTID = p_APMObjectID AND o.APMOBJSTAGE = 1;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Users and the admin menu
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE Users (
+  UserId CHAR(36) PRIMARY KEY,
+  UserName VARCHAR(200) NOT NULL,
+  Password VARCHAR(200) NULL,
+  Email VARCHAR(250) NULL,
+  FirstName VARCHAR(200) NULL,
+  LastName VARCHAR(200) NULL,
+  PhoneNo VARCHAR(100) NULL,
+  Image VARCHAR(500) NULL,
+  GroupName VARCHAR(100) NULL,
+  Title VARCHAR(250) NULL,
+  EmailSignature TEXT NULL,
+  IsiPhoneWebcat TINYINT(1) NOT NULL DEFAULT 0,
+  IsRequestAssign TINYINT(1) NOT NULL DEFAULT 0,
+  IsAllowEmail TINYINT(1) NOT NULL DEFAULT 0,
+  IsEnabledPriceChange TINYINT(1) NOT NULL DEFAULT 0,
+  IsInventoryManager TINYINT(1) NOT NULL DEFAULT 0,
+  IsInventoryPerson TINYINT(1) NOT NULL DEFAULT 0,
+  IsAllowAllActionButton TINYINT(1) NOT NULL DEFAULT 0,
+  IsEnableItemRatingUpdate TINYINT(1) NOT NULL DEFAULT 0,
+  IsDisableFollowUpLetter TINYINT(1) NOT NULL DEFAULT 0,
+  IsBuyerUser TINYINT(1) NOT NULL DEFAULT 0,
+  IsAEBuyerMaster TINYINT(1) NOT NULL DEFAULT 0,
+  IsPackagingMaster TINYINT(1) NOT NULL DEFAULT 0,
+  IsEuropeanMaster TINYINT(1) NOT NULL DEFAULT 0,
+  IsEuropeanBuyer TINYINT(1) NOT NULL DEFAULT 0,
+  IsiPhoneRiggers TINYINT(1) NOT NULL DEFAULT 0,
+  IsPOAMaster TINYINT(1) NOT NULL DEFAULT 0,
+  IsDisplayForReport TINYINT(1) NOT NULL DEFAULT 0,
+  IsDisplayForBuyerReport TINYINT(1) NOT NULL DEFAULT 0,
+  HasWorkOrderAccess TINYINT(1) NOT NULL DEFAULT 0,
+  DisableUser TINYINT(1) NOT NULL DEFAULT 0,
+  WcRequestInfo TINYINT(1) NOT NULL DEFAULT 0,
+  IsWebCatAddnlDetails TINYINT(1) NOT NULL DEFAULT 0,
+  IsPOReadOnly TINYINT(1) NOT NULL DEFAULT 0,
+  IsActiveSalesman TINYINT(1) NOT NULL DEFAULT 0,
+  DisableUserForSales TINYINT(1) NOT NULL DEFAULT 0,
+  LastLoginDate DATETIME NULL,
+  LastLogoutDate DATETIME NULL,
+  UNIQUE KEY (UserName)
+);
+
+CREATE TABLE Menu (
+  MenuID INT PRIMARY KEY,
+  ParentMenuID INT NULL,
+  MenuName VARCHAR(100) NOT NULL,
+  MenuURL VARCHAR(250) NULL,
+  SortOrder INT NOT NULL DEFAULT 0
+);
+
+-- Entity set UserMenuDetails of ZENTEVELEntities (Entity Framework's own SQL)
+CREATE TABLE UserMenuDetails (
+  UserMenuDetailID INT AUTO_INCREMENT PRIMARY KEY,
+  UserID CHAR(36) NOT NULL,
+  MenuID INT NOT NULL,
+  KEY (UserID)
+);
+
+INSERT INTO Menu (MenuID, ParentMenuID, MenuName, MenuURL, SortOrder) VALUES
+  (1, NULL, 'Catalogue', NULL, 1), (2, NULL, 'Content', NULL, 2), (3, NULL, 'Sales', NULL, 3), (4, NULL, 'Users', NULL, 4),
+  (11, 1, 'Categories', '/Admin/Category', 1), (12, 1, 'Subcategories', '/Admin/SubCategory', 2),
+  (13, 1, 'Items', '/Admin/Item', 3), (14, 1, 'Item Specifications', '/Admin/ItemSpecification', 4),
+  (21, 2, 'Static Pages', '/Admin/StaticPage', 1), (22, 2, 'Home Page', '/Admin/HomePage', 2),
+  (23, 2, 'Video Library', '/Admin/VideoLibrary', 3), (24, 2, 'Staff Profiles', '/Admin/StaffProfile', 4),
+  (31, 3, 'Email Us Requests', '/Admin/EmailUs', 1), (32, 3, 'Sell Your Equipment', '/Admin/SellYourEquipment', 2),
+  (33, 3, 'Quotes', '/Admin/Quote', 3),
+  (41, 4, 'Users', '/Admin/User', 1);
+
+DELIMITER //
+
+-- Adds a user (p_UserId_Return empty) or updates one; p_UserId_Return is the user's ID.
+CREATE PROCEDURE AddUpdateUser(IN p_UserName VARCHAR(200), IN p_Password VARCHAR(200), IN p_Email VARCHAR(250),
+  IN p_FirstName VARCHAR(200), IN p_LastName VARCHAR(200), IN p_PhoneNo VARCHAR(100), IN p_Image VARCHAR(500),
+  IN p_GroupName VARCHAR(100), IN p_IsiPhoneWebcat TINYINT(1), IN p_IsRequestAssign TINYINT(1),
+  IN p_IsAllowEmail TINYINT(1), IN p_IsEnabledPriceChange TINYINT(1), IN p_IsInventoryManager TINYINT(1),
+  IN p_IsInventoryPerson TINYINT(1), IN p_IsAllowAllActionButton TINYINT(1), IN p_IsEnableItemRatingUpdate TINYINT(1),
+  IN p_IsDisableFollowUpLetter TINYINT(1), IN p_IsBuyerUser TINYINT(1), INOUT p_UserId_Return CHAR(36),
+  IN p_IsAEBuyerMaster TINYINT(1), IN p_IsPackagingMaster TINYINT(1), IN p_IsEuropeanMaster TINYINT(1),
+  IN p_IsEuropeanBuyer TINYINT(1), IN p_IsiPhoneRiggers TINYINT(1), IN p_IsPOAMaster TINYINT(1),
+  IN p_IsDisplayForReport TINYINT(1), IN p_IsDisplayForBuyerReport TINYINT(1), IN p_HasWorkOrderAccess TINYINT(1),
+  IN p_DisableUser TINYINT(1), IN p_WcRequestInfo TINYINT(1), IN p_IsWebCatAddnlDetails TINYINT(1),
+  IN p_IsPOReadOnly TINYINT(1), IN p_IsActiveSalesman TINYINT(1), IN p_DisableUserForSales TINYINT(1))
+BEGIN
+  IF p_UserId_Return IS NULL OR p_UserId_Return = '00000000-0000-0000-0000-000000000000'
+     OR NOT EXISTS (SELECT 1 FROM Users WHERE UserId = p_UserId_Return) THEN
+    SET p_UserId_Return = UUID();
+    INSERT INTO Users (UserId, UserName) VALUES (p_UserId_Return, p_UserName);
+  END IF;
+  UPDATE Users SET UserName = p_UserName, Password = p_Password, Email = p_Email, FirstName = p_FirstName,
+    LastName = p_LastName, PhoneNo = p_PhoneNo, Image = p_Image, GroupName = p_GroupName,
+    IsiPhoneWebcat = IFNULL(p_IsiPhoneWebcat, 0), IsRequestAssign = IFNULL(p_IsRequestAssign, 0),
+    IsAllowEmail = IFNULL(p_IsAllowEmail, 0), IsEnabledPriceChange = IFNULL(p_IsEnabledPriceChange, 0),
+    IsInventoryManager = IFNULL(p_IsInventoryManager, 0), IsInventoryPerson = IFNULL(p_IsInventoryPerson, 0),
+    IsAllowAllActionButton = IFNULL(p_IsAllowAllActionButton, 0), IsEnableItemRatingUpdate = IFNULL(p_IsEnableItemRatingUpdate, 0),
+    IsDisableFollowUpLetter = IFNULL(p_IsDisableFollowUpLetter, 0), IsBuyerUser = IFNULL(p_IsBuyerUser, 0),
+    IsAEBuyerMaster = IFNULL(p_IsAEBuyerMaster, 0), IsPackagingMaster = IFNULL(p_IsPackagingMaster, 0),
+    IsEuropeanMaster = IFNULL(p_IsEuropeanMaster, 0), IsEuropeanBuyer = IFNULL(p_IsEuropeanBuyer, 0),
+    IsiPhoneRiggers = IFNULL(p_IsiPhoneRiggers, 0), IsPOAMaster = IFNULL(p_IsPOAMaster, 0),
+    IsDisplayForReport = IFNULL(p_IsDisplayForReport, 0), IsDisplayForBuyerReport = IFNULL(p_IsDisplayForBuyerReport, 0),
+    HasWorkOrderAccess = IFNULL(p_HasWorkOrderAccess, 0), DisableUser = IFNULL(p_DisableUser, 0),
+    WcRequestInfo = IFNULL(p_WcRequestInfo, 0), IsWebCatAddnlDetails = IFNULL(p_IsWebCatAddnlDetails, 0),
+    IsPOReadOnly = IFNULL(p_IsPOReadOnly, 0), IsActiveSalesman = IFNULL(p_IsActiveSalesman, 0),
+    DisableUserForSales = IFNULL(p_DisableUserForSales, 0)
+  WHERE UserId = p_UserId_Return;
+END //
+
+CREATE PROCEDURE GetUserDetails(IN p_UserID CHAR(36))
+BEGIN
+  SELECT UserId, UserName, FirstName, LastName, Email, PhoneNo AS Phone, Title, EmailSignature,
+    IsActiveSalesman, DisableUser, LastLoginDate, LastLogoutDate
+  FROM Users WHERE UserId = p_UserID;
+END //
+
+CREATE PROCEDURE GetUsers()
+BEGIN
+  SELECT UserId, UserName, FirstName, LastName, Email FROM Users ORDER BY UserName;
+END //
+
+-- The parent menus: all of them with the user's marked (p_IsAll), or only the user's.
+CREATE PROCEDURE GetListOfParentMenu(IN p_UserID CHAR(36), IN p_IsAll TINYINT(1))
+BEGIN
+  SELECT m.MenuID, m.MenuName,
+    AsBit(EXISTS (SELECT 1 FROM UserMenuDetails u WHERE u.UserID = p_UserID AND u.MenuID = m.MenuID)) AS IsSelected
+  FROM Menu m
+  WHERE m.ParentMenuID IS NULL
+    AND (p_IsAll = 1 OR EXISTS (SELECT 1 FROM UserMenuDetails u WHERE u.UserID = p_UserID AND u.MenuID = m.MenuID))
+  ORDER BY m.SortOrder;
+END //
+
+DELIMITER ;
