@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Data.SqlClient;
+using System.Net.Configuration;
 using System.IO;
 using System.Web;
 using System.Web.Hosting;
@@ -18,7 +20,7 @@ namespace ZENTEVEL.Tests
     public class TestHost : MarshalByRefObject
     {
         public static readonly string SiteRoot = Path.Combine(Path.GetTempPath(), "zentevel-tests", "site");
-        public static readonly string MailFolder = Path.Combine(Path.GetTempPath(), "zentevel-tests", "mail");
+        public static readonly string MailFolder = ((SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp")).SpecifiedPickupDirectory.PickupDirectoryLocation;
         private static TestHost _site;
 
         /// <summary>
