@@ -39,6 +39,11 @@ namespace ZENTEVEL.Tests
                 {
                     File.Copy(file, Path.Combine(SiteRoot, "bin", Path.GetFileName(file)), true);
                 }
+                Directory.CreateDirectory(Path.Combine(SiteRoot, "EmailTemplates"));
+                foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EmailTemplates")))
+                {
+                    File.Copy(file, Path.Combine(SiteRoot, "EmailTemplates", Path.GetFileName(file)), true);
+                }
                 File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, Path.Combine(SiteRoot, "web.config"), true);
                 _site = (TestHost)ApplicationHost.CreateApplicationHost(typeof(TestHost), "/", SiteRoot);
             }
