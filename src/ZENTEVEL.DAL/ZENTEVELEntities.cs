@@ -32,7 +32,8 @@ namespace ZENTEVEL.DAL
         /// <summary>
         /// This method adds or updates a user; the user's ID comes back through userId_Return
         /// </summary>
-        public virtual int AddUpdateUser(string userName,
+        public virtual int AddUpdateUser(
+            string userName,
             string password,
             string email,
             string firstName,
