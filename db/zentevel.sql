@@ -519,6 +519,972 @@ DELIMITER ;
 -- Site content: static pages, banners, sections, home page, videos, staff, sitemap
 -- =======================================================================================
 
+-- ---------------------------------------------------------------------------------------
+-- Static pages: texts per language, destination menus, categories
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE StaticPage (
+  PageID INT AUTO_INCREMENT PRIMARY KEY,
+  SortOrder INT NOT NULL DEFAULT 0,
+  IsEnable TINYINT(1) NOT NULL DEFAULT 0,
+  IsDisplayInMenu TINYINT(1) NOT NULL DEFAULT 0,
+  IsDeleted TINYINT(1) NOT NULL DEFAULT 0,
+  IconImageName VARCHAR(250) NULL,
+  IsOpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  IsDisplayAEKNavigation TINYINT(1) NOT NULL DEFAULT 0,
+  IsDisplayOnSitemap TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE StaticPageML (
+  PageID INT NOT NULL,
+  LanguageID INT NOT NULL,
+  Name VARCHAR(255) NOT NULL,
+  HeadLine VARCHAR(255) NULL,
+  LinkName VARCHAR(255) NULL,
+  LinkURL VARCHAR(500) NULL,
+  PageDescription LONGTEXT NULL,
+  SEOTitle VARCHAR(255) NULL,
+  SEOMetaKeyWords VARCHAR(2000) NULL,
+  SEOMetaDescription VARCHAR(4000) NULL,
+  PRIMARY KEY (PageID, LanguageID)
+);
+
+-- Menus of the website a static page can be listed in
+CREATE TABLE DestinationMenu (
+  DestinationMenuID INT PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE StaticPageDestinationMenu (
+  PageID INT NOT NULL,
+  DestinationMenuID INT NOT NULL,
+  PRIMARY KEY (PageID, DestinationMenuID)
+);
+
+CREATE TABLE StaticPageCategory (
+  PageID INT NOT NULL,
+  CategoryID INT NOT NULL,
+  PRIMARY KEY (PageID, CategoryID)
+);
+
+INSERT INTO DestinationMenu (DestinationMenuID, Name) VALUES (1, 'Top Menu'), (2, 'Footer Menu'), (3, 'Services');
+
+-- A page with its texts in one language (pages deleted by DeleteStaticPage are marked IsDeleted)
+CREATE VIEW StaticPageView AS
+  SELECT p.PageID, p.SortOrder, p.IsEnable, p.IsDisplayInMenu, p.IsDeleted, p.IconImageName, p.IsOpenInNewWindow,
+    p.IsDisplayAEKNavigation, p.IsDisplayOnSitemap, ml.LanguageID, ml.Name, ml.HeadLine, ml.LinkName, ml.LinkURL,
+    ml.PageDescription, ml.SEOTitle, ml.SEOMetaKeyWords, ml.SEOMetaDescription
+  FROM StaticPage p JOIN StaticPageML ml ON ml.PageID = p.PageID;
+
+DELIMITER //
+
+-- Adds a page (p_PageID 0) or updates one; p_PageIDReturn is the page's ID.
+CREATE PROCEDURE AddUpdateStaticPage(IN p_PageID INT, IN p_SortOrder INT, IN p_IsEnable TINYINT(1),
+  IN p_IsDisplayInMenu TINYINT(1), IN p_IsDeleted TINYINT(1), IN p_IconImageName VARCHAR(250),
+  IN p_IsOpenInNewWindow TINYINT(1), IN p_IsDisplayAEKNavigation TINYINT(1), IN p_IsDisplayOnSitemap TINYINT(1),
+  OUT p_PageIDReturn INT)
+BEGIN
+  IF IFNULL(p_PageID, 0) = 0 THEN
+    INSERT INTO StaticPage (SortOrder) VALUES (0);
+    SET p_PageID = LAST_INSERT_ID();
+  END IF;
+  UPDATE StaticPage SET SortOrder = IFNULL(p_SortOrder, 0), IsEnable = IFNULL(p_IsEnable, 0),
+    IsDisplayInMenu = IFNULL(p_IsDisplayInMenu, 0), IsDeleted = IFNULL(p_IsDeleted, 0), IconImageName = p_IconImageName,
+    IsOpenInNewWindow = IFNULL(p_IsOpenInNewWindow, 0), IsDisplayAEKNavigation = IFNULL(p_IsDisplayAEKNavigation, 0),
+    IsDisplayOnSitemap = IFNULL(p_IsDisplayOnSitemap, 0)
+  WHERE PageID = p_PageID;
+  SET p_PageIDReturn = p_PageID;
+END //
+
+-- Saves the page's texts in a language (adds them the first time, whatever p_IsAddNew says).
+CREATE PROCEDURE AddUpdateStaticPageML(IN p_PageID INT, IN p_LanguageID INT, IN p_Name VARCHAR(255),
+  IN p_Headline VARCHAR(255), IN p_LinkName VARCHAR(255), IN p_LinkURL VARCHAR(500), IN p_Description LONGTEXT,
+  IN p_SEOTitle VARCHAR(255), IN p_SEOMetaKeyWords VARCHAR(2000), IN p_SEOMetaDescription VARCHAR(4000),
+  IN p_IsAddNew TINYINT(1))
+BEGIN
+  INSERT INTO StaticPageML (PageID, LanguageID, Name, HeadLine, LinkName, LinkURL, PageDescription, SEOTitle,
+    SEOMetaKeyWords, SEOMetaDescription)
+  VALUES (p_PageID, p_LanguageID, p_Name, p_Headline, p_LinkName, p_LinkURL, p_Description, p_SEOTitle,
+    p_SEOMetaKeyWords, p_SEOMetaDescription)
+  ON DUPLICATE KEY UPDATE Name = p_Name, HeadLine = p_Headline, LinkName = p_LinkName, LinkURL = p_LinkURL,
+    PageDescription = p_Description, SEOTitle = p_SEOTitle, SEOMetaKeyWords = p_SEOMetaKeyWords,
+    SEOMetaDescription = p_SEOMetaDescription;
+END //
+
+-- The admin list (every page not deleted) or, with p_IsDisplayOnSitemap, the enabled pages for the sitemap.
+CREATE PROCEDURE GetStaticPageListML(IN p_LanguageID INT, IN p_IsDisplayOnSitemap TINYINT(1))
+BEGIN
+  SELECT * FROM StaticPageView
+  WHERE LanguageID = p_LanguageID AND IsDeleted = 0
+    AND (IFNULL(p_IsDisplayOnSitemap, 0) = 0 OR (IsDisplayOnSitemap = 1 AND IsEnable = 1))
+  ORDER BY SortOrder, PageID;
+END //
+
+CREATE PROCEDURE GetStaticPageDetailsML(IN p_PageID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM StaticPageView WHERE PageID = p_PageID AND LanguageID = p_LanguageID AND IsDeleted = 0;
+END //
+
+-- The website's page of that name: enabled and not deleted.
+CREATE PROCEDURE GetStaticPageDetailsByName(IN p_Name VARCHAR(255), IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM StaticPageView
+  WHERE Name = p_Name AND LanguageID = p_LanguageID AND IsEnable = 1 AND IsDeleted = 0
+  ORDER BY PageID LIMIT 1;
+END //
+
+-- Another page (not p_PageID) that has the name in that language; no row when the name is free.
+CREATE PROCEDURE GetDuplicateStaticPageDetails(IN p_PageID INT, IN p_LanguageID INT, IN p_Name VARCHAR(255))
+BEGIN
+  SELECT * FROM StaticPageView
+  WHERE Name = p_Name AND LanguageID = p_LanguageID AND IsDeleted = 0 AND PageID <> IFNULL(p_PageID, 0);
+END //
+
+-- Enabled pages listed in the Services destination menu (3).
+CREATE PROCEDURE GetServicesStaticPagesList(IN p_LanguageID INT)
+BEGIN
+  SELECT v.* FROM StaticPageView v
+  JOIN StaticPageDestinationMenu d ON d.PageID = v.PageID AND d.DestinationMenuID = 3
+  WHERE v.LanguageID = p_LanguageID AND v.IsEnable = 1 AND v.IsDeleted = 0
+  ORDER BY v.SortOrder, v.PageID;
+END //
+
+CREATE PROCEDURE DeleteStaticPage(IN p_PageID INT)
+BEGIN
+  UPDATE StaticPage SET IsDeleted = 1 WHERE PageID = p_PageID;
+END //
+
+CREATE PROCEDURE GetDestinationMenuList()
+BEGIN
+  SELECT DestinationMenuID, Name FROM DestinationMenu ORDER BY DestinationMenuID;
+END //
+
+CREATE PROCEDURE GetStaticPageToDestinationMenuList(IN p_PageID INT)
+BEGIN
+  SELECT d.DestinationMenuID, d.Name
+  FROM StaticPageDestinationMenu pd JOIN DestinationMenu d ON d.DestinationMenuID = pd.DestinationMenuID
+  WHERE pd.PageID = p_PageID ORDER BY d.DestinationMenuID;
+END //
+
+CREATE PROCEDURE DeleteStaticPageToDestinationMenu(IN p_PageID INT)
+BEGIN
+  DELETE FROM StaticPageDestinationMenu WHERE PageID = p_PageID;
+END //
+
+CREATE PROCEDURE AddStaticPageToDestinationMenu(IN p_PageID INT, IN p_DestinationMenuID INT)
+BEGIN
+  INSERT IGNORE INTO StaticPageDestinationMenu (PageID, DestinationMenuID) VALUES (p_PageID, p_DestinationMenuID);
+END //
+
+-- Active categories with their names in the default language (1).
+CREATE PROCEDURE GetActiveCategoryList()
+BEGIN
+  SELECT c.CategoryID, ml.Name, c.SortOrder
+  FROM Category c JOIN CategoryML ml ON ml.CategoryID = c.CategoryID AND ml.LanguageID = 1
+  WHERE c.IsActive = 1
+  ORDER BY c.SortOrder, ml.Name;
+END //
+
+CREATE PROCEDURE GetStaticPageToCategoryList(IN p_PageID INT)
+BEGIN
+  SELECT c.CategoryID, ml.Name, c.SortOrder
+  FROM StaticPageCategory pc JOIN Category c ON c.CategoryID = pc.CategoryID
+  LEFT JOIN CategoryML ml ON ml.CategoryID = c.CategoryID AND ml.LanguageID = 1
+  WHERE pc.PageID = p_PageID
+  ORDER BY c.SortOrder, ml.Name;
+END //
+
+CREATE PROCEDURE DeleteStaticPageToCategory(IN p_PageID INT)
+BEGIN
+  DELETE FROM StaticPageCategory WHERE PageID = p_PageID;
+END //
+
+CREATE PROCEDURE AddStaticPageToCategory(IN p_PageID INT, IN p_CategoryID INT)
+BEGIN
+  INSERT IGNORE INTO StaticPageCategory (PageID, CategoryID) VALUES (p_PageID, p_CategoryID);
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Static page banners (one row per banner and language)
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE StaticPageBanner (
+  BannerID INT AUTO_INCREMENT PRIMARY KEY,
+  StaticPageID INT NOT NULL,
+  LanguageID INT NOT NULL,
+  Image VARCHAR(255) NULL,
+  Headline VARCHAR(255) NULL,
+  SubHeadline VARCHAR(500) NULL,
+  URL VARCHAR(500) NULL,
+  BannerAltText VARCHAR(255) NULL,
+  Button1Text VARCHAR(500) NULL,
+  Button1URL VARCHAR(500) NULL,
+  Button2Text VARCHAR(500) NULL,
+  Button2URL VARCHAR(500) NULL,
+  Button1OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  Button2OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  SortOrder INT NOT NULL DEFAULT 0,
+  OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  KEY (StaticPageID)
+);
+
+DELIMITER //
+
+-- Adds a banner (p_BannerID 0) or updates one; p_BannerID comes back as the banner's ID, p_ErrorNo 0.
+CREATE PROCEDURE InsertUpdate_StaticPageBanner(INOUT p_BannerID INT, IN p_StaticPageID INT, IN p_LanguageID INT,
+  IN p_Image VARCHAR(255), IN p_Headline VARCHAR(255), IN p_SubHeadline VARCHAR(500), IN p_URL VARCHAR(500),
+  IN p_BannerAltText VARCHAR(255), IN p_Button1Text VARCHAR(500), IN p_Button1URL VARCHAR(500),
+  IN p_Button2Text VARCHAR(500), IN p_Button2URL VARCHAR(500), IN p_Button1OpenInNewWindow TINYINT(1),
+  IN p_Button2OpenInNewWindow TINYINT(1), IN p_SortOrder INT, IN p_OpenInNewWindow TINYINT(1), OUT p_ErrorNo INT)
+BEGIN
+  SET p_ErrorNo = 0;
+  IF IFNULL(p_BannerID, 0) = 0 THEN
+    INSERT INTO StaticPageBanner (StaticPageID, LanguageID) VALUES (p_StaticPageID, p_LanguageID);
+    SET p_BannerID = LAST_INSERT_ID();
+  END IF;
+  UPDATE StaticPageBanner SET StaticPageID = p_StaticPageID, LanguageID = p_LanguageID, Image = p_Image,
+    Headline = p_Headline, SubHeadline = p_SubHeadline, URL = p_URL, BannerAltText = p_BannerAltText,
+    Button1Text = p_Button1Text, Button1URL = p_Button1URL, Button2Text = p_Button2Text, Button2URL = p_Button2URL,
+    Button1OpenInNewWindow = IFNULL(p_Button1OpenInNewWindow, 0), Button2OpenInNewWindow = IFNULL(p_Button2OpenInNewWindow, 0),
+    SortOrder = IFNULL(p_SortOrder, 0), OpenInNewWindow = IFNULL(p_OpenInNewWindow, 0)
+  WHERE BannerID = p_BannerID;
+END //
+
+-- The banner p_BannerID, or with p_BannerID 0 the banners of page p_StaticPageID, in the language.
+CREATE PROCEDURE GetStaticPageBanners(IN p_StaticPageID INT, IN p_BannerID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT BannerID, StaticPageID, Image, Headline, SubHeadline, URL, BannerAltText, Button1Text, Button1URL, Button2Text,
+    Button2URL, Button1OpenInNewWindow, Button2OpenInNewWindow, SortOrder, OpenInNewWindow
+  FROM StaticPageBanner
+  WHERE LanguageID = p_LanguageID
+    AND (BannerID = p_BannerID OR (IFNULL(p_BannerID, 0) = 0 AND StaticPageID = p_StaticPageID))
+  ORDER BY SortOrder, BannerID;
+END //
+
+CREATE PROCEDURE DeleteStaticPageBanners(IN p_BannerID INT)
+BEGIN
+  DELETE FROM StaticPageBanner WHERE BannerID = p_BannerID;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Static page sections. A section has a kind (StaticPageSectionType) and a place on its page;
+-- StaticPageSectionML holds its name and content in one language, in the columns its kind uses
+-- (its ID is the ID of the kind's record, e.g. FullWidthTextSectionID, GallerySectionID).
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE StaticPageSectionType (
+  SectionTypeID INT NOT NULL,
+  LanguageID INT NOT NULL,
+  SectionTypeName VARCHAR(100) NOT NULL,
+  PRIMARY KEY (SectionTypeID, LanguageID)
+);
+
+CREATE TABLE StaticPageSection (
+  StaticPageSectionID INT AUTO_INCREMENT PRIMARY KEY,
+  StaticPageID INT NOT NULL,
+  SectionTypeID INT NOT NULL,
+  SortOrder INT NOT NULL DEFAULT 0,
+  KEY (StaticPageID)
+);
+
+CREATE TABLE StaticPageSectionML (
+  ID INT AUTO_INCREMENT UNIQUE KEY,
+  StaticPageSectionID INT NOT NULL,
+  LanguageID INT NOT NULL,
+  StaticPageSectionName VARCHAR(256) NOT NULL,
+  PageSectionURL VARCHAR(256) NULL,
+  HeadLine VARCHAR(256) NULL,
+  SubHeadLine VARCHAR(256) NULL,
+  Description LONGTEXT NULL,
+  Image VARCHAR(256) NULL,
+  ImageAltText VARCHAR(256) NULL,
+  VideoURL VARCHAR(1000) NULL,
+  Button1Text VARCHAR(500) NULL,
+  Button2Text VARCHAR(500) NULL,
+  Button1URL VARCHAR(500) NULL,
+  Button2URL VARCHAR(500) NULL,
+  Button1OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  Button2OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  DisplayButtonsUnder INT NOT NULL DEFAULT 0,
+  BannerHeadLine VARCHAR(256) NULL,
+  BannerSubHeadLine VARCHAR(256) NULL,
+  BannerImageName VARCHAR(256) NULL,
+  BannerAltText VARCHAR(256) NULL,
+  BannerURL VARCHAR(500) NULL,
+  ButtonText VARCHAR(500) NULL,
+  PRIMARY KEY (StaticPageSectionID, LanguageID)
+);
+
+-- Images of a gallery section (GallerySectionID is the gallery's StaticPageSectionML.ID)
+CREATE TABLE SectionGalleryImage (
+  ID INT AUTO_INCREMENT PRIMARY KEY,
+  GallerySectionID INT NOT NULL,
+  Image VARCHAR(256) NULL,
+  ImageName VARCHAR(256) NULL,
+  ImageAltText VARCHAR(256) NULL,
+  SortOrder INT NOT NULL DEFAULT 0,
+  KEY (GallerySectionID)
+);
+
+INSERT INTO StaticPageSectionType (SectionTypeID, LanguageID, SectionTypeName) VALUES
+  (1, 1, 'Full Width Text'), (2, 1, 'Full Width Image'), (3, 1, 'Full Width Video'), (4, 1, 'Text With Image Left'),
+  (5, 1, 'Text With Image Right'), (6, 1, 'Text With Video Left'), (7, 1, 'Text With Video Right'), (8, 1, 'Gallery'),
+  (9, 1, 'Meet Our Team');
+
+DELIMITER //
+
+-- Saves what every kind of section has: adds the section (p_StaticPageSectionID 0) at the end of its page,
+-- saves its name, URL and headlines in the language and sets p_ID to that record's ID. Nothing is saved and
+-- p_IsSectionExist is 1 when another section of the page has the name in that language.
+CREATE PROCEDURE SaveStaticPageSection(INOUT p_StaticPageSectionID INT, IN p_PageSectionTypeID INT,
+  IN p_StaticPageID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256), IN p_PageSectionURL VARCHAR(256),
+  IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256), OUT p_ID INT, OUT p_IsSectionExist INT)
+BEGIN
+  SET p_IsSectionExist = 0;
+  IF EXISTS (SELECT 1 FROM StaticPageSection s
+             JOIN StaticPageSectionML ml ON ml.StaticPageSectionID = s.StaticPageSectionID AND ml.LanguageID = p_LanguageID
+             WHERE s.StaticPageID = p_StaticPageID AND ml.StaticPageSectionName = p_StaticPageSectionName
+               AND s.StaticPageSectionID <> IFNULL(p_StaticPageSectionID, 0)) THEN
+    SET p_IsSectionExist = 1;
+  ELSE
+    IF IFNULL(p_StaticPageSectionID, 0) = 0 THEN
+      INSERT INTO StaticPageSection (StaticPageID, SectionTypeID, SortOrder)
+      SELECT p_StaticPageID, p_PageSectionTypeID, IFNULL(MAX(SortOrder), 0) + 1 FROM StaticPageSection
+      WHERE StaticPageID = p_StaticPageID;
+      SET p_StaticPageSectionID = LAST_INSERT_ID();
+    END IF;
+    INSERT INTO StaticPageSectionML (StaticPageSectionID, LanguageID, StaticPageSectionName, PageSectionURL, HeadLine, SubHeadLine)
+    VALUES (p_StaticPageSectionID, p_LanguageID, p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine)
+    ON DUPLICATE KEY UPDATE StaticPageSectionName = p_StaticPageSectionName, PageSectionURL = p_PageSectionURL,
+      HeadLine = p_HeadLine, SubHeadLine = p_SubHeadLine;
+    SELECT ID INTO p_ID FROM StaticPageSectionML
+    WHERE StaticPageSectionID = p_StaticPageSectionID AND LanguageID = p_LanguageID;
+  END IF;
+END //
+
+CREATE PROCEDURE InsertUpdateFullWidthTextSection(INOUT p_FullWidthTextSectionID INT, IN p_PageSectionTypeID INT,
+  IN p_StaticPageID INT, INOUT p_StaticPageSectionID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256),
+  IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256), IN p_Description LONGTEXT,
+  IN p_Button1Text VARCHAR(500), IN p_Button2Text VARCHAR(500), IN p_Button1URL VARCHAR(500), IN p_Button2URL VARCHAR(500),
+  IN p_Button1OpenInNewWindow TINYINT(1), IN p_Button2OpenInNewWindow TINYINT(1), OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveStaticPageSection(p_StaticPageSectionID, p_PageSectionTypeID, p_StaticPageID, p_LanguageID,
+    p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_FullWidthTextSectionID, p_IsSectionExist);
+  IF p_IsSectionExist = 0 THEN
+    UPDATE StaticPageSectionML SET Description = p_Description, Button1Text = p_Button1Text, Button2Text = p_Button2Text,
+      Button1URL = p_Button1URL, Button2URL = p_Button2URL, Button1OpenInNewWindow = IFNULL(p_Button1OpenInNewWindow, 0),
+      Button2OpenInNewWindow = IFNULL(p_Button2OpenInNewWindow, 0)
+    WHERE ID = p_FullWidthTextSectionID;
+  END IF;
+END //
+
+CREATE PROCEDURE InsertUpdateFullWidthimgection(INOUT p_FullWidthimgectionID INT, IN p_PageSectionTypeID INT,
+  IN p_StaticPageID INT, INOUT p_StaticPageSectionID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256),
+  IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256),
+  IN p_BannerHeadLine VARCHAR(256), IN p_BannerSubHeadLine VARCHAR(256), IN p_BannerImageName VARCHAR(256),
+  IN p_BannerAltText VARCHAR(256), IN p_BannerURL VARCHAR(500), IN p_ButtonText VARCHAR(500), OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveStaticPageSection(p_StaticPageSectionID, p_PageSectionTypeID, p_StaticPageID, p_LanguageID,
+    p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_FullWidthimgectionID, p_IsSectionExist);
+  IF p_IsSectionExist = 0 THEN
+    UPDATE StaticPageSectionML SET BannerHeadLine = p_BannerHeadLine, BannerSubHeadLine = p_BannerSubHeadLine,
+      BannerImageName = p_BannerImageName, BannerAltText = p_BannerAltText, BannerURL = p_BannerURL, ButtonText = p_ButtonText
+    WHERE ID = p_FullWidthimgectionID;
+  END IF;
+END //
+
+CREATE PROCEDURE InsertUpdateFullWidthVideoSection(INOUT p_FullWidthVideoSectionID INT, IN p_PageSectionTypeID INT,
+  IN p_StaticPageID INT, INOUT p_StaticPageSectionID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256),
+  IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256), IN p_VideoURL VARCHAR(1000),
+  OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveStaticPageSection(p_StaticPageSectionID, p_PageSectionTypeID, p_StaticPageID, p_LanguageID,
+    p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_FullWidthVideoSectionID, p_IsSectionExist);
+  IF p_IsSectionExist = 0 THEN
+    UPDATE StaticPageSectionML SET VideoURL = p_VideoURL WHERE ID = p_FullWidthVideoSectionID;
+  END IF;
+END //
+
+-- Text with an image (p_Image set) or a video (p_VideoURL set) on one side: what the four kinds save.
+CREATE PROCEDURE SaveTextMediaSection(INOUT p_ID INT, IN p_PageSectionTypeID INT, IN p_StaticPageID INT,
+  INOUT p_StaticPageSectionID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256),
+  IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256), IN p_Description LONGTEXT,
+  IN p_Image VARCHAR(256), IN p_ImageAltText VARCHAR(256), IN p_VideoURL VARCHAR(1000), IN p_Button1Text VARCHAR(500),
+  IN p_Button2Text VARCHAR(500), IN p_Button1URL VARCHAR(500), IN p_Button2URL VARCHAR(500),
+  IN p_Button1OpenInNewWindow TINYINT(1), IN p_Button2OpenInNewWindow TINYINT(1), IN p_DisplayButtonsUnder INT,
+  OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveStaticPageSection(p_StaticPageSectionID, p_PageSectionTypeID, p_StaticPageID, p_LanguageID,
+    p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_ID, p_IsSectionExist);
+  IF p_IsSectionExist = 0 THEN
+    UPDATE StaticPageSectionML SET Description = p_Description, Image = p_Image, ImageAltText = p_ImageAltText,
+      VideoURL = p_VideoURL, Button1Text = p_Button1Text, Button2Text = p_Button2Text, Button1URL = p_Button1URL,
+      Button2URL = p_Button2URL, Button1OpenInNewWindow = IFNULL(p_Button1OpenInNewWindow, 0),
+      Button2OpenInNewWindow = IFNULL(p_Button2OpenInNewWindow, 0), DisplayButtonsUnder = IFNULL(p_DisplayButtonsUnder, 0)
+    WHERE ID = p_ID;
+  END IF;
+END //
+
+CREATE PROCEDURE InsertUpdateTextImageLeftSection(INOUT p_TextImageLeftSectionID INT, IN p_PageSectionTypeID INT,
+  IN p_StaticPageID INT, INOUT p_StaticPageSectionID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256),
+  IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256), IN p_Description LONGTEXT,
+  IN p_Image VARCHAR(256), IN p_ImageAltText VARCHAR(256), IN p_Button1Text VARCHAR(500), IN p_Button2Text VARCHAR(500),
+  IN p_Button1URL VARCHAR(500), IN p_Button2URL VARCHAR(500), IN p_Button1OpenInNewWindow TINYINT(1),
+  IN p_Button2OpenInNewWindow TINYINT(1), IN p_DisplayButtonsUnder INT, OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveTextMediaSection(p_TextImageLeftSectionID, p_PageSectionTypeID, p_StaticPageID, p_StaticPageSectionID,
+    p_LanguageID, p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_Description, p_Image,
+    p_ImageAltText, NULL, p_Button1Text, p_Button2Text, p_Button1URL, p_Button2URL, p_Button1OpenInNewWindow,
+    p_Button2OpenInNewWindow, p_DisplayButtonsUnder, p_IsSectionExist);
+END //
+
+CREATE PROCEDURE InsertUpdateTextImageRightSection(INOUT p_TextImageRightSectionID INT, IN p_PageSectionTypeID INT,
+  IN p_StaticPageID INT, INOUT p_StaticPageSectionID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256),
+  IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256), IN p_Description LONGTEXT,
+  IN p_Image VARCHAR(256), IN p_ImageAltText VARCHAR(256), IN p_Button1Text VARCHAR(500), IN p_Button2Text VARCHAR(500),
+  IN p_Button1URL VARCHAR(500), IN p_Button2URL VARCHAR(500), IN p_Button1OpenInNewWindow TINYINT(1),
+  IN p_Button2OpenInNewWindow TINYINT(1), IN p_DisplayButtonsUnder INT, OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveTextMediaSection(p_TextImageRightSectionID, p_PageSectionTypeID, p_StaticPageID, p_StaticPageSectionID,
+    p_LanguageID, p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_Description, p_Image,
+    p_ImageAltText, NULL, p_Button1Text, p_Button2Text, p_Button1URL, p_Button2URL, p_Button1OpenInNewWindow,
+    p_Button2OpenInNewWindow, p_DisplayButtonsUnder, p_IsSectionExist);
+END //
+
+CREATE PROCEDURE InsertUpdateTextVideoLeftSection(INOUT p_TextVideoLeftSectionID INT, IN p_PageSectionTypeID INT,
+  IN p_StaticPageID INT, INOUT p_StaticPageSectionID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256),
+  IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256), IN p_Description LONGTEXT,
+  IN p_VideoURL VARCHAR(1000), IN p_Button1Text VARCHAR(500), IN p_Button2Text VARCHAR(500), IN p_Button1URL VARCHAR(500),
+  IN p_Button2URL VARCHAR(500), IN p_Button1OpenInNewWindow TINYINT(1), IN p_Button2OpenInNewWindow TINYINT(1),
+  IN p_DisplayButtonsUnder INT, OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveTextMediaSection(p_TextVideoLeftSectionID, p_PageSectionTypeID, p_StaticPageID, p_StaticPageSectionID,
+    p_LanguageID, p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_Description, NULL, NULL,
+    p_VideoURL, p_Button1Text, p_Button2Text, p_Button1URL, p_Button2URL, p_Button1OpenInNewWindow,
+    p_Button2OpenInNewWindow, p_DisplayButtonsUnder, p_IsSectionExist);
+END //
+
+CREATE PROCEDURE InsertUpdateTextVideoRightSection(INOUT p_TextVideoRightSectionID INT, IN p_PageSectionTypeID INT,
+  IN p_StaticPageID INT, INOUT p_StaticPageSectionID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256),
+  IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256), IN p_Description LONGTEXT,
+  IN p_VideoURL VARCHAR(1000), IN p_Button1Text VARCHAR(500), IN p_Button2Text VARCHAR(500), IN p_Button1URL VARCHAR(500),
+  IN p_Button2URL VARCHAR(500), IN p_Button1OpenInNewWindow TINYINT(1), IN p_Button2OpenInNewWindow TINYINT(1),
+  IN p_DisplayButtonsUnder INT, OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveTextMediaSection(p_TextVideoRightSectionID, p_PageSectionTypeID, p_StaticPageID, p_StaticPageSectionID,
+    p_LanguageID, p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_Description, NULL, NULL,
+    p_VideoURL, p_Button1Text, p_Button2Text, p_Button1URL, p_Button2URL, p_Button1OpenInNewWindow,
+    p_Button2OpenInNewWindow, p_DisplayButtonsUnder, p_IsSectionExist);
+END //
+
+-- A gallery (or any section with only a name, URL and headlines); p_GallerySectionID is its ID.
+CREATE PROCEDURE InsertUpdateGallerySectionDetails(INOUT p_GallerySectionID INT, IN p_PageSectionTypeID INT,
+  IN p_StaticPageID INT, INOUT p_StaticPageSectionID INT, IN p_LanguageID INT, IN p_StaticPageSectionName VARCHAR(256),
+  IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256), IN p_SubHeadLine VARCHAR(256), OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveStaticPageSection(p_StaticPageSectionID, p_PageSectionTypeID, p_StaticPageID, p_LanguageID,
+    p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_GallerySectionID, p_IsSectionExist);
+END //
+
+-- Saves the gallery section (adding it when new) and adds (p_GalleryImageID 0) or updates one of its images.
+CREATE PROCEDURE InsertUpdateGallerySection(INOUT p_GalleryImageID INT, INOUT p_GallerySectionID INT,
+  IN p_PageSectionTypeID INT, IN p_StaticPageID INT, INOUT p_StaticPageSectionID INT, IN p_LanguageID INT,
+  IN p_StaticPageSectionName VARCHAR(256), IN p_PageSectionURL VARCHAR(256), IN p_HeadLine VARCHAR(256),
+  IN p_SubHeadLine VARCHAR(256), IN p_Image VARCHAR(256), IN p_ImageName VARCHAR(256), IN p_ImageAltText VARCHAR(256),
+  IN p_SortOrder INT, OUT p_IsSectionExist INT)
+BEGIN
+  CALL SaveStaticPageSection(p_StaticPageSectionID, p_PageSectionTypeID, p_StaticPageID, p_LanguageID,
+    p_StaticPageSectionName, p_PageSectionURL, p_HeadLine, p_SubHeadLine, p_GallerySectionID, p_IsSectionExist);
+  IF p_IsSectionExist = 0 THEN
+    IF IFNULL(p_GalleryImageID, 0) = 0 THEN
+      INSERT INTO SectionGalleryImage (GallerySectionID) VALUES (p_GallerySectionID);
+      SET p_GalleryImageID = LAST_INSERT_ID();
+    END IF;
+    UPDATE SectionGalleryImage SET GallerySectionID = p_GallerySectionID, Image = p_Image, ImageName = p_ImageName,
+      ImageAltText = p_ImageAltText, SortOrder = IFNULL(p_SortOrder, 0)
+    WHERE ID = p_GalleryImageID;
+  END IF;
+END //
+
+CREATE PROCEDURE DeleteImageFromGallerySection(IN p_imageID INT)
+BEGIN
+  DELETE FROM SectionGalleryImage WHERE ID = p_imageID;
+END //
+
+CREATE PROCEDURE GetImageDetailsGallerySection(IN p_ImageID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT g.ID, g.Image, g.ImageName, g.ImageAltText
+  FROM SectionGalleryImage g JOIN StaticPageSectionML ml ON ml.ID = g.GallerySectionID AND ml.LanguageID = p_LanguageID
+  WHERE g.ID = p_ImageID;
+END //
+
+CREATE PROCEDURE GetGalleryImages(IN p_StaticPageSectionID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT g.ID, g.Image, g.ImageName, g.ImageAltText
+  FROM SectionGalleryImage g JOIN StaticPageSectionML ml ON ml.ID = g.GallerySectionID AND ml.LanguageID = p_LanguageID
+  WHERE ml.StaticPageSectionID = p_StaticPageSectionID
+  ORDER BY g.SortOrder, g.ID;
+END //
+
+CREATE PROCEDURE GetGalleryImagesByPageSectionId(IN p_pageSectionID INT, IN p_LanguageID INT)
+BEGIN
+  CALL GetGalleryImages(p_pageSectionID, p_LanguageID);
+END //
+
+CREATE PROCEDURE GetGalleryImagesByGalleryID(IN p_SectionGalleryID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT g.ID, g.Image, g.ImageName, g.ImageAltText
+  FROM SectionGalleryImage g JOIN StaticPageSectionML ml ON ml.ID = g.GallerySectionID AND ml.LanguageID = p_LanguageID
+  WHERE g.GallerySectionID = p_SectionGalleryID
+  ORDER BY g.SortOrder, g.ID;
+END //
+
+CREATE PROCEDURE GetStaticPageSectionTypes(IN p_LanguageID INT)
+BEGIN
+  SELECT SectionTypeID, SectionTypeName FROM StaticPageSectionType WHERE LanguageID = p_LanguageID ORDER BY SectionTypeID;
+END //
+
+-- The sections of a page in their order, named in the language.
+CREATE PROCEDURE GetStaticPageSection(IN p_StaticPageID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT s.StaticPageSectionID, s.StaticPageID, s.SectionTypeID, ml.StaticPageSectionName, s.SortOrder
+  FROM StaticPageSection s
+  LEFT JOIN StaticPageSectionML ml ON ml.StaticPageSectionID = s.StaticPageSectionID AND ml.LanguageID = p_LanguageID
+  WHERE s.StaticPageID = p_StaticPageID
+  ORDER BY s.SortOrder, s.StaticPageSectionID;
+END //
+
+-- A section of any kind with everything it has in the language (ID 0 when it has nothing in that language yet).
+CREATE PROCEDURE GetStaticPageSectionDetails(IN p_StaticPageSectionID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT IFNULL(ml.ID, 0) AS ID, s.StaticPageSectionID, s.StaticPageID, s.SectionTypeID, s.SortOrder,
+    ml.StaticPageSectionName, ml.PageSectionURL, ml.HeadLine, ml.SubHeadLine, ml.Description, ml.Image, ml.ImageAltText,
+    ml.VideoURL, ml.Button1Text, ml.Button2Text, ml.Button1URL, ml.Button2URL,
+    AsBit(ml.Button1OpenInNewWindow) AS Button1OpenInNewWindow, AsBit(ml.Button2OpenInNewWindow) AS Button2OpenInNewWindow,
+    IFNULL(ml.DisplayButtonsUnder, 0) AS DisplayButtonsUnder, ml.BannerHeadLine, ml.BannerSubHeadLine, ml.BannerImageName,
+    ml.BannerAltText, ml.BannerURL, ml.ButtonText
+  FROM StaticPageSection s
+  LEFT JOIN StaticPageSectionML ml ON ml.StaticPageSectionID = s.StaticPageSectionID AND ml.LanguageID = p_LanguageID
+  WHERE s.StaticPageSectionID = p_StaticPageSectionID;
+END //
+
+CREATE PROCEDURE UpdateStaticPageSectionOrder(IN p_StaticPageSectionID INT, IN p_SotrOrder INT)
+BEGIN
+  UPDATE StaticPageSection SET SortOrder = p_SotrOrder WHERE StaticPageSectionID = p_StaticPageSectionID;
+END //
+
+-- Deletes the section with its texts and gallery images.
+CREATE PROCEDURE DeleteStaticPageSection(IN p_StaticPageSectionID INT)
+BEGIN
+  DELETE g FROM SectionGalleryImage g JOIN StaticPageSectionML ml ON ml.ID = g.GallerySectionID
+  WHERE ml.StaticPageSectionID = p_StaticPageSectionID;
+  DELETE FROM StaticPageSectionML WHERE StaticPageSectionID = p_StaticPageSectionID;
+  DELETE FROM StaticPageSection WHERE StaticPageSectionID = p_StaticPageSectionID;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Home page slides and bottom banners (texts per language)
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE HomePageImage (
+  ImageID INT AUTO_INCREMENT PRIMARY KEY,
+  ImageName VARCHAR(250) NULL,
+  SortOrder INT NOT NULL DEFAULT 0,
+  IsEnable INT NOT NULL DEFAULT 0,
+  Button1OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  Button2OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  Button3OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  Button1NavigateUrl VARCHAR(200) NULL,
+  Button2NavigateUrl VARCHAR(200) NULL,
+  Button3NavigateUrl VARCHAR(200) NULL
+);
+
+CREATE TABLE HomePageImageML (
+  ImageID INT NOT NULL,
+  LanguageID INT NOT NULL,
+  ImageHeading VARCHAR(200) NULL,
+  ImageSubHeading VARCHAR(200) NULL,
+  Button1Text VARCHAR(200) NULL,
+  Button2Text VARCHAR(200) NULL,
+  Button3Text VARCHAR(200) NULL,
+  ImageAlt VARCHAR(200) NULL,
+  Description VARCHAR(500) NULL,
+  PRIMARY KEY (ImageID, LanguageID)
+);
+
+CREATE TABLE HomeBottomBanner (
+  ImageID INT AUTO_INCREMENT PRIMARY KEY,
+  BackGroundImageName VARCHAR(250) NULL,
+  ImageName VARCHAR(250) NULL,
+  SortOrder INT NOT NULL DEFAULT 0,
+  IsEnable INT NOT NULL DEFAULT 0,
+  Button1OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  Button2OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  Button3OpenInNewWindow TINYINT(1) NOT NULL DEFAULT 0,
+  Button1NavigateUrl VARCHAR(200) NULL,
+  Button2NavigateUrl VARCHAR(200) NULL,
+  Button3NavigateUrl VARCHAR(200) NULL
+);
+
+CREATE TABLE HomeBottomBannerML (
+  ImageID INT NOT NULL,
+  LanguageID INT NOT NULL,
+  ImageHeading VARCHAR(200) NULL,
+  ImageSubHeading VARCHAR(200) NULL,
+  Button1Text VARCHAR(200) NULL,
+  Button2Text VARCHAR(200) NULL,
+  Button3Text VARCHAR(200) NULL,
+  ImageAlt VARCHAR(200) NULL,
+  SubHeadLine VARCHAR(500) NULL,
+  PRIMARY KEY (ImageID, LanguageID)
+);
+
+CREATE VIEW HomePageImageView AS
+  SELECT i.ImageID, i.ImageID AS HomePageImageID, i.ImageName, i.SortOrder, i.IsEnable, i.Button1OpenInNewWindow,
+    i.Button2OpenInNewWindow, i.Button3OpenInNewWindow, i.Button1NavigateUrl, i.Button2NavigateUrl, i.Button3NavigateUrl,
+    ml.LanguageID, ml.ImageHeading, ml.ImageSubHeading, ml.Button1Text, ml.Button2Text, ml.Button3Text, ml.ImageAlt,
+    ml.Description
+  FROM HomePageImage i JOIN HomePageImageML ml ON ml.ImageID = i.ImageID;
+
+CREATE VIEW HomeBottomBannerView AS
+  SELECT b.ImageID, b.ImageID AS HomeBottomBannerID, b.BackGroundImageName, b.ImageName, b.SortOrder, b.IsEnable,
+    b.Button1OpenInNewWindow, b.Button2OpenInNewWindow, b.Button3OpenInNewWindow, b.Button1NavigateUrl,
+    b.Button2NavigateUrl, b.Button3NavigateUrl, ml.LanguageID, ml.ImageHeading, ml.ImageSubHeading, ml.Button1Text,
+    ml.Button2Text, ml.Button3Text, ml.ImageAlt, ml.SubHeadLine
+  FROM HomeBottomBanner b JOIN HomeBottomBannerML ml ON ml.ImageID = b.ImageID;
+
+DELIMITER //
+
+-- Adds a slide (p_ImageID 0) or updates one; p_NewImageID is the slide's ID.
+CREATE PROCEDURE AddupdateHomePageImage(IN p_ImageID INT, IN p_ImageName VARCHAR(250), IN p_SortOrder INT,
+  IN p_IsEnable INT, IN p_Button1OpenInNewWindow TINYINT(1), IN p_Button2OpenInNewWindow TINYINT(1),
+  IN p_Button3OpenInNewWindow TINYINT(1), IN p_Button1NavigateUrl VARCHAR(200), IN p_Button2NavigateUrl VARCHAR(200),
+  IN p_Button3NavigateUrl VARCHAR(200), OUT p_NewImageID INT)
+BEGIN
+  IF IFNULL(p_ImageID, 0) = 0 THEN
+    INSERT INTO HomePageImage (SortOrder) VALUES (0);
+    SET p_ImageID = LAST_INSERT_ID();
+  END IF;
+  UPDATE HomePageImage SET ImageName = p_ImageName, SortOrder = IFNULL(p_SortOrder, 0), IsEnable = IFNULL(p_IsEnable, 0),
+    Button1OpenInNewWindow = IFNULL(p_Button1OpenInNewWindow, 0), Button2OpenInNewWindow = IFNULL(p_Button2OpenInNewWindow, 0),
+    Button3OpenInNewWindow = IFNULL(p_Button3OpenInNewWindow, 0), Button1NavigateUrl = p_Button1NavigateUrl,
+    Button2NavigateUrl = p_Button2NavigateUrl, Button3NavigateUrl = p_Button3NavigateUrl
+  WHERE ImageID = p_ImageID;
+  SET p_NewImageID = p_ImageID;
+END //
+
+-- Saves the slide's texts in a language (the navigate URLs are the slide's, saved by AddupdateHomePageImage).
+CREATE PROCEDURE AddUpdateHomePageImageML(IN p_ImageID INT, IN p_ImageHeading VARCHAR(200), IN p_ImageSubHeading VARCHAR(200),
+  IN p_Button1Text VARCHAR(200), IN p_Button2Text VARCHAR(200), IN p_Button3Text VARCHAR(200), IN p_LanguageID INT,
+  IN p_ImageAlt VARCHAR(200), IN p_Button1NavigateUrl VARCHAR(200), IN p_Button2NavigateUrl VARCHAR(200),
+  IN p_Button3NavigateUrl VARCHAR(200), IN p_Description VARCHAR(500))
+BEGIN
+  INSERT INTO HomePageImageML (ImageID, LanguageID, ImageHeading, ImageSubHeading, Button1Text, Button2Text, Button3Text,
+    ImageAlt, Description)
+  VALUES (p_ImageID, p_LanguageID, p_ImageHeading, p_ImageSubHeading, p_Button1Text, p_Button2Text, p_Button3Text,
+    p_ImageAlt, p_Description)
+  ON DUPLICATE KEY UPDATE ImageHeading = p_ImageHeading, ImageSubHeading = p_ImageSubHeading, Button1Text = p_Button1Text,
+    Button2Text = p_Button2Text, Button3Text = p_Button3Text, ImageAlt = p_ImageAlt, Description = p_Description;
+END //
+
+-- Enabled slides for the website
+CREATE PROCEDURE GetHomePageManagementList(IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM HomePageImageView WHERE LanguageID = p_LanguageID AND IsEnable = 1 ORDER BY SortOrder, ImageID;
+END //
+
+CREATE PROCEDURE GetHomePageManagementListAdmin(IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM HomePageImageView WHERE LanguageID = p_LanguageID ORDER BY SortOrder, ImageID;
+END //
+
+-- The slide with the texts the admin edits (language 1, which AddupdateHomePageImageInformation saves).
+CREATE PROCEDURE EditHomePageManagementList(IN p_ImageID INT)
+BEGIN
+  SELECT * FROM HomePageImageView WHERE ImageID = p_ImageID AND LanguageID = 1;
+END //
+
+-- Switches the slide between enabled and disabled.
+CREATE PROCEDURE UpdateStatusForHomePageImageManagement(IN p_ImageID INT)
+BEGIN
+  UPDATE HomePageImage SET IsEnable = IF(IsEnable = 1, 0, 1) WHERE ImageID = p_ImageID;
+END //
+
+-- Adds a bottom banner (p_ImageID 0) or updates one; p_NewImageID is the banner's ID.
+CREATE PROCEDURE AddupdateHomeBottomBanner(IN p_ImageID INT, IN p_BackGroundImageName VARCHAR(250),
+  IN p_ImageName VARCHAR(250), IN p_SortOrder INT, IN p_IsEnable INT, IN p_Button1OpenInNewWindow TINYINT(1),
+  IN p_Button2OpenInNewWindow TINYINT(1), IN p_Button3OpenInNewWindow TINYINT(1), IN p_Button1NavigateUrl VARCHAR(200),
+  IN p_Button2NavigateUrl VARCHAR(200), IN p_Button3NavigateUrl VARCHAR(200), OUT p_NewImageID INT)
+BEGIN
+  IF IFNULL(p_ImageID, 0) = 0 THEN
+    INSERT INTO HomeBottomBanner (SortOrder) VALUES (0);
+    SET p_ImageID = LAST_INSERT_ID();
+  END IF;
+  UPDATE HomeBottomBanner SET BackGroundImageName = p_BackGroundImageName, ImageName = p_ImageName,
+    SortOrder = IFNULL(p_SortOrder, 0), IsEnable = IFNULL(p_IsEnable, 0),
+    Button1OpenInNewWindow = IFNULL(p_Button1OpenInNewWindow, 0), Button2OpenInNewWindow = IFNULL(p_Button2OpenInNewWindow, 0),
+    Button3OpenInNewWindow = IFNULL(p_Button3OpenInNewWindow, 0), Button1NavigateUrl = p_Button1NavigateUrl,
+    Button2NavigateUrl = p_Button2NavigateUrl, Button3NavigateUrl = p_Button3NavigateUrl
+  WHERE ImageID = p_ImageID;
+  SET p_NewImageID = p_ImageID;
+END //
+
+-- Saves the banner's texts in a language (the navigate URLs are the banner's, saved by AddupdateHomeBottomBanner).
+CREATE PROCEDURE AddUpdateHomeBottomBannerML(IN p_ImageID INT, IN p_ImageHeading VARCHAR(200),
+  IN p_ImageSubHeading VARCHAR(200), IN p_Button1Text VARCHAR(200), IN p_Button2Text VARCHAR(200),
+  IN p_Button3Text VARCHAR(200), IN p_LanguageID INT, IN p_ImageAlt VARCHAR(200), IN p_Button1NavigateUrl VARCHAR(200),
+  IN p_Button2NavigateUrl VARCHAR(200), IN p_Button3NavigateUrl VARCHAR(200), IN p_SubHeadLine VARCHAR(500))
+BEGIN
+  INSERT INTO HomeBottomBannerML (ImageID, LanguageID, ImageHeading, ImageSubHeading, Button1Text, Button2Text, Button3Text,
+    ImageAlt, SubHeadLine)
+  VALUES (p_ImageID, p_LanguageID, p_ImageHeading, p_ImageSubHeading, p_Button1Text, p_Button2Text, p_Button3Text,
+    p_ImageAlt, p_SubHeadLine)
+  ON DUPLICATE KEY UPDATE ImageHeading = p_ImageHeading, ImageSubHeading = p_ImageSubHeading, Button1Text = p_Button1Text,
+    Button2Text = p_Button2Text, Button3Text = p_Button3Text, ImageAlt = p_ImageAlt, SubHeadLine = p_SubHeadLine;
+END //
+
+-- Enabled bottom banners for the website
+CREATE PROCEDURE GetHomeBottomBanerList(IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM HomeBottomBannerView WHERE LanguageID = p_LanguageID AND IsEnable = 1 ORDER BY SortOrder, ImageID;
+END //
+
+CREATE PROCEDURE GetHomeBottomBanerListAdmin(IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM HomeBottomBannerView WHERE LanguageID = p_LanguageID ORDER BY SortOrder, ImageID;
+END //
+
+-- The banner with the texts the admin edits (language 1, which AddUpdateHomeBottomBannerMLInformation saves).
+CREATE PROCEDURE EditHomeBottomBanerList(IN p_ImageID INT)
+BEGIN
+  SELECT * FROM HomeBottomBannerView WHERE ImageID = p_ImageID AND LanguageID = 1;
+END //
+
+-- Switches the banner between enabled and disabled.
+CREATE PROCEDURE UpdateStatusForHomeBottomBaner(IN p_ImageID INT)
+BEGIN
+  UPDATE HomeBottomBanner SET IsEnable = IF(IsEnable = 1, 0, 1) WHERE ImageID = p_ImageID;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Video library and staff profiles
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE VideoLibrary (
+  VideoLibraryID INT AUTO_INCREMENT PRIMARY KEY,
+  Title VARCHAR(200) NOT NULL,
+  Link VARCHAR(200) NULL,
+  Description LONGTEXT NULL,
+  IsEnable TINYINT(1) NOT NULL DEFAULT 0,
+  IsDeleted TINYINT(1) NOT NULL DEFAULT 0,
+  SortOrder INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE StaffProfile (
+  StaffProfileID INT AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  Designation VARCHAR(200) NULL,
+  Description LONGTEXT NULL,
+  Email VARCHAR(200) NULL,
+  Image VARCHAR(500) NULL,
+  SEOTitle VARCHAR(500) NULL,
+  SEOMetaDescription VARCHAR(500) NULL,
+  SEOMetaKeyWords VARCHAR(500) NULL,
+  IsActive INT NOT NULL DEFAULT 0,
+  SortOrder INT NOT NULL DEFAULT 0
+);
+
+-- The title and text of the staff page (one row)
+CREATE TABLE StaffProfilePage (
+  StaffProfilePageID INT AUTO_INCREMENT PRIMARY KEY,
+  StaffProfilePageTitle VARCHAR(200) NULL,
+  StaffProfilePageDescription LONGTEXT NULL
+);
+
+DELIMITER //
+
+-- Adds a video at the end of the list (p_VideoLibraryID 0) or updates one.
+CREATE PROCEDURE AddUpdateVideoLibrary(IN p_VideoLibraryID INT, IN p_Title VARCHAR(200), IN p_Link VARCHAR(200),
+  IN p_Description LONGTEXT, IN p_IsEnable TINYINT(1), IN p_IsDeleted TINYINT(1))
+BEGIN
+  IF IFNULL(p_VideoLibraryID, 0) = 0 THEN
+    INSERT INTO VideoLibrary (Title, SortOrder) SELECT p_Title, IFNULL(MAX(SortOrder), 0) + 1 FROM VideoLibrary;
+    SET p_VideoLibraryID = LAST_INSERT_ID();
+  END IF;
+  UPDATE VideoLibrary SET Title = p_Title, Link = p_Link, Description = p_Description, IsEnable = IFNULL(p_IsEnable, 0),
+    IsDeleted = IFNULL(p_IsDeleted, 0)
+  WHERE VideoLibraryID = p_VideoLibraryID;
+END //
+
+-- Every video not deleted, in order (admin)
+CREATE PROCEDURE GetVideoLibraryList()
+BEGIN
+  SELECT VideoLibraryID, Title, Link, Description, IsEnable, IsDeleted FROM VideoLibrary
+  WHERE IsDeleted = 0 ORDER BY SortOrder, VideoLibraryID;
+END //
+
+CREATE PROCEDURE GetVideoLibraryListForWebsite()
+BEGIN
+  SELECT VideoLibraryID, Title, Link, Description, IsEnable, IsDeleted FROM VideoLibrary
+  WHERE IsEnable = 1 AND IsDeleted = 0 ORDER BY SortOrder, VideoLibraryID;
+END //
+
+CREATE PROCEDURE EditVideoLibraryDetails(IN p_VideoLibraryID INT)
+BEGIN
+  SELECT VideoLibraryID, Title, Link, Description, IsEnable, IsDeleted FROM VideoLibrary
+  WHERE VideoLibraryID = p_VideoLibraryID;
+END //
+
+-- The website's videos with that title
+CREATE PROCEDURE GetVideoLibraryDetailsByTitle(IN p_Title VARCHAR(200))
+BEGIN
+  SELECT VideoLibraryID, Title, Link, Description, IsEnable, IsDeleted FROM VideoLibrary
+  WHERE Title = p_Title AND IsEnable = 1 AND IsDeleted = 0 ORDER BY SortOrder, VideoLibraryID;
+END //
+
+CREATE PROCEDURE DeleteVideoLibraryDetails(IN p_VideoLibraryID INT)
+BEGIN
+  UPDATE VideoLibrary SET IsDeleted = 1 WHERE VideoLibraryID = p_VideoLibraryID AND IsDeleted = 0;
+END //
+
+CREATE PROCEDURE SortVideoLibraryOrder(IN p_VideoLibraryID INT, IN p_SortOrder INT)
+BEGIN
+  UPDATE VideoLibrary SET SortOrder = p_SortOrder WHERE VideoLibraryID = p_VideoLibraryID;
+END //
+
+-- Adds a staff member at the end of the list (p_StaffProfileID 0) or updates one.
+CREATE PROCEDURE AddUpdateStaffProfile(IN p_StaffProfileID INT, IN p_Name VARCHAR(200), IN p_Designation VARCHAR(200),
+  IN p_Description LONGTEXT, IN p_Email VARCHAR(200), IN p_Image VARCHAR(500), IN p_SEOTitle VARCHAR(500),
+  IN p_SEODescription VARCHAR(500), IN p_SEOMetaKeyword VARCHAR(500), IN p_IsActive INT)
+BEGIN
+  IF IFNULL(p_StaffProfileID, 0) = 0 THEN
+    INSERT INTO StaffProfile (Name, SortOrder) SELECT p_Name, IFNULL(MAX(SortOrder), 0) + 1 FROM StaffProfile;
+    SET p_StaffProfileID = LAST_INSERT_ID();
+  END IF;
+  UPDATE StaffProfile SET Name = p_Name, Designation = p_Designation, Description = p_Description, Email = p_Email,
+    Image = p_Image, SEOTitle = p_SEOTitle, SEOMetaDescription = p_SEODescription, SEOMetaKeyWords = p_SEOMetaKeyword,
+    IsActive = IFNULL(p_IsActive, 0)
+  WHERE StaffProfileID = p_StaffProfileID;
+END //
+
+-- Every staff member in order (admin)
+CREATE PROCEDURE GetStaffProfileList()
+BEGIN
+  SELECT StaffProfileID, Name, Designation, Description, Email, Image, SEOTitle, SEOMetaDescription, SEOMetaKeyWords, IsActive
+  FROM StaffProfile ORDER BY SortOrder, StaffProfileID;
+END //
+
+CREATE PROCEDURE GetStaffProfileListForWebSite()
+BEGIN
+  SELECT StaffProfileID, Name, Designation, Description, Email, Image, SEOTitle, SEOMetaDescription, SEOMetaKeyWords, IsActive
+  FROM StaffProfile WHERE IsActive = 1 ORDER BY SortOrder, StaffProfileID;
+END //
+
+CREATE PROCEDURE EditStaffProfileDetails(IN p_StaffProfileID INT)
+BEGIN
+  SELECT StaffProfileID, Name, Designation, Description, Email, Image, SEOTitle, SEOMetaDescription, SEOMetaKeyWords, IsActive
+  FROM StaffProfile WHERE StaffProfileID = p_StaffProfileID;
+END //
+
+CREATE PROCEDURE DeleteStaffProfileData(IN p_StaffProfileID INT)
+BEGIN
+  DELETE FROM StaffProfile WHERE StaffProfileID = p_StaffProfileID;
+END //
+
+CREATE PROCEDURE SortStaffProfileSortOrder(IN p_StaffProfileID INT, IN p_SortOrder INT)
+BEGIN
+  UPDATE StaffProfile SET SortOrder = p_SortOrder WHERE StaffProfileID = p_StaffProfileID;
+END //
+
+-- Saves the staff page's title and text; the page has one row, which p_StaffProfilePageID 0 adds the first time.
+CREATE PROCEDURE AddUpdateStaffProfilePageInformation(IN p_StaffProfilePageID INT, IN p_StaffProfilePageTitle VARCHAR(200),
+  IN p_StaffProfilePageDescription LONGTEXT)
+BEGIN
+  IF IFNULL(p_StaffProfilePageID, 0) = 0 THEN
+    SET p_StaffProfilePageID = (SELECT MIN(StaffProfilePageID) FROM StaffProfilePage);
+  END IF;
+  IF p_StaffProfilePageID IS NULL THEN
+    INSERT INTO StaffProfilePage (StaffProfilePageTitle, StaffProfilePageDescription)
+    VALUES (p_StaffProfilePageTitle, p_StaffProfilePageDescription);
+  ELSE
+    UPDATE StaffProfilePage SET StaffProfilePageTitle = p_StaffProfilePageTitle,
+      StaffProfilePageDescription = p_StaffProfilePageDescription
+    WHERE StaffProfilePageID = p_StaffProfilePageID;
+  END IF;
+END //
+
+CREATE PROCEDURE GetStaffProfilePageInformation()
+BEGIN
+  SELECT StaffProfilePageID, StaffProfilePageTitle, StaffProfilePageDescription FROM StaffProfilePage
+  ORDER BY StaffProfilePageID LIMIT 1;
+END //
+
+CREATE PROCEDURE GetStaffProfilePageInfo()
+BEGIN
+  CALL GetStaffProfilePageInformation();
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Sitemap: active categories, subcategories, items and item images in a language
+-- ---------------------------------------------------------------------------------------
+DELIMITER //
+
+-- Every active subcategory with its active category, in order.
+CREATE PROCEDURE GetCatgroyAndRelatedSubcategoryList(IN p_LanguageID INT)
+BEGIN
+  SELECT cml.Name AS CategoryName, sml.Name AS SubCategoryName
+  FROM SubCategory s
+  JOIN SubCategoryML sml ON sml.SubCategoryID = s.SubCategoryID AND sml.LanguageID = p_LanguageID
+  JOIN Category c ON c.CategoryID = s.CategoryID
+  JOIN CategoryML cml ON cml.CategoryID = c.CategoryID AND cml.LanguageID = p_LanguageID
+  WHERE s.IsActive = 1 AND c.IsActive = 1
+  ORDER BY c.SortOrder, cml.Name, s.SortOrder, sml.Name;
+END //
+
+-- Every active item (stage 1) with the names of its category and subcategory.
+CREATE PROCEDURE GetCatgroySubcategoryProductList(IN p_LanguageID INT)
+BEGIN
+  SELECT o.ItemID, o.APMOBJECTID, ml.APMObjectTitle, o.CategoryID, o.SubCategoryID, cml.Name AS CategoryName,
+    sml.Name AS SubCategoryName
+  FROM APMOBJECT o
+  JOIN APMOBJECTML ml ON ml.ItemID = o.ItemID AND ml.LanguageID = p_LanguageID
+  JOIN Category c ON c.CategoryID = o.CategoryID AND c.IsActive = 1
+  JOIN CategoryML cml ON cml.CategoryID = o.CategoryID AND cml.LanguageID = p_LanguageID
+  JOIN SubCategory s ON s.SubCategoryID = o.SubCategoryID AND s.IsActive = 1
+  JOIN SubCategoryML sml ON sml.SubCategoryID = o.SubCategoryID AND sml.LanguageID = p_LanguageID
+  WHERE o.APMOBJSTAGE = 1
+  ORDER BY c.SortOrder, s.SortOrder, o.SortOrder, o.ItemID;
+END //
+
+-- Every active image of an active item: ItemImage is the image file's name.
+CREATE PROCEDURE GenerateSiteMapImages(IN p_LanguageID INT)
+BEGIN
+  SELECT o.ItemID, o.APMOBJECTID, ml.APMObjectTitle, i.ImageName AS ItemImage
+  FROM APMOBJECT o
+  JOIN APMOBJECTML ml ON ml.ItemID = o.ItemID AND ml.LanguageID = p_LanguageID
+  JOIN ObjectImage i ON i.APMOBJECTID = o.APMOBJECTID AND i.IsActive = 1
+  WHERE o.APMOBJSTAGE = 1
+  ORDER BY o.ItemID, i.IsDefault DESC, i.SortOrder, i.ObjectImageID;
+END //
+
+-- The same images for the image sitemap: ItemImage is the path under the item image folder ("/" + file name).
+CREATE PROCEDURE GenerateSiteMapImageTags(IN p_LanguageID INT)
+BEGIN
+  SELECT o.ItemID, o.APMOBJECTID, ml.APMObjectTitle, CONCAT('/', i.ImageName) AS ItemImage
+  FROM APMOBJECT o
+  JOIN APMOBJECTML ml ON ml.ItemID = o.ItemID AND ml.LanguageID = p_LanguageID
+  JOIN ObjectImage i ON i.APMOBJECTID = o.APMOBJECTID AND i.IsActive = 1
+  WHERE o.APMOBJSTAGE = 1
+  ORDER BY o.ItemID, i.IsDefault DESC, i.SortOrder, i.ObjectImageID;
+END //
+
+DELIMITER ;
+
 -- (end of content)
 
 -- =======================================================================================
