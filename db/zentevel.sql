@@ -513,6 +513,495 @@ DELIMITER ;
 -- Catalogue: subcategories, items, specifications, images, attachments, filters, search
 -- =======================================================================================
 
+-- Subcategory filters (an item's Filter is one of its subcategory's filters)
+CREATE TABLE SubCategoryFilter (
+  FilterID INT AUTO_INCREMENT PRIMARY KEY,
+  SubCategoryID INT NOT NULL,
+  Name VARCHAR(250) NOT NULL,
+  KEY (SubCategoryID)
+);
+
+-- Item specifications: definitions, their dropdown options, the categories that use them and the items' values
+CREATE TABLE ItemSpecificationType (
+  ItemSpecificationTypeID INT PRIMARY KEY,
+  ControlType VARCHAR(50) NOT NULL
+);
+
+CREATE TABLE ItemSpecification (
+  ItemSpecificationID INT AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(500) NOT NULL,
+  Type INT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE ItemSpecificationOption (
+  ItemSpecificationOptionID INT AUTO_INCREMENT PRIMARY KEY,
+  ItemSpecificationID INT NOT NULL,
+  OptionName VARCHAR(500) NOT NULL,
+  KEY (ItemSpecificationID)
+);
+
+CREATE TABLE CategoryItemSpecification (
+  CategoryID INT NOT NULL,
+  ItemSpecificationID INT NOT NULL,
+  PRIMARY KEY (CategoryID, ItemSpecificationID)
+);
+
+CREATE TABLE ItemSpecificationValue (
+  APMOBJECTID VARCHAR(100) NOT NULL,
+  ItemSpecificationID INT NOT NULL,
+  SpecificationValue VARCHAR(500) NULL,
+  ItemSpecificationOptionID INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (APMOBJECTID, ItemSpecificationID)
+);
+
+-- An item's bullet points, internal comments and attachments
+CREATE TABLE ItemBullet (
+  BulletID INT AUTO_INCREMENT PRIMARY KEY,
+  APMOBJECTID VARCHAR(100) NOT NULL,
+  Detail VARCHAR(1000) NULL,
+  KEY (APMOBJECTID)
+);
+
+CREATE TABLE EquipmentInternalComment (
+  EquipmentInternalCommentID INT AUTO_INCREMENT PRIMARY KEY,
+  APMOBJECTID VARCHAR(100) NOT NULL,
+  Comment VARCHAR(1000) NULL,
+  UserID CHAR(36) NULL,
+  AddedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (APMOBJECTID)
+);
+
+CREATE TABLE ItemAttachment (
+  ItemAttachmentID INT AUTO_INCREMENT PRIMARY KEY,
+  APMOBJECTID VARCHAR(100) NOT NULL,
+  FileName VARCHAR(400) NOT NULL,
+  KEY (APMOBJECTID)
+);
+
+INSERT INTO ItemSpecificationType (ItemSpecificationTypeID, ControlType) VALUES (1, 'Textbox'), (2, 'Dropdown');
+
+-- An item in each language it has text in, with its category and subcategory names and its first image
+CREATE VIEW ItemList AS
+SELECT o.ItemID, o.APMOBJECTID, o.NFAARONASKINGPRICE, o.APMOBJSTAGE, o.APMOBJECTTYPEID, o.CategoryID, o.SubCategoryID,
+  o.Quantity, o.NFMANUFACTURER, o.NFMODEL, o.NFMFRSERIALNUMBER, o.NFLENGTH, o.NFWIDTH, o.NFHEIGHT, o.NFZPSORTFIELD1,
+  o.NFZPSORTFIELD2, o.NFZPSORTFIELD3, o.VIDEOURL, o.UpdatedBy, o.AddedBy, o.CountryID, o.StateID, o.ADDRESS, o.CITY,
+  o.YardLocation, o.PurchasedFrom, o.ZIPCODE, IFNULL(o.PurchaseDate, o.AddedDate) AS PurchaseDate, o.INSTOCK, o.Filter,
+  o.SortOrder, ml.LanguageID, ml.APMObjectTitle, ml.APMOBJECTDESCRIPTION, ml.MetaTitle, ml.MetaKeyWord,
+  ml.MetaDescription, cml.Name AS CategoryName, sml.Name AS SubCategoryName,
+  (SELECT i.ImageName FROM ObjectImage i WHERE i.APMOBJECTID = o.APMOBJECTID AND i.IsActive = 1
+   ORDER BY i.IsDefault DESC, i.SortOrder, i.ObjectImageID LIMIT 1) AS ItemImage
+FROM APMOBJECT o
+JOIN APMOBJECTML ml ON ml.ItemID = o.ItemID
+LEFT JOIN CategoryML cml ON cml.CategoryID = o.CategoryID AND cml.LanguageID = ml.LanguageID
+LEFT JOIN SubCategoryML sml ON sml.SubCategoryID = o.SubCategoryID AND sml.LanguageID = ml.LanguageID;
+
+DELIMITER //
+
+-- ---------------------------------------------------------------------------------------
+-- Subcategory admin
+-- ---------------------------------------------------------------------------------------
+CREATE PROCEDURE GetSubCategoryDetailsBySubCategoryIDML(IN p_LanguageID INT, IN p_SubCategoryID INT)
+BEGIN
+  SELECT s.SubCategoryID, s.CategoryID, ml.LanguageID, ml.Name, ml.DisplayName, ml.Description, ml.SEOTitle,
+    ml.SEOMetaKeyWords, ml.SEOMetaDescription, s.SortField1, s.SortField2, s.SortField3, s.Image, s.Logo, s.SortOrder
+  FROM SubCategory s JOIN SubCategoryML ml ON ml.SubCategoryID = s.SubCategoryID AND ml.LanguageID = p_LanguageID
+  WHERE s.SubCategoryID = p_SubCategoryID;
+END //
+
+CREATE PROCEDURE GetSubCategoryMLListByCategoryID(IN p_CategoryID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT s.SubCategoryID, s.CategoryID, ml.Name
+  FROM SubCategory s JOIN SubCategoryML ml ON ml.SubCategoryID = s.SubCategoryID AND ml.LanguageID = p_LanguageID
+  WHERE s.CategoryID = p_CategoryID
+  ORDER BY s.SortOrder, ml.Name;
+END //
+
+-- p_OrderedSubCategoeryList: [[SubCategoryID, SortOrder], ...]
+CREATE PROCEDURE UpdateSubCategorySortOrder(IN p_OrderedSubCategoeryList LONGTEXT)
+BEGIN
+  UPDATE SubCategory s
+  JOIN JSON_TABLE(p_OrderedSubCategoeryList, '$[*]' COLUMNS (SubCategoryID INT PATH '$[0]', SortOrder INT PATH '$[1]')) o
+    ON o.SubCategoryID = s.SubCategoryID
+  SET s.SortOrder = o.SortOrder;
+END //
+
+-- Stores the image (or the logo when p_IsLogoUpdate); p_RetVal 1 when the subcategory exists, else 0.
+CREATE PROCEDURE UpdateSubCategoryImage(IN p_SubCategoryID VARCHAR(250), IN p_Image VARCHAR(250),
+  IN p_IsLogoUpdate TINYINT(1), OUT p_RetVal INT)
+BEGIN
+  IF IFNULL(p_IsLogoUpdate, 0) = 1 THEN
+    UPDATE SubCategory SET Logo = p_Image WHERE SubCategoryID = p_SubCategoryID;
+  ELSE
+    UPDATE SubCategory SET Image = p_Image WHERE SubCategoryID = p_SubCategoryID;
+  END IF;
+  SET p_RetVal = (SELECT COUNT(*) FROM SubCategory WHERE SubCategoryID = p_SubCategoryID);
+END //
+
+-- Clears the image (or the logo); p_ErrorNo 0 once cleared, 1 for an unknown subcategory.
+CREATE PROCEDURE DeleteSubCategoryImage(IN p_SubCategoryID INT, IN p_IsLogoUpdate INT, OUT p_ErrorNo INT)
+BEGIN
+  IF EXISTS (SELECT 1 FROM SubCategory WHERE SubCategoryID = p_SubCategoryID) THEN
+    IF IFNULL(p_IsLogoUpdate, 0) <> 0 THEN
+      UPDATE SubCategory SET Logo = NULL WHERE SubCategoryID = p_SubCategoryID;
+    ELSE
+      UPDATE SubCategory SET Image = NULL WHERE SubCategoryID = p_SubCategoryID;
+    END IF;
+    SET p_ErrorNo = 0;
+  ELSE
+    SET p_ErrorNo = 1;
+  END IF;
+END //
+
+-- Returns 0 once the subcategory is deleted, 547 (reference error) while items use it.
+CREATE PROCEDURE DeleteSubCategory(IN p_SubCategoryID INT, IN p_ErrorNo INT, OUT p_ReturnValue INT)
+BEGIN
+  IF EXISTS (SELECT 1 FROM APMOBJECT WHERE SubCategoryID = p_SubCategoryID) THEN
+    SET p_ReturnValue = 547;
+  ELSE
+    DELETE FROM SubCategoryFilter WHERE SubCategoryID = p_SubCategoryID;
+    DELETE FROM SubCategoryML WHERE SubCategoryID = p_SubCategoryID;
+    DELETE FROM SubCategory WHERE SubCategoryID = p_SubCategoryID;
+    SET p_ReturnValue = 0;
+  END IF;
+END //
+
+-- The subcategory's sort fields that are set, in order.
+CREATE PROCEDURE GetSortFieldsBySubCategoryID(IN p_SubCategoryID INT)
+BEGIN
+  SELECT f.Name FROM (
+    SELECT 1 AS n, SortField1 AS Name FROM SubCategory WHERE SubCategoryID = p_SubCategoryID
+    UNION ALL SELECT 2, SortField2 FROM SubCategory WHERE SubCategoryID = p_SubCategoryID
+    UNION ALL SELECT 3, SortField3 FROM SubCategory WHERE SubCategoryID = p_SubCategoryID) f
+  WHERE IFNULL(f.Name, '') <> ''
+  ORDER BY f.n;
+END //
+
+-- p_Filters (dbo.Filter): [[FilterID, SubCategoryID, Name], ...]; FilterID 0 adds a filter, others are renamed.
+-- p_RetVal is the number of filters saved.
+CREATE PROCEDURE UpdateSubCategoryFilters(IN p_Filters LONGTEXT, OUT p_RetVal INT)
+BEGIN
+  UPDATE SubCategoryFilter f
+  JOIN JSON_TABLE(p_Filters, '$[*]' COLUMNS (FilterID INT PATH '$[0]', Name VARCHAR(250) PATH '$[2]')) j
+    ON j.FilterID = f.FilterID
+  SET f.Name = j.Name;
+  INSERT INTO SubCategoryFilter (SubCategoryID, Name)
+  SELECT j.SubCategoryID, j.Name
+  FROM JSON_TABLE(p_Filters, '$[*]' COLUMNS (FilterID INT PATH '$[0]', SubCategoryID INT PATH '$[1]',
+    Name VARCHAR(250) PATH '$[2]')) j
+  WHERE IFNULL(j.FilterID, 0) = 0;
+  SET p_RetVal = IFNULL(JSON_LENGTH(p_Filters), 0);
+END //
+
+CREATE PROCEDURE GetSubCategoryFilters(IN p_SubCategoryID INT)
+BEGIN
+  SELECT FilterID, SubCategoryID, Name FROM SubCategoryFilter WHERE SubCategoryID = p_SubCategoryID ORDER BY Name;
+END //
+
+CREATE PROCEDURE GetFiltersBySubCategoryID(IN p_SubCategoryID INT)
+BEGIN
+  CALL GetSubCategoryFilters(p_SubCategoryID);
+END //
+
+-- Deletes a filter unless items use it; p_Message says which happened.
+CREATE PROCEDURE DeleteSubCategoryFilter(IN p_FilterID INT, OUT p_Message VARCHAR(500))
+BEGIN
+  IF NOT EXISTS (SELECT 1 FROM SubCategoryFilter WHERE FilterID = p_FilterID) THEN
+    SET p_Message = 'Filter not found.';
+  ELSEIF EXISTS (SELECT 1 FROM APMOBJECT WHERE Filter = p_FilterID) THEN
+    SET p_Message = 'Filter is assigned to items and cannot be deleted.';
+  ELSE
+    DELETE FROM SubCategoryFilter WHERE FilterID = p_FilterID;
+    SET p_Message = 'Filter deleted successfully.';
+  END IF;
+END //
+
+-- ---------------------------------------------------------------------------------------
+-- Item admin
+-- ---------------------------------------------------------------------------------------
+CREATE PROCEDURE GetItemDetails(IN p_ItemID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM ItemList WHERE ItemID = p_ItemID AND LanguageID = p_LanguageID;
+END //
+
+CREATE PROCEDURE GetObjectStatus()
+BEGIN
+  SELECT ObjectStatusID, Name FROM ObjectStatus ORDER BY ObjectStatusID;
+END //
+
+CREATE PROCEDURE GetAllApmObjectType()
+BEGIN
+  SELECT APMOBJECTTYPEID, Name FROM APMOBJECTTYPE ORDER BY APMOBJECTTYPEID;
+END //
+
+-- Items with stage 1 (Active): one column, the count.
+CREATE PROCEDURE GetActiveItemCount()
+BEGIN
+  SELECT COUNT(*) AS ItemCount FROM APMOBJECT WHERE APMOBJSTAGE = 1;
+END //
+
+CREATE PROCEDURE SortItemsOrder(IN p_Itemid VARCHAR(200), IN p_SortOrder VARCHAR(20))
+BEGIN
+  UPDATE APMOBJECT SET SortOrder = p_SortOrder WHERE ItemID = p_Itemid;
+END //
+
+-- The specifications of the item's category with the item's values (Value: the chosen option's name for a dropdown).
+CREATE PROCEDURE GetCategoryItemSpecificationListAssigned(IN p_CategoryID INT, IN p_APMOBJECTID VARCHAR(100))
+BEGIN
+  SELECT s.ItemSpecificationID AS ID, s.Name, IFNULL(t.ControlType, 'Textbox') AS ControlType,
+    v.ItemSpecificationOptionID AS OptionID, IFNULL(o.OptionName, v.SpecificationValue) AS Value
+  FROM CategoryItemSpecification cs
+  JOIN ItemSpecification s ON s.ItemSpecificationID = cs.ItemSpecificationID
+  LEFT JOIN ItemSpecificationType t ON t.ItemSpecificationTypeID = s.Type
+  LEFT JOIN ItemSpecificationValue v ON v.ItemSpecificationID = s.ItemSpecificationID AND v.APMOBJECTID = p_APMOBJECTID
+  LEFT JOIN ItemSpecificationOption o ON o.ItemSpecificationOptionID = v.ItemSpecificationOptionID
+  WHERE cs.CategoryID = p_CategoryID
+  ORDER BY s.Name;
+END //
+
+CREATE PROCEDURE DeleteAssignedItemSpecifications(IN p_APMObjectID VARCHAR(100))
+BEGIN
+  DELETE FROM ItemSpecificationValue WHERE APMOBJECTID = p_APMObjectID;
+END //
+
+-- Stores an item's value of one specification (p_ReturnValue is not used).
+CREATE PROCEDURE AssignItemInventoryToSpecification(IN p_APMObjectID VARCHAR(100), IN p_ItemSpecificationID INT,
+  IN p_SpecificationValue VARCHAR(500), IN p_ItemSpecificationOptionID INT, IN p_ReturnValue INT)
+BEGIN
+  INSERT INTO ItemSpecificationValue (APMOBJECTID, ItemSpecificationID, SpecificationValue, ItemSpecificationOptionID)
+  VALUES (p_APMObjectID, p_ItemSpecificationID, p_SpecificationValue, IFNULL(p_ItemSpecificationOptionID, 0))
+  ON DUPLICATE KEY UPDATE SpecificationValue = p_SpecificationValue,
+    ItemSpecificationOptionID = IFNULL(p_ItemSpecificationOptionID, 0);
+END //
+
+-- Adds a bullet point (p_BulletID 0) or changes one.
+CREATE PROCEDURE AddUpdateBullet(IN p_BulletID INT, IN p_APMOBJECTID VARCHAR(100), IN p_Detail VARCHAR(1000))
+BEGIN
+  IF IFNULL(p_BulletID, 0) = 0 THEN
+    INSERT INTO ItemBullet (APMOBJECTID, Detail) VALUES (p_APMOBJECTID, p_Detail);
+  ELSE
+    UPDATE ItemBullet SET Detail = p_Detail WHERE BulletID = p_BulletID;
+  END IF;
+END //
+
+CREATE PROCEDURE GetItemBulletList(IN p_APMOBJECTID VARCHAR(100))
+BEGIN
+  SELECT BulletID, APMOBJECTID, Detail FROM ItemBullet WHERE APMOBJECTID = p_APMOBJECTID ORDER BY BulletID;
+END //
+
+CREATE PROCEDURE DeleteBullet(IN p_BulletID INT)
+BEGIN
+  DELETE FROM ItemBullet WHERE BulletID = p_BulletID;
+END //
+
+-- Adds a comment by p_UserID (p_EquipmentInternalCommentID 0) or changes a comment's text.
+CREATE PROCEDURE AddUpdateEquipmentInternalComment(IN p_EquipmentInternalCommentID INT, IN p_APMOBJECTID VARCHAR(100),
+  IN p_Comment VARCHAR(1000), IN p_UserID CHAR(36))
+BEGIN
+  IF IFNULL(p_EquipmentInternalCommentID, 0) = 0 THEN
+    INSERT INTO EquipmentInternalComment (APMOBJECTID, Comment, UserID) VALUES (p_APMOBJECTID, p_Comment, p_UserID);
+  ELSE
+    UPDATE EquipmentInternalComment SET Comment = p_Comment WHERE EquipmentInternalCommentID = p_EquipmentInternalCommentID;
+  END IF;
+END //
+
+-- An item's comments, newest first, with their writers.
+CREATE PROCEDURE GetEquipmentInternalCommentList(IN p_APMOBJECTID VARCHAR(100))
+BEGIN
+  SELECT c.EquipmentInternalCommentID, c.APMOBJECTID, c.Comment, c.UserID, c.AddedDate,
+    TRIM(CONCAT(IFNULL(u.FirstName, ''), ' ', IFNULL(u.LastName, ''))) AS UserName
+  FROM EquipmentInternalComment c LEFT JOIN Users u ON u.UserId = c.UserID
+  WHERE c.APMOBJECTID = p_APMOBJECTID
+  ORDER BY c.AddedDate DESC, c.EquipmentInternalCommentID DESC;
+END //
+
+CREATE PROCEDURE DeleteEquipmentInternalComment(IN p_EquipmentInternalCommentID INT)
+BEGIN
+  DELETE FROM EquipmentInternalComment WHERE EquipmentInternalCommentID = p_EquipmentInternalCommentID;
+END //
+
+-- ---------------------------------------------------------------------------------------
+-- Item images and attachments
+-- ---------------------------------------------------------------------------------------
+-- Records an image of an item (the item's first image is its default); an image already recorded under
+-- that name keeps its record. p_ObjectImageID_Return is the image's ID.
+CREATE PROCEDURE AddItemImageDetails(IN p_APMOBJECTID VARCHAR(100), IN p_ImageName VARCHAR(400),
+  OUT p_ObjectImageID_Return INT)
+BEGIN
+  SET p_ObjectImageID_Return = (SELECT MIN(ObjectImageID) FROM ObjectImage
+    WHERE APMOBJECTID = p_APMOBJECTID AND ImageName = p_ImageName);
+  IF p_ObjectImageID_Return IS NULL THEN
+    INSERT INTO ObjectImage (APMOBJECTID, ImageName, IsDefault, IsActive, SortOrder)
+    SELECT p_APMOBJECTID, p_ImageName, COUNT(*) = 0, 1, IFNULL(MAX(SortOrder), 0) + 1
+    FROM ObjectImage WHERE APMOBJECTID = p_APMOBJECTID;
+    SET p_ObjectImageID_Return = LAST_INSERT_ID();
+  END IF;
+END //
+
+-- The bulk upload's record of an image (once per item and name).
+CREATE PROCEDURE AddStockItemImage(IN p_APMOBJECTID VARCHAR(100), IN p_ImageName VARCHAR(400), IN p_IsActive TINYINT(1))
+BEGIN
+  INSERT INTO ObjectImage (APMOBJECTID, ImageName, IsDefault, IsActive, SortOrder)
+  SELECT p_APMOBJECTID, p_ImageName, COUNT(*) = 0, IFNULL(p_IsActive, 1), IFNULL(MAX(SortOrder), 0) + 1
+  FROM ObjectImage WHERE APMOBJECTID = p_APMOBJECTID
+  HAVING NOT EXISTS (SELECT 1 FROM ObjectImage WHERE APMOBJECTID = p_APMOBJECTID AND ImageName = p_ImageName);
+END //
+
+-- One column: the IDs of the item's images with that name.
+CREATE PROCEDURE GetItemImageDetailsByImageName(IN p_APMOBJECTID VARCHAR(100), IN p_ImageName VARCHAR(400))
+BEGIN
+  SELECT ObjectImageID FROM ObjectImage WHERE APMOBJECTID = p_APMOBJECTID AND ImageName = p_ImageName;
+END //
+
+-- The item a bulk-uploaded image belongs to, by stock number.
+CREATE PROCEDURE GetStockItemDetails(IN p_ObjectID VARCHAR(100))
+BEGIN
+  SELECT ItemID, APMOBJECTID, APMOBJSTAGE, APMOBJECTTYPEID, CategoryID, SubCategoryID
+  FROM APMOBJECT WHERE APMOBJECTID = p_ObjectID;
+END //
+
+CREATE PROCEDURE GetItemImages(IN p_APMOBJECTID VARCHAR(100))
+BEGIN
+  SELECT ObjectImageID, APMOBJECTID, ImageName, IsDefault, IsActive, SortOrder
+  FROM ObjectImage WHERE APMOBJECTID = p_APMOBJECTID
+  ORDER BY SortOrder, ObjectImageID;
+END //
+
+CREATE PROCEDURE UpdateDefaultImage(IN p_ObjectImageID INT, IN p_APMOBJECTID VARCHAR(100))
+BEGIN
+  UPDATE ObjectImage SET IsDefault = (ObjectImageID = p_ObjectImageID) WHERE APMOBJECTID = p_APMOBJECTID;
+END //
+
+CREATE PROCEDURE SortImageOrder(IN p_ObjectImageID INT, IN p_SortOrder VARCHAR(20))
+BEGIN
+  UPDATE ObjectImage SET SortOrder = p_SortOrder WHERE ObjectImageID = p_ObjectImageID;
+END //
+
+CREATE PROCEDURE DeleteObjectImage(IN p_ObjectImageID INT)
+BEGIN
+  DELETE FROM ObjectImage WHERE ObjectImageID = p_ObjectImageID;
+END //
+
+-- Records an attachment of an item once per file name.
+CREATE PROCEDURE AddUpdateAttachment(IN p_APMOBJECTID VARCHAR(100), IN p_FileName VARCHAR(400))
+BEGIN
+  INSERT INTO ItemAttachment (APMOBJECTID, FileName)
+  SELECT p_APMOBJECTID, p_FileName FROM DUAL
+  WHERE NOT EXISTS (SELECT 1 FROM ItemAttachment WHERE APMOBJECTID = p_APMOBJECTID AND FileName = p_FileName);
+END //
+
+CREATE PROCEDURE GetItemAttachmentList(IN p_APMOBJECTID VARCHAR(100))
+BEGIN
+  SELECT ItemAttachmentID, APMOBJECTID, FileName FROM ItemAttachment WHERE APMOBJECTID = p_APMOBJECTID
+  ORDER BY ItemAttachmentID;
+END //
+
+CREATE PROCEDURE DeleteAttachment(IN p_APMOBJECTID VARCHAR(100), IN p_FileName VARCHAR(250))
+BEGIN
+  DELETE FROM ItemAttachment WHERE APMOBJECTID = p_APMOBJECTID AND FileName = p_FileName;
+END //
+
+-- ---------------------------------------------------------------------------------------
+-- Item specifications
+-- ---------------------------------------------------------------------------------------
+-- Adds a specification (p_ItemSpecificationID 0; its new ID comes back there) or updates one. p_IsExists 1 (and
+-- nothing saved) when another specification has that name.
+CREATE PROCEDURE AddUpdateItemSpecification(INOUT p_ItemSpecificationID INT, IN p_Name VARCHAR(500), IN p_Type INT,
+  OUT p_IsExists INT)
+BEGIN
+  SET p_IsExists = EXISTS (SELECT 1 FROM ItemSpecification
+    WHERE Name = p_Name AND ItemSpecificationID <> IFNULL(p_ItemSpecificationID, 0));
+  IF p_IsExists = 0 AND IFNULL(p_ItemSpecificationID, 0) = 0 THEN
+    INSERT INTO ItemSpecification (Name, Type) VALUES (p_Name, IFNULL(p_Type, 1));
+    SET p_ItemSpecificationID = LAST_INSERT_ID();
+  ELSEIF p_IsExists = 0 THEN
+    UPDATE ItemSpecification SET Name = p_Name, Type = IFNULL(p_Type, 1) WHERE ItemSpecificationID = p_ItemSpecificationID;
+  END IF;
+END //
+
+CREATE PROCEDURE GetItemSpecificationDetails(IN p_ItemSpecificationID INT)
+BEGIN
+  SELECT ItemSpecificationID, Name, Type FROM ItemSpecification WHERE ItemSpecificationID = p_ItemSpecificationID;
+END //
+
+-- All specifications (p_SubCategoryID 0), or those of the subcategory's category.
+CREATE PROCEDURE GetItemSpecificationList(IN p_SubCategoryID INT)
+BEGIN
+  SELECT s.ItemSpecificationID, s.Name, s.Type FROM ItemSpecification s
+  WHERE IFNULL(p_SubCategoryID, 0) = 0 OR s.ItemSpecificationID IN (SELECT cs.ItemSpecificationID
+    FROM CategoryItemSpecification cs JOIN SubCategory sc ON sc.CategoryID = cs.CategoryID
+    WHERE sc.SubCategoryID = p_SubCategoryID)
+  ORDER BY s.Name;
+END //
+
+-- Deletes a specification with its options, category assignments and item values.
+CREATE PROCEDURE DeleteItemSpecification(IN p_ItemSpecificationID INT)
+BEGIN
+  DELETE FROM ItemSpecificationValue WHERE ItemSpecificationID = p_ItemSpecificationID;
+  DELETE FROM ItemSpecificationOption WHERE ItemSpecificationID = p_ItemSpecificationID;
+  DELETE FROM CategoryItemSpecification WHERE ItemSpecificationID = p_ItemSpecificationID;
+  DELETE FROM ItemSpecification WHERE ItemSpecificationID = p_ItemSpecificationID;
+END //
+
+-- Adds an option to a specification (p_ItemSpecificationOptionID 0; its new ID comes back there) or renames one.
+-- p_IsExists 1 (and nothing saved) when another option of the specification has that name.
+CREATE PROCEDURE AddUpdateItemSpecificationOption(INOUT p_ItemSpecificationOptionID INT, IN p_ItemSpecificationID INT,
+  IN p_OptionName VARCHAR(500), OUT p_IsExists INT)
+BEGIN
+  IF IFNULL(p_ItemSpecificationOptionID, 0) <> 0 THEN
+    SET p_ItemSpecificationID = IFNULL((SELECT ItemSpecificationID FROM ItemSpecificationOption
+      WHERE ItemSpecificationOptionID = p_ItemSpecificationOptionID), p_ItemSpecificationID);
+  END IF;
+  SET p_IsExists = EXISTS (SELECT 1 FROM ItemSpecificationOption WHERE ItemSpecificationID = p_ItemSpecificationID
+    AND OptionName = p_OptionName AND ItemSpecificationOptionID <> IFNULL(p_ItemSpecificationOptionID, 0));
+  IF p_IsExists = 0 AND IFNULL(p_ItemSpecificationOptionID, 0) = 0 THEN
+    INSERT INTO ItemSpecificationOption (ItemSpecificationID, OptionName) VALUES (p_ItemSpecificationID, p_OptionName);
+    SET p_ItemSpecificationOptionID = LAST_INSERT_ID();
+  ELSEIF p_IsExists = 0 THEN
+    UPDATE ItemSpecificationOption SET OptionName = p_OptionName WHERE ItemSpecificationOptionID = p_ItemSpecificationOptionID;
+  END IF;
+END //
+
+CREATE PROCEDURE GetItemSpecificationOptionDetails(IN p_ItemSpecificationOptionID INT)
+BEGIN
+  SELECT o.ItemSpecificationOptionID, o.OptionName, o.ItemSpecificationID, s.Name, s.Type
+  FROM ItemSpecificationOption o JOIN ItemSpecification s ON s.ItemSpecificationID = o.ItemSpecificationID
+  WHERE o.ItemSpecificationOptionID = p_ItemSpecificationOptionID;
+END //
+
+CREATE PROCEDURE GetItemSpecificationOptionList(IN p_ItemSpecificationID INT)
+BEGIN
+  SELECT o.ItemSpecificationOptionID, o.OptionName, o.ItemSpecificationID, s.Name, s.Type
+  FROM ItemSpecificationOption o JOIN ItemSpecification s ON s.ItemSpecificationID = o.ItemSpecificationID
+  WHERE o.ItemSpecificationID = p_ItemSpecificationID
+  ORDER BY o.OptionName;
+END //
+
+CREATE PROCEDURE DeleteItemSpecificationOption(IN p_ItemSpecificationOptionID INT)
+BEGIN
+  UPDATE ItemSpecificationValue SET ItemSpecificationOptionID = 0 WHERE ItemSpecificationOptionID = p_ItemSpecificationOptionID;
+  DELETE FROM ItemSpecificationOption WHERE ItemSpecificationOptionID = p_ItemSpecificationOptionID;
+END //
+
+CREATE PROCEDURE AssignItemSpecificationToCategory(IN p_ItemSpecificationID INT, IN p_CategoryID INT)
+BEGIN
+  INSERT IGNORE INTO CategoryItemSpecification (CategoryID, ItemSpecificationID) VALUES (p_CategoryID, p_ItemSpecificationID);
+END //
+
+CREATE PROCEDURE GetCategoryItemSpecificationList(IN p_CategoryID INT)
+BEGIN
+  SELECT s.ItemSpecificationID, s.Name, s.Type
+  FROM CategoryItemSpecification cs JOIN ItemSpecification s ON s.ItemSpecificationID = cs.ItemSpecificationID
+  WHERE cs.CategoryID = p_CategoryID
+  ORDER BY s.Name;
+END //
+
+CREATE PROCEDURE DeleteCategoryItemSpecification(IN p_ItemSpecificationID INT, IN p_CategoryID INT)
+BEGIN
+  DELETE FROM CategoryItemSpecification WHERE ItemSpecificationID = p_ItemSpecificationID AND CategoryID = p_CategoryID;
+END //
+
+DELIMITER ;
+
 -- (end of catalogue)
 
 -- =======================================================================================

@@ -5,5 +5,6 @@ namespace ZENTEVEL.BE.ViewModel
         public string APMOBJECTID { get; set; }
         public string Comment { get; set; }
         public int EquipmentInternalCommentID { get; set; }
+        public string UserName { get; set; }
     }
 }
