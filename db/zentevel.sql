@@ -1002,6 +1002,186 @@ END //
 
 DELIMITER ;
 
+-- ---------------------------------------------------------------------------------------
+-- Public catalogue: active categories, subcategories and items (stage 1) in the language asked for
+-- ---------------------------------------------------------------------------------------
+-- An active subcategory of an active category in each language it has text in
+CREATE VIEW SubCategoryList AS
+SELECT s.SubCategoryID, s.CategoryID, ml.LanguageID, ml.Name, ml.DisplayName, ml.Description, ml.SEOTitle,
+  ml.SEOMetaKeyWords, ml.SEOMetaDescription, s.SortField1, s.SortField2, s.SortField3, s.Image, s.Logo, s.SortOrder,
+  cml.Name AS CategoryName, c.SortOrder AS CategorySortOrder
+FROM SubCategory s
+JOIN SubCategoryML ml ON ml.SubCategoryID = s.SubCategoryID
+JOIN Category c ON c.CategoryID = s.CategoryID
+JOIN CategoryML cml ON cml.CategoryID = s.CategoryID AND cml.LanguageID = ml.LanguageID
+WHERE s.IsActive = 1 AND c.IsActive = 1;
+
+DELIMITER //
+
+CREATE PROCEDURE GetCategoryList(IN p_LanguageID INT)
+BEGIN
+  SELECT c.CategoryID, ml.LanguageID, ml.Name, ml.DisplayName, ml.Description, ml.SEOTitle, ml.SEOMetaKeyWords,
+    ml.SEOMetaDescription, c.Image, c.SortOrder
+  FROM Category c JOIN CategoryML ml ON ml.CategoryID = c.CategoryID AND ml.LanguageID = p_LanguageID
+  WHERE c.IsActive = 1
+  ORDER BY c.SortOrder, ml.Name;
+END //
+
+-- The categories with ItemCount, the number of their active items.
+CREATE PROCEDURE GetCategoryDetailsWithCount(IN p_LanguageID INT)
+BEGIN
+  SELECT c.CategoryID, ml.LanguageID, ml.Name, ml.DisplayName, ml.Description, ml.SEOTitle, ml.SEOMetaKeyWords,
+    ml.SEOMetaDescription, c.Image, c.SortOrder,
+    (SELECT COUNT(*) FROM APMOBJECT o WHERE o.CategoryID = c.CategoryID AND o.APMOBJSTAGE = 1) AS ItemCount
+  FROM Category c JOIN CategoryML ml ON ml.CategoryID = c.CategoryID AND ml.LanguageID = p_LanguageID
+  WHERE c.IsActive = 1
+  ORDER BY c.SortOrder, ml.Name;
+END //
+
+CREATE PROCEDURE GetCategoryDetails(IN p_LanguageID INT, IN p_Name VARCHAR(500))
+BEGIN
+  SELECT c.CategoryID, ml.LanguageID, ml.Name, ml.DisplayName, ml.Description, ml.SEOTitle, ml.SEOMetaKeyWords,
+    ml.SEOMetaDescription, c.Image, c.SortOrder
+  FROM Category c JOIN CategoryML ml ON ml.CategoryID = c.CategoryID AND ml.LanguageID = p_LanguageID
+  WHERE c.IsActive = 1 AND ml.Name = p_Name;
+END //
+
+-- The left menu: a category's subcategories, only those with active items in stock when p_InStock.
+CREATE PROCEDURE GetSubCategoriesByCategoryIDForLeftMenu(IN p_CategoryID INT, IN p_LanguageID INT, IN p_InStock TINYINT(1))
+BEGIN
+  SELECT * FROM SubCategoryList s
+  WHERE s.LanguageID = p_LanguageID AND s.CategoryID = p_CategoryID
+    AND (IFNULL(p_InStock, 0) = 0 OR EXISTS (SELECT 1 FROM APMOBJECT o
+      WHERE o.SubCategoryID = s.SubCategoryID AND o.APMOBJSTAGE = 1 AND o.INSTOCK > 0))
+  ORDER BY s.SortOrder, s.Name;
+END //
+
+-- Every active subcategory with its category's name.
+CREATE PROCEDURE GetSubcategoryList(IN p_LanguageID INT)
+BEGIN
+  SELECT SubCategoryID, CategoryID, CategoryName, Name AS SubCategoryName FROM SubCategoryList
+  WHERE LanguageID = p_LanguageID
+  ORDER BY CategorySortOrder, SortOrder, Name;
+END //
+
+-- The subcategories of the category with that name.
+CREATE PROCEDURE GetSubCategoryListBasedCategoryName(IN p_LanguageID INT, IN p_Name VARCHAR(500))
+BEGIN
+  SELECT * FROM SubCategoryList WHERE LanguageID = p_LanguageID AND CategoryName = p_Name ORDER BY SortOrder, Name;
+END //
+
+CREATE PROCEDURE GetSubCategoryDetails(IN p_LanguageID INT, IN p_CategoryName VARCHAR(500), IN p_SubCategoryName VARCHAR(500))
+BEGIN
+  SELECT * FROM SubCategoryList WHERE LanguageID = p_LanguageID AND CategoryName = p_CategoryName AND Name = p_SubCategoryName;
+END //
+
+-- The first subcategory (in sort order) of the category with that name.
+CREATE PROCEDURE GetSubCategoryNameBasedCategoryName(IN p_LanguageID INT, IN p_Name VARCHAR(500))
+BEGIN
+  SELECT * FROM SubCategoryList WHERE LanguageID = p_LanguageID AND CategoryName = p_Name ORDER BY SortOrder, Name LIMIT 1;
+END //
+
+-- The active items of a subcategory in their sort order; only those in stock when p_InStock, only those with
+-- the filter p_Filter when it is not 0.
+CREATE PROCEDURE GetProductListing(IN p_LanguageID INT, IN p_SubCategoryID INT, IN p_InStock TINYINT(1), IN p_Filter INT)
+BEGIN
+  SELECT * FROM ItemList
+  WHERE LanguageID = p_LanguageID AND SubCategoryID = p_SubCategoryID AND APMOBJSTAGE = 1
+    AND (IFNULL(p_InStock, 0) = 0 OR INSTOCK > 0) AND (IFNULL(p_Filter, 0) = 0 OR Filter = p_Filter)
+  ORDER BY SortOrder, ItemID;
+END //
+
+-- Every active item (for the site's product list).
+CREATE PROCEDURE GetProductList(IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM ItemList WHERE LanguageID = p_LanguageID AND APMOBJSTAGE = 1
+  ORDER BY CategoryName, SubCategoryName, SortOrder, ItemID;
+END //
+
+-- The item's active images, the default one first.
+CREATE PROCEDURE GetProductImages(IN p_APMOBJECTID VARCHAR(100))
+BEGIN
+  SELECT ObjectImageID, APMOBJECTID, ImageName, IsDefault, SortOrder
+  FROM ObjectImage WHERE APMOBJECTID = p_APMOBJECTID AND IsActive = 1
+  ORDER BY IsDefault DESC, SortOrder, ObjectImageID;
+END //
+
+CREATE PROCEDURE GetBulletPoints(IN p_APMOBJECTID VARCHAR(100))
+BEGIN
+  CALL GetItemBulletList(p_APMOBJECTID);
+END //
+
+-- The other active items of the subcategory, each with its first image (the category is not needed).
+CREATE PROCEDURE GetRelatedProducts(IN p_LanguageID INT, IN p_CategoryID INT, IN p_SubCategoryID INT,
+  IN p_APMOBJECTID VARCHAR(100))
+BEGIN
+  SELECT APMOBJECTID, ItemImage AS ImageName, APMObjectTitle, NFAARONASKINGPRICE, CategoryName, SubCategoryName
+  FROM ItemList
+  WHERE LanguageID = p_LanguageID AND SubCategoryID = p_SubCategoryID AND APMOBJSTAGE = 1 AND APMOBJECTID <> p_APMOBJECTID
+  ORDER BY SortOrder, ItemID;
+END //
+
+-- Active items whose title, manufacturer, model or description (in the site's language, 1) holds the text;
+-- none for an empty text.
+CREATE PROCEDURE GetSearchResult(IN p_SearchText VARCHAR(500))
+BEGIN
+  SELECT * FROM ItemList
+  WHERE LanguageID = 1 AND APMOBJSTAGE = 1 AND TRIM(IFNULL(p_SearchText, '')) <> ''
+    AND (APMObjectTitle LIKE CONCAT('%', TRIM(p_SearchText), '%') OR NFMANUFACTURER LIKE CONCAT('%', TRIM(p_SearchText), '%')
+      OR NFMODEL LIKE CONCAT('%', TRIM(p_SearchText), '%') OR APMOBJECTDESCRIPTION LIKE CONCAT('%', TRIM(p_SearchText), '%'))
+  ORDER BY SortOrder, ItemID;
+END //
+
+-- ---------------------------------------------------------------------------------------
+-- Web catalogue stock searches: a stage or type (or category, subcategory) of 0 means any
+-- ---------------------------------------------------------------------------------------
+CREATE PROCEDURE GetStockItemListForCategorySearch(IN p_CategoryID INT, IN p_SubCategoryID INT, IN p_ItemStage INT,
+  IN p_ItemType INT, IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM ItemList
+  WHERE LanguageID = p_LanguageID AND (IFNULL(p_CategoryID, 0) = 0 OR CategoryID = p_CategoryID)
+    AND (IFNULL(p_SubCategoryID, 0) = 0 OR SubCategoryID = p_SubCategoryID)
+    AND (IFNULL(p_ItemStage, 0) = 0 OR APMOBJSTAGE = p_ItemStage) AND (IFNULL(p_ItemType, 0) = 0 OR APMOBJECTTYPEID = p_ItemType)
+  ORDER BY CategoryName, SubCategoryName, SortOrder, ItemID;
+END //
+
+-- Items with that stock number, or whose title, manufacturer, model or description holds the keyword; none for
+-- an empty keyword.
+CREATE PROCEDURE GetStockItemListForKeywordSearch(IN p_Keyword VARCHAR(200), IN p_ItemStage INT, IN p_ItemType INT,
+  IN p_LanguageID INT)
+BEGIN
+  DECLARE k VARCHAR(202) DEFAULT CONCAT('%', TRIM(IFNULL(p_Keyword, '')), '%');
+  SELECT * FROM ItemList
+  WHERE LanguageID = p_LanguageID AND TRIM(IFNULL(p_Keyword, '')) <> ''
+    AND (APMOBJECTID = TRIM(p_Keyword) OR APMObjectTitle LIKE k OR NFMANUFACTURER LIKE k OR NFMODEL LIKE k
+      OR APMOBJECTDESCRIPTION LIKE k)
+    AND (IFNULL(p_ItemStage, 0) = 0 OR APMOBJSTAGE = p_ItemStage) AND (IFNULL(p_ItemType, 0) = 0 OR APMOBJECTTYPEID = p_ItemType)
+  ORDER BY SortOrder, ItemID;
+END //
+
+-- Items purchased in the last p_PurchaseBefore days, newest purchase first.
+CREATE PROCEDURE GetStockItemListForRcentPurchaseSearch(IN p_ItemStage INT, IN p_PurchaseBefore INT, IN p_ItemType INT,
+  IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM ItemList
+  WHERE LanguageID = p_LanguageID AND PurchaseDate >= CURDATE() - INTERVAL IFNULL(p_PurchaseBefore, 0) DAY
+    AND (IFNULL(p_ItemStage, 0) = 0 OR APMOBJSTAGE = p_ItemStage) AND (IFNULL(p_ItemType, 0) = 0 OR APMOBJECTTYPEID = p_ItemType)
+  ORDER BY PurchaseDate DESC, ItemID;
+END //
+
+-- The items of a category and subcategory in their sort order (SortItemsOrder), for sorting them.
+CREATE PROCEDURE GetStockItemListForCategorySubcategorySearch(IN p_CategoryID INT, IN p_SubCategoryID INT,
+  IN p_ItemStage INT, IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM ItemList
+  WHERE LanguageID = p_LanguageID AND (IFNULL(p_CategoryID, 0) = 0 OR CategoryID = p_CategoryID)
+    AND (IFNULL(p_SubCategoryID, 0) = 0 OR SubCategoryID = p_SubCategoryID)
+    AND (IFNULL(p_ItemStage, 0) = 0 OR APMOBJSTAGE = p_ItemStage)
+  ORDER BY SortOrder, ItemID;
+END //
+
+DELIMITER ;
+
 -- (end of catalogue)
 
 -- =======================================================================================

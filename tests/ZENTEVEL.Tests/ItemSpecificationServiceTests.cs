@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using ZENTEVEL.BE.ViewModel;
@@ -11,7 +12,7 @@ namespace ZENTEVEL.Tests
     public class ItemSpecificationServiceTests
     {
         [Fact]
-        public void SpecificationIsAddedRefusedAsDuplicateUpdatedListedAndDeleted()
+        public void SpecificationIsAddedRefusedAsDuplicateUpdatedAssignedAndDeleted()
         {
             ItemSpecificationService service = new ItemSpecificationService();
             string name = TestData.Unique("Voltage");
@@ -26,6 +27,12 @@ namespace ZENTEVEL.Tests
             int updated = service.AddUpdateItemSpecification(specification, ref updatedExists);
             ItemSpecification stored = service.GetItemSpecificationDetails(specification.ItemSpecificationID);
             bool listed = service.GetItemSpecificationList(0).Any(s => s.ItemSpecificationID == specification.ItemSpecificationID);
+            int categoryID = TestData.AddCategory(TestData.Unique("Griddles"));
+            int subCategoryID = TestData.AddSubCategory(categoryID, "Flat griddles");
+            int assigned = service.AssignItemSpecificationToCategory(categoryID, specification.ItemSpecificationID);
+            List<ItemSpecification> forCategory = service.GetCategoryItemSpecificationList(categoryID);
+            List<ItemSpecification> forSubCategory = service.GetItemSpecificationList(subCategoryID);
+            int removed = service.DeleteCategoryItemSpecification(categoryID, specification.ItemSpecificationID);
             int deleted = service.DeleteItemSpecification(specification.ItemSpecificationID);
 
             Assert.Equal(1, added);
@@ -38,6 +45,11 @@ namespace ZENTEVEL.Tests
             Assert.Equal(name + " (V)", stored.Name);
             Assert.Equal(2, stored.Type);
             Assert.True(listed);
+            Assert.Equal(1, assigned);
+            Assert.Equal(new[] { name + " (V)" }, forCategory.Select(s => s.Name));
+            Assert.Equal(new[] { specification.ItemSpecificationID }, forSubCategory.Select(s => s.ItemSpecificationID));
+            Assert.Equal(1, removed);
+            Assert.Empty(service.GetCategoryItemSpecificationList(categoryID));
             Assert.Equal(1, deleted);
             Assert.Equal(0, service.GetItemSpecificationDetails(specification.ItemSpecificationID).ItemSpecificationID);
         }
@@ -69,28 +81,6 @@ namespace ZENTEVEL.Tests
             Assert.Equal(1, deleted);
             Assert.Equal(new[] { "Natural gas" }, service.GetItemSpecificationOptionList(fuel.ItemSpecificationID).Select(o => o.OptionName));
             Assert.Equal("Natural gas", service.GetItemSpecificationOptionDetails(gas.ItemSpecificationOptionID).OptionName);
-        }
-
-        [Fact]
-        public void SpecificationIsAssignedToACategoryAndRemoved()
-        {
-            ItemSpecificationService service = new ItemSpecificationService();
-            int categoryID = TestData.AddCategory(TestData.Unique("Griddles"));
-            int subCategoryID = TestData.AddSubCategory(categoryID, "Flat griddles");
-            int exists = 0;
-            ItemSpecification width = new ItemSpecification { Name = TestData.Unique("Width"), Type = 1 };
-            service.AddUpdateItemSpecification(width, ref exists);
-
-            int assigned = service.AssignItemSpecificationToCategory(categoryID, width.ItemSpecificationID);
-            var forCategory = service.GetCategoryItemSpecificationList(categoryID);
-            var forSubCategory = service.GetItemSpecificationList(subCategoryID);
-            int removed = service.DeleteCategoryItemSpecification(categoryID, width.ItemSpecificationID);
-
-            Assert.Equal(1, assigned);
-            Assert.Equal(new[] { width.Name }, forCategory.Select(s => s.Name));
-            Assert.Equal(new[] { width.ItemSpecificationID }, forSubCategory.Select(s => s.ItemSpecificationID));
-            Assert.Equal(1, removed);
-            Assert.Empty(service.GetCategoryItemSpecificationList(categoryID));
         }
     }
 }

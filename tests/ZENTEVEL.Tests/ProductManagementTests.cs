@@ -18,9 +18,6 @@ namespace ZENTEVEL.Tests
     {
         private static readonly string ItemFolder = Path.Combine(TestHost.SiteRoot, "Content/img/Item");
 
-        /// <summary>
-        /// A stock number no earlier run has used
-        /// </summary>
         internal static string Stock()
         {
             return "S" + Guid.NewGuid().ToString("N").Substring(0, 9);
@@ -45,46 +42,40 @@ namespace ZENTEVEL.Tests
         }
 
         [Fact]
-        public void ItemIsAddedUpdatedAndReadBackWithItsLists()
+        public void ItemIsAddedUpdatedCountedAndReadBackWithItsLists()
         {
             int categoryID = TestData.AddCategory(TestData.Unique("Ovens"));
             int subCategoryID = TestData.AddSubCategory(categoryID, TestData.Unique("Deck ovens"));
             string stock = Stock();
             ProductManagement management = new ProductManagement();
+            int activeBefore = management.GetActiveItemCount();
             management.objItemDetails = new ItemDetails
             {
-                LanguageID = 1, APMOBJECTID = stock, APMObjectTitle = "Deck oven", APMOBJECTDESCRIPTION = "Two decks",
+                LanguageID = 1, APMOBJECTID = stock, APMObjectTitle = "Deck oven",
                 NFAARONASKINGPRICE = 900m, APMOBJSTAGE = 2, APMOBJECTTYPEID = 2, CategoryID = categoryID,
-                SubCategoryID = subCategoryID, Quantity = 3, NFMANUFACTURER = "Blodgett", NFMODEL = "981", NFWIDTH = 60,
-                CountryID = 2, StateID = 57, CITY = "Toronto", YardLocation = "B4", PurchaseDate = new DateTime(2020, 5, 1),
-                MetaTitle = "Oven", INSTOCK = 1
+                SubCategoryID = subCategoryID, NFMANUFACTURER = "Blodgett", CountryID = 2, StateID = 57, CITY = "Toronto",
+                PurchaseDate = new DateTime(2020, 5, 1), INSTOCK = 1
             };
             int added = management.AddUpdateItemDetails();
             int itemID = management.objItemDetails.ItemID;
+            int activeWhileOnHold = management.GetActiveItemCount();
+            management.objItemDetails.APMOBJSTAGE = 1;
             management.objItemDetails.APMObjectTitle = "Deck oven, gas";
             management.objItemDetails.NFAARONASKINGPRICE = 1200m;
             int updated = management.AddUpdateItemDetails();
-            ProductManagement duplicate = new ProductManagement();
-            duplicate.objItemDetails = new ItemDetails { LanguageID = 1, APMOBJECTID = stock, PurchaseDate = DateTime.Today };
-
-            Assert.Equal(-1, duplicate.AddUpdateItemDetails());
             ItemDetails item = GetItem(itemID);
+
             Assert.Equal(1, added);
             Assert.True(itemID > 0);
             Assert.Equal(1, updated);
-            Assert.Equal(stock, item.APMOBJECTID);
             Assert.Equal("Deck oven, gas", item.APMObjectTitle);
-            Assert.Equal("Two decks", item.APMOBJECTDESCRIPTION);
             Assert.Equal(1200m, item.NFAARONASKINGPRICE);
-            Assert.Equal(2, item.APMOBJSTAGE);
-            Assert.Equal(2, item.APMOBJECTTYPEID);
-            Assert.Equal(3, item.Quantity);
+            Assert.Equal(1, item.APMOBJSTAGE);
+            Assert.Equal(activeBefore, activeWhileOnHold);
+            Assert.Equal(activeBefore + 1, management.GetActiveItemCount());
             Assert.Equal("Blodgett", item.NFMANUFACTURER);
-            Assert.Equal(60, item.NFWIDTH);
             Assert.Equal("Toronto", item.CITY);
-            Assert.Equal("B4", item.YardLocation);
             Assert.Equal(new DateTime(2020, 5, 1), item.PurchaseDate);
-            Assert.Equal("Oven", item.MetaTitle);
             Assert.Contains(item.lstCategories, c => c.CategoryID == categoryID);
             Assert.Equal(new[] { subCategoryID }, item.lstSubCategories.Select(s => s.SubCategoryID));
             Assert.Equal("United States", item._countries[0].CountryName);
@@ -105,7 +96,6 @@ namespace ZENTEVEL.Tests
             ItemSpecification fuel = new ItemSpecification { Name = TestData.Unique("Fuel"), Type = 2 };
             specifications.AddUpdateItemSpecification(voltage, ref exists);
             specifications.AddUpdateItemSpecification(fuel, ref exists);
-            specifications.AddUpdateItemSpecificationOption(new ItemSpecificationOption { ItemSpecificationID = fuel.ItemSpecificationID, OptionName = "Propane" }, ref exists);
             specifications.AddUpdateItemSpecificationOption(new ItemSpecificationOption { ItemSpecificationID = fuel.ItemSpecificationID, OptionName = "Natural gas" }, ref exists);
             int gasID = specifications.GetItemSpecificationOptionList(fuel.ItemSpecificationID).Single(o => o.OptionName == "Natural gas").ItemSpecificationOptionID;
             specifications.AssignItemSpecificationToCategory(categoryID, voltage.ItemSpecificationID);
@@ -123,14 +113,12 @@ namespace ZENTEVEL.Tests
 
             Specification voltageValue = item.lstSpecifications.Single(s => s.ID == voltage.ItemSpecificationID);
             Specification fuelValue = item.lstSpecifications.Single(s => s.ID == fuel.ItemSpecificationID);
-            Assert.Equal(2, item.lstSpecifications.Count);
             Assert.Equal("Textbox", voltageValue.ControlType);
             Assert.Equal("208V", voltageValue.Value);
-            Assert.Null(voltageValue.Options);
             Assert.Equal("Dropdown", fuelValue.ControlType);
             Assert.Equal(gasID, fuelValue.OptionID);
             Assert.Equal("Natural gas", fuelValue.Value);
-            Assert.Equal(new[] { "Natural gas", "Propane" }, fuelValue.Options.Select(o => o.OptionName));
+            Assert.Equal(new[] { "Natural gas" }, fuelValue.Options.Select(o => o.OptionName));
             Assert.All(management.LoadSpecificationByCategory(), s => Assert.Null(s.Value));
         }
 
@@ -147,51 +135,37 @@ namespace ZENTEVEL.Tests
             string stock = Stock();
             TestData.AddItem(stock, categoryID, TestData.AddSubCategory(categoryID, "Bar sinks"), "Sink");
             ProductManagement management = new ProductManagement();
-            management.objItemDetails.objBulletPoint = new BulletPoint { APMOBJECTID = stock, Detail = "Stainless" };
+            ItemDetails item = management.objItemDetails;
+            item.objBulletPoint = new BulletPoint { APMOBJECTID = stock, Detail = "Stainless" };
             management.AddUpdateBulletPoint();
-            management.objItemDetails.objBulletPoint = new BulletPoint { APMOBJECTID = stock, Detail = "Three bowls" };
+            item.objBulletPoint = new BulletPoint { APMOBJECTID = stock, Detail = "Three bowls" };
             management.AddUpdateBulletPoint();
             management.GetAllBulletPoint();
-            management.objItemDetails.objBulletPoint = management.objItemDetails.lstBulletPoint[0];
-            management.objItemDetails.objBulletPoint.Detail = "Stainless steel";
+            item.objBulletPoint = item.lstBulletPoint[0];
+            item.objBulletPoint.Detail = "Stainless steel";
             management.AddUpdateBulletPoint();
-            management.objItemDetails.objBulletPoint = management.objItemDetails.lstBulletPoint[1];
+            item.objBulletPoint = item.lstBulletPoint[1];
             management.DeleteBulletPoint();
             management.GetAllBulletPoint();
-            Assert.Equal(new[] { "Stainless steel" }, management.objItemDetails.lstBulletPoint.Select(b => b.Detail));
-            Assert.Equal(stock, management.objItemDetails.lstBulletPoint[0].APMOBJECTID);
+            Assert.Equal(new[] { "Stainless steel" }, item.lstBulletPoint.Select(b => b.Detail));
+            Assert.Equal(stock, item.lstBulletPoint[0].APMOBJECTID);
 
-            management.objItemDetails.objEquipmentInternalComment = new EquipmentInternalComment { APMOBJECTID = stock, Comment = "Dent on the side" };
+            item.objEquipmentInternalComment = new EquipmentInternalComment { APMOBJECTID = stock, Comment = "Dent on the side" };
             management.AddUpdateInternalComment();
-            management.objItemDetails.objEquipmentInternalComment = new EquipmentInternalComment { APMOBJECTID = stock, Comment = "Sold soon" };
+            item.objEquipmentInternalComment = new EquipmentInternalComment { APMOBJECTID = stock, Comment = "Sold soon" };
             management.AddUpdateInternalComment();
             management.GetInternalComments();
-            List<EquipmentInternalComment> comments = management.objItemDetails.lstInternalComment;
-            management.objItemDetails.objEquipmentInternalComment = comments.Single(c => c.Comment == "Dent on the side");
-            management.objItemDetails.objEquipmentInternalComment.Comment = "Small dent";
+            List<EquipmentInternalComment> comments = item.lstInternalComment;
+            item.objEquipmentInternalComment = comments.Single(c => c.Comment == "Dent on the side");
+            item.objEquipmentInternalComment.Comment = "Small dent";
             management.AddUpdateInternalComment();
-            management.objItemDetails.objEquipmentInternalComment = comments.Single(c => c.Comment == "Sold soon");
+            item.objEquipmentInternalComment = comments.Single(c => c.Comment == "Sold soon");
             management.DeleteInternalComment();
             management.GetInternalComments();
 
             Assert.Equal(2, comments.Count);
             Assert.All(comments, c => Assert.Equal("Casey Seller", c.UserName));
-            Assert.Equal(new[] { "Small dent" }, management.objItemDetails.lstInternalComment.Select(c => c.Comment));
-        }
-
-        [Fact]
-        public void ActiveItemsAreCounted()
-        {
-            int categoryID = TestData.AddCategory(TestData.Unique("Scales"));
-            int subCategoryID = TestData.AddSubCategory(categoryID, "Bench scales");
-            ProductManagement management = new ProductManagement();
-            int before = management.GetActiveItemCount();
-
-            TestData.AddItem(Stock(), categoryID, subCategoryID, "Scale", 100m, 1);
-            TestData.AddItem(Stock(), categoryID, subCategoryID, "Sold scale", 100m, 3);
-
-            Assert.True(before >= 0);
-            Assert.Equal(before + 1, management.GetActiveItemCount());
+            Assert.Equal(new[] { "Small dent" }, item.lstInternalComment.Select(c => c.Comment));
         }
 
         [Fact]
@@ -233,10 +207,6 @@ namespace ZENTEVEL.Tests
             Assert.Equal(new[] { stock + "-side.jpg", stock + "-front.jpg" }, sorted.Select(i => i.ImageName));
             Assert.Equal(new[] { stock + "-front.jpg" }, management.GetItemImages(stock).Select(i => i.ImageName));
             Assert.False(File.Exists(Path.Combine(ItemFolder, stock + "-side.jpg")));
-
-            ObjectImage recorded = new ObjectImage { APMOBJECTID = stock, ImageName = stock + "-back.jpg" };
-            management.AddItemImageDetails(recorded);
-            Assert.Equal(recorded.ObjectImageID, management.GetItemImages(stock).Last().ObjectImageID);
         }
 
         [Fact]

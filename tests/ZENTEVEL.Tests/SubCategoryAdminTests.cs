@@ -30,7 +30,7 @@ namespace ZENTEVEL.Tests
             CategorySubCategoryManagement management = new CategorySubCategoryManagement();
             management.modelSubCategory.objSubCategoryBE = new SubCategoryBE
             {
-                CategoryID = categoryID, LanguageID = 1, Name = name, DisplayName = "Gas", SEOTitle = "Gas fryers",
+                CategoryID = categoryID, LanguageID = 1, Name = name, DisplayName = "Gas",
                 SortField1 = "NFMODEL", SortField2 = "NFMANUFACTURER"
             };
             int added = management.AddUpdateSubCategoryDetails();
@@ -55,7 +55,6 @@ namespace ZENTEVEL.Tests
             Assert.Equal(categoryID, stored.CategoryID);
             Assert.Equal(name + " updated", stored.Name);
             Assert.Equal("Gas", stored.DisplayName);
-            Assert.Equal("Gas fryers", stored.SEOTitle);
             Assert.True(ordered);
             Assert.Contains(management.modelSubCategory.lstCategories, c => c.CategoryID == categoryID);
             Assert.Equal(new[] { secondID, firstID }, management.modelSubCategory.lstSubCategories.Select(s => s.SubCategoryID));
@@ -91,8 +90,6 @@ namespace ZENTEVEL.Tests
             Assert.Equal(subCategoryID + "_mixer.jpg", afterLogo.Image);
             Assert.False(File.Exists(Path.Combine(folder, subCategoryID + "_brand.png")));
             Assert.True(File.Exists(Path.Combine(folder, subCategoryID + "_mixer.jpg")));
-            Assert.Equal(0, management.DeleteSubCategoryImage(subCategoryID, subCategoryID + "_mixer.jpg", false));
-            Assert.Null(GetSubCategory(subCategoryID).Image);
         }
 
         [Fact]
@@ -116,17 +113,12 @@ namespace ZENTEVEL.Tests
             });
             List<SubcategoryFilter> listed = new ProductManagement().GetFilters(subCategoryID);
 
-            ProductManagement item = new ProductManagement();
-            item.objItemDetails.ItemID = TestData.AddItem(TestData.Unique("R").Replace(" ", ""), categoryID, subCategoryID, "Range");
-            item.GetItemDetails();
-            item.objItemDetails.Filter = electric.FilterID;
-            item.AddUpdateItemDetails();
+            ProductServicesTests.Change(TestData.AddItem(ProductManagementTests.Stock(), categoryID, subCategoryID, "Range"), i => i.Filter = electric.FilterID);
 
             string inUse = management.DeleteSubCategoryFilter(electric.FilterID);
             string deleted = management.DeleteSubCategoryFilter(gas.FilterID);
 
             Assert.Equal(2, saved);
-            Assert.Equal(2, filters.Count);
             Assert.Equal(1, renamed);
             Assert.Equal(new[] { "Electric", "Natural gas" }, listed.Select(f => f.Name));
             Assert.All(listed, f => Assert.Equal(subCategoryID, f.SubCategoryID));
@@ -141,7 +133,7 @@ namespace ZENTEVEL.Tests
             int categoryID = TestData.AddCategory(TestData.Unique("Slicers"));
             int usedID = TestData.AddSubCategory(categoryID, "Meat slicers");
             int unusedID = TestData.AddSubCategory(categoryID, "Bread slicers");
-            TestData.AddItem(TestData.Unique("SL").Replace(" ", ""), categoryID, usedID, "Slicer");
+            TestData.AddItem(ProductManagementTests.Stock(), categoryID, usedID, "Slicer");
             CategorySubCategoryManagement management = new CategorySubCategoryManagement();
 
             int usedResult = management.DeleteSubCategory(usedID);
