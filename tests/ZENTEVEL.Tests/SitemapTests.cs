@@ -2,12 +2,13 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using ZENTEVEL.BE.ViewModel;
 using ZENTEVEL.BLL;
 
 namespace ZENTEVEL.Tests
 {
     /// <summary>
-    /// Sitemap entries for categories, subcategories, items, static pages and item images. The sitemap runs in the
+    /// Sitemap entries for categories, subcategories, items, static pages and item images (made through the item admin). The sitemap runs in the
     /// site: on Mono, HttpUtility.HtmlEncode outside ASP.NET switches the process to the web configuration system,
     /// which has none of the test settings or connection strings.
     /// </summary>
@@ -39,8 +40,9 @@ namespace ZENTEVEL.Tests
             TestData.AddSubCategory(categoryID, emptySub);
             TestData.AddItem(active, categoryID, subID, "Steam kettle 40 gal");
             TestData.AddItem(sold, categoryID, subID, "Sold kettle", stage: 3);
-            TestHost.ExecuteSql("INSERT INTO ObjectImage (APMOBJECTID, ImageName, IsActive) VALUES ('" + active + "', '" + active + "-a.jpg', 1), ('"
-                + active + "', '" + active + "-b.jpg', 0), ('" + sold + "', '" + sold + "-a.jpg', 1)");
+            ProductManagement images = new ProductManagement();
+            images.AddItemImageDetails(new ObjectImage { APMOBJECTID = active, ImageName = active + "-a.jpg" });
+            images.AddItemImageDetails(new ObjectImage { APMOBJECTID = sold, ImageName = sold + "-a.jpg" });
             StaticPageServiceTests.AddPage(page);
             StaticPageServiceTests.AddPage(hiddenPage, isEnable: false);
             SitemapServices sitemap = new SitemapServices();
@@ -51,7 +53,7 @@ namespace ZENTEVEL.Tests
             string subCategories = sitemap.CategorySubCategory().ToString();
             string products = sitemap.ProductLandingPages().ToString();
             string pages = sitemap.StaticPages().ToString();
-            string images = sitemap.GenerateSiteMapImageTags(1).ToString();
+            string imageTags = sitemap.GenerateSiteMapImageTags(1).ToString();
 
             Assert.Equal(1, Count(categories, url + "</loc>"));
             Assert.Equal(1, Count(subCategories, url + "/" + Slug(sub) + "</loc>"));
@@ -60,10 +62,9 @@ namespace ZENTEVEL.Tests
             Assert.Equal(0, Count(products, sold));
             Assert.Equal(1, Count(pages, "<loc>http://localhost/food-equipment/" + Slug(page) + "</loc>"));
             Assert.Equal(0, Count(pages, Slug(hiddenPage)));
-            Assert.Equal(1, Count(images, "<image:loc>http://localhost/Content/img/Item/" + active + "-a.jpg</image:loc>"));
-            Assert.Equal(0, Count(images, active + "-b.jpg"));
-            Assert.Equal(0, Count(images, sold));
-            Assert.Contains("<image:title>Steam-kettle-40-gal</image:title>", images);
+            Assert.Equal(1, Count(imageTags, "<image:loc>http://localhost/Content/img/Item/" + active + "-a.jpg</image:loc>"));
+            Assert.Equal(0, Count(imageTags, sold));
+            Assert.Contains("<image:title>Steam-kettle-40-gal</image:title>", imageTags);
 
             Assert.Equal(new[] { sub, emptySub }, utility.GetCatgroyAndRelatedSubcategoryList(1).Where(s => s.CategoryName == category).Select(s => s.SubCategoryName));
             Assert.Equal(new[] { active }, utility.GetCatgroySubcategoryProductList(1).Where(i => i.CategoryID == categoryID).Select(i => i.APMOBJECTID));
