@@ -525,4 +525,757 @@ DELIMITER ;
 -- Sales: users, contacts, request info, sell-your-equipment leads, quotes, email-us, admin menu
 -- =======================================================================================
 
+-- ---------------------------------------------------------------------------------------
+-- Users: login times, forgotten passwords, salesmen
+-- ---------------------------------------------------------------------------------------
+DELIMITER //
+
+CREATE PROCEDURE DeleteUser(IN p_UserID CHAR(36))
+BEGIN
+  DELETE FROM UserMenuDetails WHERE UserID = p_UserID;
+  DELETE FROM Users WHERE UserId = p_UserID;
+END //
+
+CREATE PROCEDURE SetLoginDetails(IN p_UserID CHAR(36))
+BEGIN
+  UPDATE Users SET LastLoginDate = NOW() WHERE UserId = p_UserID;
+END //
+
+CREATE PROCEDURE SetLogoutDetails(IN p_UserID CHAR(36))
+BEGIN
+  UPDATE Users SET LastLogoutDate = NOW() WHERE UserId = p_UserID;
+END //
+
+-- No row for an unknown user name.
+CREATE PROCEDURE GetUserDetailsForSendEmail(IN p_UserName VARCHAR(200))
+BEGIN
+  SELECT UserName, Email, Password FROM Users WHERE UserName = p_UserName;
+END //
+
+-- The active salesmen (not disabled), by name.
+CREATE PROCEDURE GetListOfSalesPersonForRequestForm()
+BEGIN
+  SELECT UserId AS UserID, UserName, FirstName, LastName, Email, PhoneNo, Image, IsActiveSalesman
+  FROM Users WHERE IsActiveSalesman = 1 AND DisableUser = 0 AND DisableUserForSales = 0
+  ORDER BY FirstName, LastName;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Accounts (companies), contacts and request-info requests
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE Account (
+  AccountID INT AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(255) NOT NULL,
+  WebSiteURL VARCHAR(255) NULL,
+  CreatedBy CHAR(36) NULL,
+  UpdatedBy CHAR(36) NULL,
+  CreatedFrom VARCHAR(50) NULL,
+  LastChangedSource VARCHAR(50) NULL,
+  CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (Name)
+);
+
+-- The company is the contact's account (AccountID 0: none).
+CREATE TABLE Contact (
+  ContactID INT AUTO_INCREMENT PRIMARY KEY,
+  AccountID INT NOT NULL DEFAULT 0,
+  WebsiteURL VARCHAR(510) NULL,
+  FirstName VARCHAR(200) NULL,
+  LastName VARCHAR(250) NULL,
+  Title VARCHAR(250) NULL,
+  Salutation VARCHAR(50) NULL,
+  Address1 VARCHAR(1000) NULL,
+  Address2 VARCHAR(1000) NULL,
+  City VARCHAR(250) NULL,
+  State VARCHAR(100) NULL,
+  ZipCode VARCHAR(50) NULL,
+  CountryID INT NOT NULL DEFAULT 0,
+  Email VARCHAR(250) NULL,
+  SecEmail VARCHAR(250) NULL,
+  Phone VARCHAR(100) NULL,
+  Phone2 VARCHAR(100) NULL,
+  Fax VARCHAR(100) NULL,
+  Mobile VARCHAR(100) NULL,
+  IsActive INT NOT NULL DEFAULT 1,
+  CreatedBy CHAR(36) NULL,
+  UpdatedBy CHAR(36) NULL,
+  CreatedFrom VARCHAR(50) NULL,
+  LastChangedSource VARCHAR(50) NULL,
+  ProjectLocation VARCHAR(50) NULL,
+  CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedDate DATETIME NULL,
+  KEY (LastName, FirstName)
+);
+
+-- Where a contact came from (one row per web request that made a quote)
+CREATE TABLE ContactSource (
+  ContactSourceID INT AUTO_INCREMENT PRIMARY KEY,
+  ContactID INT NOT NULL,
+  SourceName VARCHAR(100) NOT NULL,
+  CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (ContactID)
+);
+
+-- The categories and subcategories a contact is interested in
+CREATE TABLE ContactInterest (
+  ContactID INT NOT NULL,
+  CategoryID INT NOT NULL,
+  SubCategoryID INT NOT NULL,
+  PRIMARY KEY (ContactID, CategoryID, SubCategoryID)
+);
+
+CREATE TABLE RequestInfo (
+  RequestInfoID INT AUTO_INCREMENT PRIMARY KEY,
+  APMOBJECTID VARCHAR(100) NOT NULL,
+  Comments VARCHAR(510) NULL,
+  ContactID INT NOT NULL,
+  CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (ContactID)
+);
+
+DELIMITER //
+
+-- The account of the company named p_AccountName, added when there is none; no account (0) for no name.
+CREATE PROCEDURE GetAccountID(IN p_AccountName VARCHAR(255), IN p_WebSiteURL VARCHAR(255), IN p_CreatedBy CHAR(36),
+  IN p_UpdatedBy CHAR(36), IN p_CreatedFrom VARCHAR(50), IN p_LastChangedSource VARCHAR(50), OUT p_AccountIDReturn INT)
+BEGIN
+  SET p_AccountIDReturn = 0;
+  IF TRIM(IFNULL(p_AccountName, '')) <> '' THEN
+    SELECT MIN(AccountID) INTO p_AccountIDReturn FROM Account WHERE Name = TRIM(p_AccountName);
+    IF p_AccountIDReturn IS NULL THEN
+      INSERT INTO Account (Name, WebSiteURL, CreatedBy, UpdatedBy, CreatedFrom, LastChangedSource)
+      VALUES (TRIM(p_AccountName), p_WebSiteURL, p_CreatedBy, p_UpdatedBy, p_CreatedFrom, p_LastChangedSource);
+      SET p_AccountIDReturn = LAST_INSERT_ID();
+    END IF;
+  END IF;
+END //
+
+-- The oldest contact with this first name, last name and company (ContactID only: read as BLL Contact).
+CREATE PROCEDURE GetCurrentContactDetailsByNameAndCompany(IN p_FirstName VARCHAR(200), IN p_LastName VARCHAR(200),
+  IN p_Company VARCHAR(200))
+BEGIN
+  SELECT c.ContactID
+  FROM Contact c LEFT JOIN Account a ON a.AccountID = c.AccountID
+  WHERE c.FirstName = p_FirstName AND c.LastName = p_LastName AND IFNULL(a.Name, '') = TRIM(IFNULL(p_Company, ''))
+  ORDER BY c.ContactID LIMIT 1;
+END //
+
+-- Adds a contact (p_ContactID 0) or updates one; p_ContactID_Return is its ID, p_ErrorNo 0 when saved,
+-- 1 for an unknown contact.
+CREATE PROCEDURE InsertUpdateContactNew(IN p_ContactID INT, IN p_AccountID INT, IN p_WebsiteURL VARCHAR(510),
+  IN p_FirstName VARCHAR(200), IN p_LastName VARCHAR(250), IN p_Title VARCHAR(250), IN p_Salutation VARCHAR(50),
+  IN p_Address1 VARCHAR(1000), IN p_Address2 VARCHAR(1000), IN p_City VARCHAR(250), IN p_State VARCHAR(100),
+  IN p_ZipCode VARCHAR(50), IN p_CountryID INT, IN p_Email VARCHAR(250), IN p_SecEmail VARCHAR(250),
+  IN p_Phone VARCHAR(100), IN p_Phone2 VARCHAR(100), IN p_Fax VARCHAR(100), IN p_Mobile VARCHAR(100),
+  IN p_IsActive INT, IN p_CreatedBy CHAR(36), IN p_UpdatedBy CHAR(36), IN p_CreatedFrom VARCHAR(50),
+  IN p_LastChangedSource VARCHAR(50), IN p_ProjectLocation VARCHAR(50), OUT p_ContactID_Return INT, OUT p_ErrorNo INT)
+BEGIN
+  SET p_ErrorNo = 0;
+  IF IFNULL(p_ContactID, 0) = 0 THEN
+    INSERT INTO Contact (CreatedBy, CreatedFrom) VALUES (p_CreatedBy, p_CreatedFrom);
+    SET p_ContactID = LAST_INSERT_ID();
+  ELSEIF NOT EXISTS (SELECT 1 FROM Contact WHERE ContactID = p_ContactID) THEN
+    SET p_ErrorNo = 1;
+    SET p_ContactID = 0;
+  END IF;
+  SET p_ContactID_Return = p_ContactID;
+  UPDATE Contact SET AccountID = IFNULL(p_AccountID, 0), WebsiteURL = p_WebsiteURL, FirstName = p_FirstName,
+    LastName = p_LastName, Title = p_Title, Salutation = p_Salutation, Address1 = p_Address1, Address2 = p_Address2,
+    City = p_City, State = p_State, ZipCode = p_ZipCode, CountryID = IFNULL(p_CountryID, 0), Email = p_Email,
+    SecEmail = p_SecEmail, Phone = p_Phone, Phone2 = p_Phone2, Fax = p_Fax, Mobile = p_Mobile,
+    IsActive = IFNULL(p_IsActive, 1), UpdatedBy = p_UpdatedBy, LastChangedSource = p_LastChangedSource,
+    ProjectLocation = p_ProjectLocation, UpdatedDate = NOW()
+  WHERE ContactID = p_ContactID;
+END //
+
+-- A contact with its company (account name) and country name.
+CREATE PROCEDURE GetContactDetails(IN p_ContactID INT)
+BEGIN
+  SELECT c.ContactID, c.AccountID, a.Name AS Company, c.WebsiteURL, c.FirstName, c.LastName, c.Title, c.Salutation,
+    c.Address1, c.Address2, c.City, c.State, c.ZipCode, c.CountryID, co.CountryName AS Country, c.Email, c.SecEmail,
+    c.Phone, c.Phone2, c.Fax, c.Mobile, c.IsActive, c.CreatedFrom, c.LastChangedSource, c.ProjectLocation
+  FROM Contact c
+  LEFT JOIN Account a ON a.AccountID = c.AccountID
+  LEFT JOIN Country co ON co.CountryID = c.CountryID
+  WHERE c.ContactID = p_ContactID;
+END //
+
+-- A contact's request for more information about an item.
+CREATE PROCEDURE InsertRequestInfo(IN p_APMOBJECTID VARCHAR(100), IN p_Comments VARCHAR(510), IN p_ContactID INT)
+BEGIN
+  INSERT INTO RequestInfo (APMOBJECTID, Comments, ContactID) VALUES (p_APMOBJECTID, p_Comments, p_ContactID);
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Quotes: lookups, quotes, their items and notes
+-- ---------------------------------------------------------------------------------------
+CREATE TABLE CRMStatus (
+  CRMStatusID INT PRIMARY KEY,
+  CRMStatusName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE OpportunityFunnelStage (
+  OpportunityFunnelStageID INT PRIMARY KEY,
+  StageName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE InterestType (
+  InterestID INT PRIMARY KEY,
+  InterestName VARCHAR(100) NOT NULL
+);
+
+-- Where a quote request comes from; 5 (the pizza equipment website) makes a "pizza quote".
+CREATE TABLE QuoteFrom (
+  QuoteFromID INT PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL
+);
+
+INSERT INTO CRMStatus (CRMStatusID, CRMStatusName) VALUES
+  (1, 'Saved'), (2, 'Sent'), (3, 'Follow Up'), (4, 'Won'), (5, 'Lost');
+INSERT INTO OpportunityFunnelStage (OpportunityFunnelStageID, StageName) VALUES
+  (1, 'Lead'), (2, 'Qualified'), (3, 'Proposal'), (4, 'Negotiation'), (5, 'Closed');
+INSERT INTO InterestType (InterestID, InterestName) VALUES (1, 'Hot'), (2, 'Warm'), (3, 'Cold');
+INSERT INTO QuoteFrom (QuoteFromID, Name) VALUES
+  (1, 'Website'), (2, 'Phone'), (3, 'eBay'), (4, 'Machinery Trader'), (5, 'Pizza website');
+
+-- Status: 1 open, 2 sent, 3 no quote. The quote's salesman is AssignedTo, else the user who made it.
+CREATE TABLE Quotation (
+  QuotationID INT AUTO_INCREMENT PRIMARY KEY,
+  QuoteID VARCHAR(100) NOT NULL,
+  ContactID INT NOT NULL DEFAULT 0,
+  InterestID INT NOT NULL DEFAULT 0,
+  WebsiteID INT NOT NULL DEFAULT 1,
+  EstimateSalePrice DECIMAL(18,2) NOT NULL DEFAULT 0,
+  EstimateCloseDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  CustomerComments LONGTEXT NULL,
+  CRMNotes LONGTEXT NULL,
+  CcList LONGTEXT NULL,
+  QuoteFrom INT NOT NULL DEFAULT 1,
+  IsRental TINYINT(1) NOT NULL DEFAULT 0,
+  IsLease TINYINT(1) NOT NULL DEFAULT 0,
+  IsEbayLead TINYINT(1) NOT NULL DEFAULT 0,
+  IsMachineryTrader TINYINT(1) NOT NULL DEFAULT 0,
+  CreatedBy CHAR(36) NULL,
+  UpdatedBy CHAR(36) NOT NULL DEFAULT '00000000-0000-0000-0000-000000000000',
+  LanguageID INT NOT NULL DEFAULT 1,
+  CoverLetter LONGTEXT NULL,
+  SalesRepresentativeComments LONGTEXT NULL,
+  CustomerLink VARCHAR(500) NULL,
+  CRMStatusID INT NOT NULL DEFAULT 1,
+  OpportunityFunnelStageID INT NOT NULL DEFAULT 0,
+  Keywords VARCHAR(4000) NULL,
+  IsMakeOfferRequest TINYINT(1) NOT NULL DEFAULT 0,
+  MakeOfferID INT NOT NULL DEFAULT 0,
+  IsRequestInfo TINYINT(1) NOT NULL DEFAULT 0,
+  RequestInfoID INT NOT NULL DEFAULT 0,
+  AutoQuoteLink VARCHAR(2000) NULL,
+  FollowUpDate DATETIME NULL,
+  Status INT NOT NULL DEFAULT 1,
+  AssignedTo CHAR(36) NULL,
+  AssignReasonID INT NULL,
+  RequestAssignedBy INT NULL,
+  DealerID INT NULL,
+  IsLookedUp TINYINT(1) NOT NULL DEFAULT 0,
+  SentDate DATETIME NULL,
+  CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UpdatedDate DATETIME NULL,
+  UNIQUE KEY (QuoteID),
+  KEY (ContactID)
+);
+
+-- ItemID is the item's stock number (APMOBJECTID).
+CREATE TABLE QuoteItem (
+  QuoteItemID INT AUTO_INCREMENT PRIMARY KEY,
+  QuotationID INT NOT NULL,
+  ItemID VARCHAR(100) NOT NULL,
+  QuotePrice DECIMAL(18,2) NOT NULL DEFAULT 0,
+  LanguageID INT NOT NULL DEFAULT 1,
+  ItemDesc LONGTEXT NULL,
+  ItemNote LONGTEXT NULL,
+  KEY (QuotationID)
+);
+
+CREATE TABLE QuoteNote (
+  QuoteNoteID INT AUTO_INCREMENT PRIMARY KEY,
+  QuotationID INT NOT NULL,
+  Notes LONGTEXT NULL,
+  CreatedBy CHAR(36) NULL,
+  CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (QuotationID)
+);
+
+-- A quote with the columns Quote reads, plus its salesman, contact name and company for the lists.
+CREATE VIEW QuoteView AS
+SELECT q.QuotationID, q.QuoteID, q.ContactID, q.InterestID, q.WebsiteID, q.EstimateSalePrice, q.EstimateCloseDate,
+  q.CustomerComments, q.CRMNotes, q.CcList, q.QuoteFrom, q.IsRental, q.IsLease AS IsLeasing, q.IsEbayLead,
+  q.IsMachineryTrader, q.CreatedBy, q.UpdatedBy, q.LanguageID, q.CoverLetter, q.SalesRepresentativeComments,
+  q.CustomerLink, q.CRMStatusID, q.OpportunityFunnelStageID, q.Keywords, q.IsMakeOfferRequest, q.MakeOfferID,
+  q.IsRequestInfo, q.RequestInfoID, q.AutoQuoteLink, q.FollowUpDate, q.Status, q.IsLookedUp, q.CreatedDate,
+  IFNULL(q.AssignedTo, q.CreatedBy) AS SalesmanID, CONCAT_WS(' ', c.FirstName, c.LastName) AS ContactName,
+  c.Email AS ContactEmail, a.Name AS Company
+FROM Quotation q
+LEFT JOIN Contact c ON c.ContactID = q.ContactID
+LEFT JOIN Account a ON a.AccountID = c.AccountID;
+
+DELIMITER //
+
+CREATE PROCEDURE GetCRMStatusList()
+BEGIN
+  SELECT CRMStatusID, CRMStatusName FROM CRMStatus ORDER BY CRMStatusID;
+END //
+
+CREATE PROCEDURE GetFunnelStage()
+BEGIN
+  SELECT OpportunityFunnelStageID, StageName FROM OpportunityFunnelStage ORDER BY OpportunityFunnelStageID;
+END //
+
+CREATE PROCEDURE GetInterestTypeList()
+BEGIN
+  SELECT InterestID, InterestName FROM InterestType ORDER BY InterestID;
+END //
+
+CREATE PROCEDURE GetQuoteFrom()
+BEGIN
+  SELECT QuoteFromID, Name FROM QuoteFrom ORDER BY QuoteFromID;
+END //
+
+-- The number of quotes with this quote ID.
+CREATE PROCEDURE CheckIsQuoteIDAlreadyExists(IN p_QuoteID VARCHAR(100))
+BEGIN
+  SELECT COUNT(*) FROM Quotation WHERE QuoteID = p_QuoteID;
+END //
+
+-- Adds a quote (p_QuotationID 0, with its new p_QuoteID and p_CustomerLink) or updates one (its QuoteID, link
+-- and creator stay); p_QuotationID_Return is its ID (0 for an unknown quote). p_FollowUpDate is text:
+-- empty, "MM/dd/yyyy hh:mm:ss AM", "MM/dd/yyyy HH:mm:ss" or "yyyy-MM-dd HH:mm:ss".
+CREATE PROCEDURE InsertUpdateQuote(IN p_ContactID INT, IN p_InterestID INT, IN p_WebsiteID INT,
+  IN p_EstimateSalePrice DECIMAL(18,2), IN p_EstimateCloseDate DATETIME, IN p_CustomerComments LONGTEXT,
+  IN p_CRMNotes LONGTEXT, IN p_CcList LONGTEXT, IN p_QuoteID VARCHAR(100), IN p_QuoteFrom INT, IN p_QuotationID INT,
+  IN p_IsRental TINYINT(1), IN p_IsLease TINYINT(1), IN p_IsEbayLead TINYINT(1), IN p_IsMachineryTrader TINYINT(1),
+  IN p_CreatedBy CHAR(36), IN p_UpdatedBy CHAR(36), IN p_LanguageID INT, IN p_CoverLetter LONGTEXT,
+  IN p_SalesRepresentativeComments LONGTEXT, IN p_CustomerLink VARCHAR(500), IN p_CRMStatusID INT,
+  IN p_OpportunityFunnelStageID INT, IN p_Keywords VARCHAR(4000), IN p_IsMakeOfferRequest TINYINT(1),
+  IN p_MakeOfferID INT, IN p_IsRequestInfo TINYINT(1), IN p_RequestInfoID INT, IN p_AutoQuoteLink VARCHAR(2000),
+  IN p_FollowUpDate VARCHAR(100), INOUT p_QuotationID_Return INT)
+BEGIN
+  DECLARE v_FollowUpDate DATETIME DEFAULT NULL;
+  IF IFNULL(p_FollowUpDate, '') <> '' THEN
+    SET v_FollowUpDate = COALESCE(STR_TO_DATE(p_FollowUpDate, '%m/%d/%Y %h:%i:%s %p'),
+      STR_TO_DATE(p_FollowUpDate, '%m/%d/%Y %H:%i:%s'), STR_TO_DATE(p_FollowUpDate, '%Y-%m-%d %H:%i:%s'));
+  END IF;
+  IF IFNULL(p_QuotationID, 0) = 0 THEN
+    INSERT INTO Quotation (QuoteID, CustomerLink, CreatedBy) VALUES (p_QuoteID, p_CustomerLink, p_CreatedBy);
+    SET p_QuotationID = LAST_INSERT_ID();
+  ELSEIF NOT EXISTS (SELECT 1 FROM Quotation WHERE QuotationID = p_QuotationID) THEN
+    SET p_QuotationID = 0;
+  END IF;
+  SET p_QuotationID_Return = p_QuotationID;
+  UPDATE Quotation SET ContactID = IFNULL(p_ContactID, 0), InterestID = IFNULL(p_InterestID, 0),
+    WebsiteID = IFNULL(p_WebsiteID, 1), EstimateSalePrice = IFNULL(p_EstimateSalePrice, 0),
+    EstimateCloseDate = IFNULL(p_EstimateCloseDate, NOW()), CustomerComments = p_CustomerComments, CRMNotes = p_CRMNotes,
+    CcList = p_CcList, QuoteFrom = IFNULL(NULLIF(p_QuoteFrom, 0), 1), IsRental = IFNULL(p_IsRental, 0),
+    IsLease = IFNULL(p_IsLease, 0), IsEbayLead = IFNULL(p_IsEbayLead, 0), IsMachineryTrader = IFNULL(p_IsMachineryTrader, 0),
+    UpdatedBy = IFNULL(p_UpdatedBy, '00000000-0000-0000-0000-000000000000'), LanguageID = IFNULL(p_LanguageID, 1),
+    CoverLetter = p_CoverLetter, SalesRepresentativeComments = p_SalesRepresentativeComments,
+    CRMStatusID = IFNULL(NULLIF(p_CRMStatusID, 0), 1), OpportunityFunnelStageID = IFNULL(p_OpportunityFunnelStageID, 0),
+    Keywords = p_Keywords, IsMakeOfferRequest = IFNULL(p_IsMakeOfferRequest, 0), MakeOfferID = IFNULL(p_MakeOfferID, 0),
+    IsRequestInfo = IFNULL(p_IsRequestInfo, 0), RequestInfoID = IFNULL(p_RequestInfoID, 0),
+    AutoQuoteLink = p_AutoQuoteLink, FollowUpDate = v_FollowUpDate, UpdatedDate = NOW()
+  WHERE QuotationID = p_QuotationID;
+END //
+
+-- Records that a contact came from a web request; p_ContactSourceID_Return is the record's ID.
+CREATE PROCEDURE InsertContactSourceWebRequest(IN p_ContactID INT, OUT p_ContactSourceID_Return INT)
+BEGIN
+  INSERT INTO ContactSource (ContactID, SourceName) VALUES (p_ContactID, 'Web Request');
+  SET p_ContactSourceID_Return = LAST_INSERT_ID();
+END //
+
+CREATE PROCEDURE InsertQuoteItem(IN p_QuotationID INT, IN p_ItemID VARCHAR(100), IN p_QuotePrice DECIMAL(18,2),
+  IN p_LanguageID INT, IN p_ItemDesc LONGTEXT, IN p_ItemNote LONGTEXT, INOUT p_QuoteItemID_Return INT)
+BEGIN
+  INSERT INTO QuoteItem (QuotationID, ItemID, QuotePrice, LanguageID, ItemDesc, ItemNote)
+  VALUES (p_QuotationID, p_ItemID, IFNULL(p_QuotePrice, 0), IFNULL(p_LanguageID, 1), p_ItemDesc, p_ItemNote);
+  SET p_QuoteItemID_Return = LAST_INSERT_ID();
+END //
+
+CREATE PROCEDURE DeleteAllItemsOfQuotation(IN p_QuotationID INT)
+BEGIN
+  DELETE FROM QuoteItem WHERE QuotationID = p_QuotationID;
+END //
+
+-- The quote's estimated sale price becomes the total of its items' prices.
+CREATE PROCEDURE UpdateEstSalesForQuote(IN p_QuotationID INT)
+BEGIN
+  UPDATE Quotation SET EstimateSalePrice = (SELECT IFNULL(SUM(QuotePrice), 0) FROM QuoteItem WHERE QuotationID = p_QuotationID)
+  WHERE QuotationID = p_QuotationID;
+END //
+
+CREATE PROCEDURE GetQuoteItems(IN p_QuotationID INT)
+BEGIN
+  SELECT ItemID, QuotePrice, ItemDesc, ItemNote FROM QuoteItem WHERE QuotationID = p_QuotationID ORDER BY QuoteItemID;
+END //
+
+-- The active items among the stock numbers of p_ObjectID, a list like 'A1','B2' (quotes inside doubled),
+-- as quote items: the asking price and the title in the default language.
+CREATE PROCEDURE GetStockItemDetailsForQuotations(IN p_ObjectID VARCHAR(2000))
+BEGIN
+  SELECT o.APMOBJECTID AS ItemID, o.NFAARONASKINGPRICE AS QuotePrice, ml.APMObjectTitle AS ItemDesc
+  FROM APMOBJECT o LEFT JOIN APMOBJECTML ml ON ml.ItemID = o.ItemID AND ml.LanguageID = 1
+  WHERE o.APMOBJSTAGE = 1 AND FIND_IN_SET(CONCAT('''', REPLACE(o.APMOBJECTID, '''', ''''''), ''''), p_ObjectID) > 0
+  ORDER BY o.APMOBJECTID;
+END //
+
+-- A quote by its ID (the quote keeps its own language).
+CREATE PROCEDURE GetQuotationDetails(IN p_QuotationID INT, IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM QuoteView WHERE QuotationID = p_QuotationID;
+END //
+
+CREATE PROCEDURE GetQuotationDetailsByQuoteID(IN p_QuoteID VARCHAR(100), IN p_LanguageID INT)
+BEGIN
+  SELECT * FROM QuoteView WHERE QuoteID = p_QuoteID;
+END //
+
+CREATE PROCEDURE GetQuotationsListForContact(IN p_LanguageID INT, IN p_ContactID INT)
+BEGIN
+  SELECT * FROM QuoteView WHERE ContactID = p_ContactID ORDER BY QuotationID DESC;
+END //
+
+-- Filters shared by the quote lists: p_Status 0 any; p_View 0 any, 1 looked up by the customer, 2 not yet;
+-- p_IsEBAYLead 1 only eBay leads; p_QuoteFrom 0 any source. No specialists are kept: p_SpecialistsID is not used.
+CREATE PROCEDURE GetQuotationsListForView(IN p_UserID CHAR(36), IN p_LanguageID INT, IN p_Status INT, IN p_View INT,
+  IN p_IsEBAYLead TINYINT(1), IN p_QuoteFrom INT, IN p_SpecialistsID INT)
+BEGIN
+  SELECT * FROM QuoteView
+  WHERE SalesmanID = p_UserID AND (IFNULL(p_Status, 0) = 0 OR Status = p_Status)
+    AND (IFNULL(p_View, 0) = 0 OR IsLookedUp = (p_View = 1)) AND (IFNULL(p_IsEBAYLead, 0) = 0 OR IsEbayLead = 1)
+    AND (IFNULL(p_QuoteFrom, 0) = 0 OR QuoteFrom = p_QuoteFrom)
+  ORDER BY QuotationID DESC;
+END //
+
+-- Every salesman's quotes, filtered as in GetQuotationsListForView.
+CREATE PROCEDURE GetQuotationsListForAdminForView(IN p_LanguageID INT, IN p_Status INT, IN p_View INT,
+  IN p_IsEBAYLead TINYINT(1), IN p_QuoteFrom INT)
+BEGIN
+  SELECT * FROM QuoteView
+  WHERE (IFNULL(p_Status, 0) = 0 OR Status = p_Status)
+    AND (IFNULL(p_View, 0) = 0 OR IsLookedUp = (p_View = 1)) AND (IFNULL(p_IsEBAYLead, 0) = 0 OR IsEbayLead = 1)
+    AND (IFNULL(p_QuoteFrom, 0) = 0 OR QuoteFrom = p_QuoteFrom)
+  ORDER BY QuotationID DESC;
+END //
+
+-- The pizza quotes (from the pizza website, source 5), filtered as in GetQuotationsListForView.
+CREATE PROCEDURE GetPizzaQuotationsList(IN p_LanguageID INT, IN p_Status INT, IN p_View INT,
+  IN p_IsEBAYLead TINYINT(1), IN p_QuoteFrom INT)
+BEGIN
+  SELECT * FROM QuoteView
+  WHERE QuoteFrom = 5 AND (IFNULL(p_Status, 0) = 0 OR Status = p_Status)
+    AND (IFNULL(p_View, 0) = 0 OR IsLookedUp = (p_View = 1)) AND (IFNULL(p_IsEBAYLead, 0) = 0 OR IsEbayLead = 1)
+    AND (IFNULL(p_QuoteFrom, 0) = 0 OR QuoteFrom = p_QuoteFrom)
+  ORDER BY QuotationID DESC;
+END //
+
+-- The processed (sent or no quote) quotes of a salesman (an empty p_UserID: everyone's), 20 a page from
+-- p_PageIndex 1. p_SearchText matches the quote ID, the contact's name, email and company; p_Date
+-- ("MM/dd/yyyy" or "yyyy-MM-dd") the day the quote was made; p_InterestID, p_crmStatus, p_QuoteFrom 0 any;
+-- p_IsPizzaQuote 1 only pizza quotes; p_View and p_IsEBAYLead as in GetQuotationsListForView.
+-- p_sortExpression: QuoteID, ContactName, EstimateSalePrice or (anything else) the date made; p_newSortOrder ASC or DESC.
+CREATE PROCEDURE GetProcessedQuotationsList(IN p_LanguageID INT, IN p_UserID CHAR(36), IN p_SearchText VARCHAR(1000),
+  IN p_Date VARCHAR(1000), IN p_sortExpression VARCHAR(1000), IN p_newSortOrder VARCHAR(30), IN p_View INT,
+  IN p_IsEBAYLead TINYINT(1), IN p_InterestID INT, IN p_crmStatus INT, IN p_PageIndex INT, IN p_QuoteFrom INT,
+  IN p_SpecialistsID INT, IN p_IsPizzaQuote INT)
+BEGIN
+  DECLARE v_Day DATE DEFAULT NULL;
+  DECLARE v_Asc TINYINT(1) DEFAULT UPPER(IFNULL(p_newSortOrder, '')) = 'ASC';
+  DECLARE v_Sort VARCHAR(1000) DEFAULT IFNULL(p_sortExpression, '');
+  DECLARE v_Size INT DEFAULT 20;
+  DECLARE v_Skip INT DEFAULT (GREATEST(IFNULL(p_PageIndex, 1), 1) - 1) * 20;
+  IF IFNULL(p_Date, '') <> '' THEN
+    SET v_Day = COALESCE(STR_TO_DATE(p_Date, '%m/%d/%Y'), STR_TO_DATE(p_Date, '%Y-%m-%d'));
+  END IF;
+  SELECT * FROM QuoteView
+  WHERE Status IN (2, 3)
+    AND (IFNULL(p_UserID, '00000000-0000-0000-0000-000000000000') = '00000000-0000-0000-0000-000000000000' OR SalesmanID = p_UserID)
+    AND (IFNULL(p_SearchText, '') = '' OR CONCAT_WS(' ', QuoteID, ContactName, ContactEmail, Company) LIKE CONCAT('%', p_SearchText, '%'))
+    AND (v_Day IS NULL OR DATE(CreatedDate) = v_Day)
+    AND (IFNULL(p_View, 0) = 0 OR IsLookedUp = (p_View = 1)) AND (IFNULL(p_IsEBAYLead, 0) = 0 OR IsEbayLead = 1)
+    AND (IFNULL(p_InterestID, 0) = 0 OR InterestID = p_InterestID) AND (IFNULL(p_crmStatus, 0) = 0 OR CRMStatusID = p_crmStatus)
+    AND (IFNULL(p_QuoteFrom, 0) = 0 OR QuoteFrom = p_QuoteFrom) AND (IFNULL(p_IsPizzaQuote, 0) = 0 OR QuoteFrom = 5)
+  ORDER BY
+    IF(v_Asc, CASE v_Sort WHEN 'QuoteID' THEN QuoteID WHEN 'ContactName' THEN ContactName END, NULL) ASC,
+    IF(v_Asc, NULL, CASE v_Sort WHEN 'QuoteID' THEN QuoteID WHEN 'ContactName' THEN ContactName END) DESC,
+    IF(v_Asc AND v_Sort = 'EstimateSalePrice', EstimateSalePrice, NULL) ASC,
+    IF(NOT v_Asc AND v_Sort = 'EstimateSalePrice', EstimateSalePrice, NULL) DESC,
+    IF(v_Asc, QuotationID, NULL) ASC, IF(v_Asc, NULL, QuotationID) DESC
+  LIMIT v_Skip, v_Size;
+END //
+
+-- For each interest type, the number of the salesman's quotes (p_IsFromPizzaMaster 1: only pizza quotes).
+CREATE PROCEDURE GetInterestStageCountsForSalesman(IN p_SalesmanUserID CHAR(36), IN p_IsFromPizzaMaster TINYINT(1))
+BEGIN
+  SELECT i.InterestID, i.InterestName,
+    (SELECT COUNT(*) FROM QuoteView q WHERE q.InterestID = i.InterestID AND q.SalesmanID = p_SalesmanUserID
+       AND (IFNULL(p_IsFromPizzaMaster, 0) = 0 OR q.QuoteFrom = 5)) AS QuoteCount
+  FROM InterestType i ORDER BY i.InterestID;
+END //
+
+-- For each active salesman, the number of his quotes (p_IsPizzaQuote 1: only pizza quotes).
+CREATE PROCEDURE GetUsers_SalesQuotes(IN p_IsPizzaQuote TINYINT(1))
+BEGIN
+  SELECT u.UserId AS UserID, CONCAT_WS(' ', u.FirstName, u.LastName) AS SalesmanName,
+    (SELECT COUNT(*) FROM QuoteView q WHERE q.SalesmanID = u.UserId
+       AND (IFNULL(p_IsPizzaQuote, 0) = 0 OR q.QuoteFrom = 5)) AS QuoteCount
+  FROM Users u WHERE u.IsActiveSalesman = 1 AND u.DisableUser = 0 AND u.DisableUserForSales = 0
+  ORDER BY u.FirstName, u.LastName;
+END //
+
+CREATE PROCEDURE UpdateQuoteStatusOnSend(IN p_QuotationID INT)
+BEGIN
+  UPDATE Quotation SET Status = 2, SentDate = NOW() WHERE QuotationID = p_QuotationID;
+END //
+
+CREATE PROCEDURE UpdateQuoteStatusOnNoQuote(IN p_QuotationID INT)
+BEGIN
+  UPDATE Quotation SET Status = 3 WHERE QuotationID = p_QuotationID;
+END //
+
+-- The customer has looked the quote up.
+CREATE PROCEDURE UpdateQuoteLookUpFlag(IN p_QuotationID INT)
+BEGIN
+  UPDATE Quotation SET IsLookedUp = 1 WHERE QuotationID = p_QuotationID;
+END //
+
+CREATE PROCEDURE DeleteQuote(IN p_QuotationID INT)
+BEGIN
+  DELETE FROM QuoteItem WHERE QuotationID = p_QuotationID;
+  DELETE FROM QuoteNote WHERE QuotationID = p_QuotationID;
+  DELETE FROM Quotation WHERE QuotationID = p_QuotationID;
+END //
+
+CREATE PROCEDURE SaveDealerInformation(IN p_DealerId INT, IN p_QuoteId VARCHAR(200))
+BEGIN
+  UPDATE Quotation SET DealerID = p_DealerId WHERE QuoteID = p_QuoteId;
+END //
+
+-- Records the contact's interest in the category and subcategory of the item with stock number p_APMOBJECTID
+-- (nothing when it is already recorded).
+CREATE PROCEDURE AddCatSubcatFromQuote(IN p_ContactID INT, IN p_APMOBJECTID INT)
+BEGIN
+  INSERT IGNORE INTO ContactInterest (ContactID, CategoryID, SubCategoryID)
+  SELECT p_ContactID, CategoryID, SubCategoryID FROM APMOBJECT WHERE APMOBJECTID = CAST(p_APMOBJECTID AS CHAR);
+END //
+
+-- Adds a note to an existing quotation (nothing for an unknown one).
+CREATE PROCEDURE AddQuotationNote(IN p_QuotationID INT, IN p_note LONGTEXT, IN p_UserID CHAR(36))
+BEGIN
+  INSERT INTO QuoteNote (QuotationID, Notes, CreatedBy)
+  SELECT QuotationID, p_note, p_UserID FROM Quotation WHERE QuotationID = p_QuotationID;
+END //
+
+-- A quotation's notes, oldest first; CreatedBy as text.
+CREATE PROCEDURE GetNoteList(IN p_QuotationID INT)
+BEGIN
+  SELECT QuotationID, Notes, CAST(CreatedBy AS VARCHAR(36)) AS CreatedBy FROM QuoteNote
+  WHERE QuotationID = p_QuotationID ORDER BY QuoteNoteID;
+END //
+
+-- Assigns a quote to a salesman (p_ReasonID: why, p_RequestAssignedBy: 1 chosen in the dropdown).
+CREATE PROCEDURE ReassignWebsiteRequest(IN p_UserID CHAR(36), IN p_QuotationID INT, IN p_ReasonID INT,
+  IN p_RequestAssignedBy INT)
+BEGIN
+  UPDATE Quotation SET AssignedTo = p_UserID, AssignReasonID = p_ReasonID, RequestAssignedBy = p_RequestAssignedBy
+  WHERE QuotationID = p_QuotationID;
+END //
+
+CREATE PROCEDURE ReassignQuote(IN p_QuoteID VARCHAR(100), IN p_UserID CHAR(36))
+BEGIN
+  UPDATE Quotation SET AssignedTo = p_UserID WHERE QuoteID = p_QuoteID;
+END //
+
+-- The active salesmen.
+CREATE PROCEDURE GetSalesman()
+BEGIN
+  SELECT UserId AS UserID, CONCAT_WS(' ', FirstName, LastName) AS SalesmanName, Email
+  FROM Users WHERE IsActiveSalesman = 1 AND DisableUser = 0 AND DisableUserForSales = 0
+  ORDER BY FirstName, LastName;
+END //
+
+-- The salesman of a quote.
+CREATE PROCEDURE GetSalesmanByQuoteID(IN p_QuoteID VARCHAR(100))
+BEGIN
+  SELECT u.UserId AS UserID, CONCAT_WS(' ', u.FirstName, u.LastName) AS SalesmanName, u.Email
+  FROM QuoteView q JOIN Users u ON u.UserId = q.SalesmanID WHERE q.QuoteID = p_QuoteID;
+END //
+
+-- The salesman of the contact's latest quote that has one.
+CREATE PROCEDURE GetSalesManDetailsForContact(IN p_ContactID INT)
+BEGIN
+  SELECT u.Image, CONCAT_WS(' ', u.FirstName, u.LastName) AS SalesmanName
+  FROM QuoteView q JOIN Users u ON u.UserId = q.SalesmanID WHERE q.ContactID = p_ContactID
+  ORDER BY q.QuotationID DESC LIMIT 1;
+END //
+
+CREATE PROCEDURE GetContactDetailsByQuoteID(IN p_QuoteID VARCHAR(100))
+BEGIN
+  SELECT c.ContactID, c.FirstName, c.LastName, c.Email, a.Name AS Company
+  FROM Quotation q JOIN Contact c ON c.ContactID = q.ContactID LEFT JOIN Account a ON a.AccountID = c.AccountID
+  WHERE q.QuoteID = p_QuoteID;
+END //
+
+CREATE PROCEDURE GetContactInformation(IN p_ContactID INT)
+BEGIN
+  SELECT c.ContactID, c.FirstName, c.LastName, c.Email, a.Name AS Company
+  FROM Contact c LEFT JOIN Account a ON a.AccountID = c.AccountID WHERE c.ContactID = p_ContactID;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Sell-your-equipment leads, their attachments, responses and default response messages
+-- ---------------------------------------------------------------------------------------
+-- Status: 1 new, 2 responded, 3 closed.
+CREATE TABLE SellYourEquipment (
+  SellYourEquipmentID INT AUTO_INCREMENT PRIMARY KEY,
+  ContactID INT NOT NULL,
+  Description VARCHAR(2000) NULL,
+  AskingPrice DECIMAL(18,2) NULL,
+  WebSiteID INT NOT NULL DEFAULT 1,
+  SellTimeFrame VARCHAR(200) NULL,
+  LanguageID INT NOT NULL DEFAULT 1,
+  Status INT NOT NULL DEFAULT 1,
+  CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (ContactID)
+);
+
+CREATE TABLE SellYourEquipmentAttachment (
+  SellYourEquipmentAttachmentID INT AUTO_INCREMENT PRIMARY KEY,
+  SellYourEquipmentID INT NOT NULL,
+  FileName VARCHAR(200) NOT NULL,
+  AttachmentName VARCHAR(200) NOT NULL,
+  KEY (SellYourEquipmentID)
+);
+
+-- The letters sent in answer to a lead
+CREATE TABLE SellYourEquipmentResponse (
+  SellYourEquipmentResponseID INT AUTO_INCREMENT PRIMARY KEY,
+  SellYourEquipmentID INT NOT NULL,
+  ResponseText LONGTEXT NULL,
+  SentLetterHTML LONGTEXT NOT NULL,
+  SentDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (SellYourEquipmentID)
+);
+
+-- A user's default response messages
+CREATE TABLE SellYourEquipmentMessage (
+  SellYourEquipmentMessageID INT AUTO_INCREMENT PRIMARY KEY,
+  UserID CHAR(36) NOT NULL,
+  Name VARCHAR(2000) NOT NULL,
+  Subject VARCHAR(2000) NULL,
+  Message LONGTEXT NULL,
+  CCEmail VARCHAR(100) NULL,
+  BCCEmail VARCHAR(100) NULL,
+  KEY (UserID)
+);
+
+DELIMITER //
+
+CREATE PROCEDURE AddSellYourEquipment(IN p_ContactID INT, IN p_Description VARCHAR(2000), IN p_AskingPrice DECIMAL(18,2),
+  IN p_WebSiteID INT, IN p_SellTimeFrame VARCHAR(200), IN p_LanguageID INT, OUT p_ID_Return INT)
+BEGIN
+  INSERT INTO SellYourEquipment (ContactID, Description, AskingPrice, WebSiteID, SellTimeFrame, LanguageID)
+  VALUES (p_ContactID, p_Description, p_AskingPrice, IFNULL(p_WebSiteID, 1), p_SellTimeFrame, IFNULL(p_LanguageID, 1));
+  SET p_ID_Return = LAST_INSERT_ID();
+END //
+
+CREATE PROCEDURE AddSellYourEquipmentAttachment(IN p_SellYourEquipmentID INT, IN p_FileName VARCHAR(200),
+  IN p_AttachmentName VARCHAR(200), OUT p_ID_Return INT)
+BEGIN
+  INSERT INTO SellYourEquipmentAttachment (SellYourEquipmentID, FileName, AttachmentName)
+  VALUES (p_SellYourEquipmentID, p_FileName, p_AttachmentName);
+  SET p_ID_Return = LAST_INSERT_ID();
+END //
+
+-- The leads with status p_Status (0: all), newest first: all of them for an empty p_UserID, else the leads
+-- of the contacts whose salesman (the one of their latest quote) is p_UserID. The code sends no sort.
+CREATE PROCEDURE GetSentSellYourEquipmentListNew1(IN p_UserID CHAR(36), IN p_SortBy VARCHAR(500),
+  IN p_SortExpression VARCHAR(500), IN p_Status VARCHAR(20))
+BEGIN
+  SELECT s.SellYourEquipmentID, s.ContactID, s.Description, s.AskingPrice, s.SellTimeFrame
+  FROM SellYourEquipment s
+  WHERE (CAST(IFNULL(NULLIF(p_Status, ''), '0') AS INT) = 0 OR s.Status = CAST(p_Status AS INT))
+    AND (IFNULL(p_UserID, '00000000-0000-0000-0000-000000000000') = '00000000-0000-0000-0000-000000000000'
+      OR (SELECT q.SalesmanID FROM QuoteView q WHERE q.ContactID = s.ContactID AND q.SalesmanID IS NOT NULL
+          ORDER BY q.QuotationID DESC LIMIT 1) = p_UserID)
+  ORDER BY s.SellYourEquipmentID DESC;
+END //
+
+CREATE PROCEDURE GetSellYourEquipmentDetails(IN p_SellYourEquipmentID INT)
+BEGIN
+  SELECT SellYourEquipmentID, ContactID, Description, AskingPrice, SellTimeFrame
+  FROM SellYourEquipment WHERE SellYourEquipmentID = p_SellYourEquipmentID;
+END //
+
+CREATE PROCEDURE GetAllSellYourEquipmentAttachement(IN p_SellYourEquipmentID INT)
+BEGIN
+  SELECT AttachmentName, FileName FROM SellYourEquipmentAttachment
+  WHERE SellYourEquipmentID = p_SellYourEquipmentID ORDER BY SellYourEquipmentAttachmentID;
+END //
+
+-- The letters sent for a lead, newest first.
+CREATE PROCEDURE GetSentLetterEntries(IN p_SellYourEquipmentID INT)
+BEGIN
+  SELECT ResponseText, SentLetterHTML, SentDate FROM SellYourEquipmentResponse
+  WHERE SellYourEquipmentID = p_SellYourEquipmentID ORDER BY SellYourEquipmentResponseID DESC;
+END //
+
+-- Sets a lead's status; a sent letter (p_SentLetterHTML not empty) is recorded with the response.
+CREATE PROCEDURE UpdateStatusForSellYourEquipment(IN p_SellYourEquipmentID INT, IN p_Status INT,
+  IN p_SentLetterHTML LONGTEXT, IN p_ResponseText LONGTEXT)
+BEGIN
+  IF IFNULL(p_SentLetterHTML, '') <> '' THEN
+    INSERT INTO SellYourEquipmentResponse (SellYourEquipmentID, ResponseText, SentLetterHTML)
+    VALUES (p_SellYourEquipmentID, p_ResponseText, p_SentLetterHTML);
+  END IF;
+  UPDATE SellYourEquipment SET Status = p_Status WHERE SellYourEquipmentID = p_SellYourEquipmentID;
+END //
+
+-- Adds a default response message (p_SellYourEquipmentMessageID 0) or updates one; the ID comes back.
+CREATE PROCEDURE AddUpdateSellYourEquipmentLeadMessage(IN p_SellYourEquipmentMessageID INT, IN p_Name VARCHAR(2000),
+  IN p_Subject VARCHAR(2000), IN p_Message LONGTEXT, IN p_UserID CHAR(36), IN p_CCEmail VARCHAR(100),
+  IN p_BCCEmail VARCHAR(100), OUT p_SellYourEquipmentMessageIDReturn INT)
+BEGIN
+  IF IFNULL(p_SellYourEquipmentMessageID, 0) = 0 THEN
+    INSERT INTO SellYourEquipmentMessage (UserID, Name) VALUES (p_UserID, p_Name);
+    SET p_SellYourEquipmentMessageID = LAST_INSERT_ID();
+  END IF;
+  UPDATE SellYourEquipmentMessage SET Name = p_Name, Subject = p_Subject, Message = p_Message, UserID = p_UserID,
+    CCEmail = p_CCEmail, BCCEmail = p_BCCEmail
+  WHERE SellYourEquipmentMessageID = p_SellYourEquipmentMessageID;
+  SET p_SellYourEquipmentMessageIDReturn = p_SellYourEquipmentMessageID;
+END //
+
+CREATE PROCEDURE GetUserResponseMessageDefaultListSellYourEquipment(IN p_UserID VARCHAR(100))
+BEGIN
+  SELECT SellYourEquipmentMessageID, UserID, Name, Subject, Message, CCEmail, BCCEmail
+  FROM SellYourEquipmentMessage WHERE UserID = p_UserID ORDER BY Name, SellYourEquipmentMessageID;
+END //
+
+CREATE PROCEDURE GetSellEquipmentResponseMessageDetails(IN p_SellYourEquipmentMessageID INT)
+BEGIN
+  SELECT SellYourEquipmentMessageID, UserID, Name, Subject, Message, CCEmail, BCCEmail
+  FROM SellYourEquipmentMessage WHERE SellYourEquipmentMessageID = p_SellYourEquipmentMessageID;
+END //
+
+CREATE PROCEDURE DeleteDefaultMessageEntry(IN p_SellYourEquipmentMessageID INT)
+BEGIN
+  DELETE FROM SellYourEquipmentMessage WHERE SellYourEquipmentMessageID = p_SellYourEquipmentMessageID;
+END //
+
+DELIMITER ;
+
 -- (end of sales)

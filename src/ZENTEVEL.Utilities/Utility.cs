@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Text.RegularExpressions;
 using ZENTEVEL.BLL.Utilities;
@@ -129,6 +130,13 @@ namespace ZENTEVEL.Utilities
                     }
                     using (SmtpClient client = new SmtpClient())
                     {
+                        // Mono's SmtpClient does not take the delivery method from the configuration
+                        SmtpSection smtpSection = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                        if (smtpSection != null && smtpSection.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                        {
+                            client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+                            client.PickupDirectoryLocation = smtpSection.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                        }
                         client.Send(message);
                     }
                 }

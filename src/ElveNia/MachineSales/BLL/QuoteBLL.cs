@@ -63,7 +63,7 @@ namespace ZENTEVEL.BLL
                     outParam.Direction = System.Data.ParameterDirection.Output;
                     dbContext.Database.SqlQuery<Quote>
                     (
-                        "InsertUpdateQuote @ContactID, @InterestID, @WebsiteID, @EstimateSalePrice, @EstimateCloseDate, @CustomerComments, @CRMNotes, @CcList, @QuoteID, @QuoteFrom, @QuotationID, @IsRental, @IsLease, @IsEbayLead, @IsMachineryTrader, @CreatedBy, @UpdatedBy, @LanguageID, @CoverLetter, @SalesRepresentativeComments,  @CustomerLink, @CRMStatusID, @OpportunityFunnelStageID, @Keywords, @IsMakeOfferRequest, @MakeOfferID, @IsRequestInfo, @RequestInfoID, @QuotationID_Return OUT",
+                        "InsertUpdateQuote @ContactID, @InterestID, @WebsiteID, @EstimateSalePrice, @EstimateCloseDate, @CustomerComments, @CRMNotes, @CcList, @QuoteID, @QuoteFrom, @QuotationID, @IsRental, @IsLease, @IsEbayLead, @IsMachineryTrader, @CreatedBy, @UpdatedBy, @LanguageID, @CoverLetter, @SalesRepresentativeComments,  @CustomerLink, @CRMStatusID, @OpportunityFunnelStageID, @Keywords, @IsMakeOfferRequest, @MakeOfferID, @IsRequestInfo, @RequestInfoID, @AutoQuoteLink, @FollowUpDate, @QuotationID_Return OUT",
                          new SqlParameter("@ContactID", System.Data.SqlDbType.Int) { Value = objQuoteBE.ContactID },
                          new SqlParameter("@InterestID", System.Data.SqlDbType.Int) { Value = objQuoteBE.InterestID },
                          new SqlParameter("@WebsiteID", System.Data.SqlDbType.Int) { Value = objQuoteBE.WebsiteID },
@@ -92,6 +92,8 @@ namespace ZENTEVEL.BLL
                          new SqlParameter("@MakeOfferID", System.Data.SqlDbType.Int) { Value = objQuoteBE.MakeOfferID },
                          new SqlParameter("@IsRequestInfo", System.Data.SqlDbType.Bit) { Value = objQuoteBE.IsRequestInfo },
                          new SqlParameter("@RequestInfoID", System.Data.SqlDbType.Int) { Value = objQuoteBE.RequestInfoID },
+                         new SqlParameter("@AutoQuoteLink", System.Data.SqlDbType.VarChar, 2000) { Value = objQuoteBE.AutoQuoteLink ?? string.Empty },
+                         new SqlParameter("@FollowUpDate", System.Data.SqlDbType.VarChar, 100) { Value = objQuoteBE.FollowUpDate.HasValue ? Convert.ToString(objQuoteBE.FollowUpDate.Value) : string.Empty },
                          outParam
                     ).ToList();
                     objQuoteBE.QuotationID = Convert.ToInt32(outParam.Value);
