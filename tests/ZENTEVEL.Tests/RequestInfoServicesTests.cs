@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using Xunit;
 using ZENTEVEL.BE.ViewModel;
 using ZENTEVEL.BLL;
@@ -37,20 +36,7 @@ namespace ZENTEVEL.Tests
             Assert.True(added);
             Assert.False(addedAgain);
             Assert.True(SessionValues.IsItemExistsInWebsiteRequestInfo(stockNumber));
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM RequestInfo WHERE ContactID = " + contactID + " AND APMOBJECTID = '" + stockNumber + "' AND Comments = 'Is the bowl included?'"));
-        }
-
-        /// <summary>
-        /// A count read directly: the library has no job that reads request-info requests back
-        /// </summary>
-        private static int Count(string sql)
-        {
-            using (SqlConnection connection = new SqlConnection(Utility.GetDBConnectionString()))
-            using (SqlCommand command = new SqlCommand(sql, connection))
-            {
-                connection.Open();
-                return Convert.ToInt32(command.ExecuteScalar());
-            }
+            Assert.Equal(1, SalesData.Count("SELECT COUNT(*) FROM RequestInfo WHERE ContactID = " + contactID + " AND APMOBJECTID = '" + stockNumber + "' AND Comments = 'Is the bowl included?'"));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
 using Xunit;
@@ -34,11 +35,11 @@ namespace ZENTEVEL.Tests
         }
 
         /// <summary>
-        /// A contact made as the website's request forms make them; returns its ContactID
+        /// A new contact (first name made unique) made as the website's request forms make them; returns its ContactID
         /// </summary>
         public static int AddContact(string firstName, string company = "Joe's Diner")
         {
-            SellYourEquipment form = NewForm(firstName, company);
+            SellYourEquipment form = NewForm(firstName + Guid.NewGuid().ToString("N").Substring(0, 8), company);
             form.AddUpdateContactFromRequestFormV2(form);
             return form.contactViewModel.ContactID;
         }
@@ -59,6 +60,19 @@ namespace ZENTEVEL.Tests
                 form.AddSellYourEquipmentAttachment(form.contactViewModel.SellYourEquipmentID, attachment);
             }
             return form.contactViewModel.SellYourEquipmentID;
+        }
+
+        /// <summary>
+        /// A count read directly, for what the library stores but has no job to read back
+        /// </summary>
+        public static int Count(string sql)
+        {
+            using (SqlConnection connection = new SqlConnection(Utility.GetDBConnectionString()))
+            using (SqlCommand command = new SqlCommand(sql, connection))
+            {
+                connection.Open();
+                return Convert.ToInt32(command.ExecuteScalar());
+            }
         }
     }
 
