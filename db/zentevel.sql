@@ -1278,4 +1278,108 @@ END //
 
 DELIMITER ;
 
+-- ---------------------------------------------------------------------------------------
+-- Email-us requests (stored by the website's contact form) and their attachments
+-- ---------------------------------------------------------------------------------------
+-- Status: 1 new, 2 responded, 3 closed. AssignedTo: the salesman who answers it.
+CREATE TABLE EmailBelvanor (
+  EmailBelvanorID INT AUTO_INCREMENT PRIMARY KEY,
+  ContactID INT NOT NULL,
+  Comments LONGTEXT NULL,
+  LanguageID INT NOT NULL DEFAULT 1,
+  Status INT NOT NULL DEFAULT 1,
+  AssignedTo CHAR(36) NULL,
+  IsQuoted TINYINT(1) NOT NULL DEFAULT 0,
+  CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY (ContactID)
+);
+
+CREATE TABLE EmailBelvanorAttachment (
+  EmailBelvanorAttachmentID INT AUTO_INCREMENT PRIMARY KEY,
+  EmailBelvanorID INT NOT NULL,
+  FileName VARCHAR(500) NOT NULL,
+  KEY (EmailBelvanorID)
+);
+
+DELIMITER //
+
+-- The requests in a language with status p_Status (0: all), newest first, with their contacts.
+CREATE PROCEDURE GetEmailBelvanorListForAdmin(IN p_LanguageID INT, IN p_Status INT)
+BEGIN
+  SELECT e.EmailBelvanorID AS EmailUsID, e.ContactID, c.FirstName, c.LastName, c.Email, e.Comments, e.Status,
+    e.AssignedTo AS UserID
+  FROM EmailBelvanor e LEFT JOIN Contact c ON c.ContactID = e.ContactID
+  WHERE e.LanguageID = p_LanguageID AND (IFNULL(p_Status, 0) = 0 OR e.Status = p_Status)
+  ORDER BY e.EmailBelvanorID DESC;
+END //
+
+-- As GetEmailBelvanorListForAdmin, only the requests assigned to p_UserID.
+CREATE PROCEDURE GetEmailBelvanorList(IN p_UserID CHAR(36), IN p_LanguageID INT, IN p_Status INT)
+BEGIN
+  SELECT e.EmailBelvanorID AS EmailUsID, e.ContactID, c.FirstName, c.LastName, c.Email, e.Comments, e.Status,
+    e.AssignedTo AS UserID
+  FROM EmailBelvanor e LEFT JOIN Contact c ON c.ContactID = e.ContactID
+  WHERE e.AssignedTo = p_UserID AND e.LanguageID = p_LanguageID AND (IFNULL(p_Status, 0) = 0 OR e.Status = p_Status)
+  ORDER BY e.EmailBelvanorID DESC;
+END //
+
+CREATE PROCEDURE UpdateStatusForEmailBelvanor(IN p_EmailBelvanorID INT, IN p_Status INT)
+BEGIN
+  UPDATE EmailBelvanor SET Status = p_Status WHERE EmailBelvanorID = p_EmailBelvanorID;
+END //
+
+CREATE PROCEDURE UpdateAssignToForEmailBelvanor(IN p_EmailBelvanorID INT, IN p_UserID CHAR(36))
+BEGIN
+  UPDATE EmailBelvanor SET AssignedTo = p_UserID WHERE EmailBelvanorID = p_EmailBelvanorID;
+END //
+
+CREATE PROCEDURE GetEmailBelvanorDetails(IN p_EmailBelvanorID INT)
+BEGIN
+  SELECT EmailBelvanorID AS EmailUsID, Comments AS EmailBelvanorComments
+  FROM EmailBelvanor WHERE EmailBelvanorID = p_EmailBelvanorID;
+END //
+
+CREATE PROCEDURE GetEmailBelvanorAttachmentList(IN p_EmailBelvanorID INT)
+BEGIN
+  SELECT FileName FROM EmailBelvanorAttachment WHERE EmailBelvanorID = p_EmailBelvanorID
+  ORDER BY EmailBelvanorAttachmentID;
+END //
+
+-- A quote has been made from the request.
+CREATE PROCEDURE UpdateIsQuotedForEmailBelvanor(IN p_EmailUsID INT)
+BEGIN
+  UPDATE EmailBelvanor SET IsQuoted = 1 WHERE EmailBelvanorID = p_EmailUsID;
+END //
+
+DELIMITER ;
+
+-- ---------------------------------------------------------------------------------------
+-- Admin menu: sub menus and the counts of new work
+-- ---------------------------------------------------------------------------------------
+DELIMITER //
+
+-- The sub menus: all of them for an admin, else those under the user's parent menus.
+CREATE PROCEDURE GetMenuDetails(IN p_UserID CHAR(36), IN p_IsAdminUserLoggedIn TINYINT(1))
+BEGIN
+  SELECT m.MenuID, m.ParentMenuID, m.MenuName, m.MenuURL
+  FROM Menu m JOIN Menu p ON p.MenuID = m.ParentMenuID
+  WHERE p_IsAdminUserLoggedIn = 1
+    OR EXISTS (SELECT 1 FROM UserMenuDetails u WHERE u.UserID = p_UserID AND u.MenuID = m.ParentMenuID)
+  ORDER BY p.SortOrder, m.SortOrder;
+END //
+
+-- The counts shown beside the menus: new email-us requests not yet quoted, new sell-your-equipment leads
+-- and open quotes. A salesman (not admin) is shown only the requests and quotes nobody is assigned to yet.
+CREATE PROCEDURE GetMenuCount(IN p_IsAdminUserLoggedIn TINYINT(1))
+BEGIN
+  SELECT 'Email Us Requests' AS MenuName, COUNT(*) AS Count FROM EmailBelvanor
+  WHERE Status = 1 AND IsQuoted = 0 AND (p_IsAdminUserLoggedIn = 1 OR AssignedTo IS NULL)
+  UNION ALL
+  SELECT 'Sell Your Equipment', COUNT(*) FROM SellYourEquipment WHERE Status = 1
+  UNION ALL
+  SELECT 'Quotes', COUNT(*) FROM Quotation WHERE Status = 1 AND (p_IsAdminUserLoggedIn = 1 OR AssignedTo IS NULL);
+END //
+
+DELIMITER ;
+
 -- (end of sales)

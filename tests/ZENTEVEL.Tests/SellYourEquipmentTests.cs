@@ -209,7 +209,6 @@ namespace ZENTEVEL.Tests
             SellYourEquipment list = new SellYourEquipment();
             SessionValues.LoggedInUserRole = "superadmin";
             list.GetSellYourEquipmentList(2);
-
             string[] mails = TestHost.TakeMails();
 
             Assert.Equal("Response email sent successfully.", sent.SuccessMessage);
