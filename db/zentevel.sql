@@ -2499,8 +2499,9 @@ CREATE PROCEDURE InsertUpdateQuote(IN p_ContactID INT, IN p_InterestID INT, IN p
 BEGIN
   DECLARE v_FollowUpDate DATETIME DEFAULT NULL;
   IF IFNULL(p_FollowUpDate, '') <> '' THEN
-    SET v_FollowUpDate = COALESCE(STR_TO_DATE(p_FollowUpDate, '%m/%d/%Y %h:%i:%s %p'),
-      STR_TO_DATE(p_FollowUpDate, '%m/%d/%Y %H:%i:%s'), STR_TO_DATE(p_FollowUpDate, '%Y-%m-%d %H:%i:%s'));
+    SET v_FollowUpDate = CASE WHEN p_FollowUpDate LIKE '%M' THEN STR_TO_DATE(p_FollowUpDate, '%m/%d/%Y %h:%i:%s %p')
+      WHEN p_FollowUpDate LIKE '____-%' THEN STR_TO_DATE(p_FollowUpDate, '%Y-%m-%d %H:%i:%s')
+      ELSE STR_TO_DATE(p_FollowUpDate, '%m/%d/%Y %H:%i:%s') END;
   END IF;
   IF IFNULL(p_QuotationID, 0) = 0 THEN
     INSERT INTO Quotation (QuoteID, CustomerLink, CreatedBy) VALUES (p_QuoteID, p_CustomerLink, p_CreatedBy);
@@ -2604,14 +2605,14 @@ BEGIN
   ORDER BY QuotationID DESC;
 END //
 
--- The pizza quotes (from the pizza website, source 5), filtered as in GetQuotationsListForView.
+-- The pizza quotes (from the pizza website, source 5), filtered as in GetQuotationsListForView but for
+-- p_QuoteFrom, which the caller fills from the eBay flag.
 CREATE PROCEDURE GetPizzaQuotationsList(IN p_LanguageID INT, IN p_Status INT, IN p_View INT,
   IN p_IsEBAYLead TINYINT(1), IN p_QuoteFrom INT)
 BEGIN
   SELECT * FROM QuoteView
   WHERE QuoteFrom = 5 AND (IFNULL(p_Status, 0) = 0 OR Status = p_Status)
     AND (IFNULL(p_View, 0) = 0 OR IsLookedUp = (p_View = 1)) AND (IFNULL(p_IsEBAYLead, 0) = 0 OR IsEbayLead = 1)
-    AND (IFNULL(p_QuoteFrom, 0) = 0 OR QuoteFrom = p_QuoteFrom)
   ORDER BY QuotationID DESC;
 END //
 

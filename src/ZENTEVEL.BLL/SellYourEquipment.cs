@@ -140,7 +140,7 @@ namespace ZENTEVEL.BLL
 
                         //List of other attachments like Pdf, Doc etc
                         this.objSellYourEquipmentViewModel.lstSellYourEquipmentOtherAttachement = this.objSellYourEquipmentViewModel.lstSellYourEquipmentAttachement.Where(p =>
-                                                        !p.AttachmentName.Contains(".jpg") && !p.AttachmentName.ToLower().Contains(".png")
+                                                        !p.AttachmentName.ToLower().Contains(".jpg") && !p.AttachmentName.ToLower().Contains(".png")
                                                         && !p.AttachmentName.ToLower().Contains(".bmp") && !p.AttachmentName.ToLower().Contains(".jpeg")
                                                         && !p.AttachmentName.ToLower().Contains(".gif") && !p.AttachmentName.ToLower().Contains(".tif")
                                                         && !p.AttachmentName.ToLower().Contains(".tiff")).ToList();

@@ -63,7 +63,8 @@ namespace ZENTEVEL.Tests
             service.AddUpdateItemSpecification(fuel, ref exists);
             int gasExists = -1, againExists = -1, renameExists = -1;
 
-            int added = service.AddUpdateItemSpecificationOption(new ItemSpecificationOption { ItemSpecificationID = fuel.ItemSpecificationID, OptionName = "Gas" }, ref gasExists);
+            ItemSpecificationOption newGas = new ItemSpecificationOption { ItemSpecificationID = fuel.ItemSpecificationID, OptionName = "Gas" };
+            int added = service.AddUpdateItemSpecificationOption(newGas, ref gasExists);
             service.AddUpdateItemSpecificationOption(new ItemSpecificationOption { ItemSpecificationID = fuel.ItemSpecificationID, OptionName = "Gas" }, ref againExists);
             service.AddUpdateItemSpecificationOption(new ItemSpecificationOption { ItemSpecificationID = fuel.ItemSpecificationID, OptionName = "Electric" }, ref exists);
             ItemSpecificationOption gas = service.GetItemSpecificationOptionList(fuel.ItemSpecificationID).Single(o => o.OptionName == "Gas");
@@ -77,6 +78,8 @@ namespace ZENTEVEL.Tests
             Assert.Equal(1, againExists);
             Assert.Equal(0, renameExists);
             Assert.Equal(fuel.ItemSpecificationID, gas.ItemSpecificationID);
+            Assert.Equal(fuel.ItemSpecificationID, newGas.ItemSpecificationID);
+            Assert.Equal(gas.ItemSpecificationOptionID, newGas.ItemSpecificationOptionID);
             Assert.Equal(fuel.Name, gas.Name);
             Assert.Equal(1, deleted);
             Assert.Equal(new[] { "Natural gas" }, service.GetItemSpecificationOptionList(fuel.ItemSpecificationID).Select(o => o.OptionName));

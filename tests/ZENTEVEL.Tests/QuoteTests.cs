@@ -24,7 +24,7 @@ namespace ZENTEVEL.Tests
             {
                 ContactID = contactID, CreatedBy = createdBy, InterestID = interestID, QuoteFrom = quoteFrom, IsEbayLead = isEbayLead,
                 QuoteID = QuoteBLL.GenerateQuoteID(), EstimateCloseDate = DateTime.Today.AddMonths(1), EstimateSalePrice = 1000m * interestID,
-                CRMStatusID = (int)CRMStatus.Saved, LanguageID = 1, WebsiteID = 1
+                CRMStatusID = (int)CRMStatus.Saved, LanguageID = 1, WebsiteID = 1, FollowUpDate = new DateTime(2031, 3, 10, 14, 0, 0)
             };
             QuoteBLL.InsertUpdateQuote(quote, null);
             return quote.QuotationID;
@@ -48,7 +48,7 @@ namespace ZENTEVEL.Tests
             model.Quote = new Quote
             {
                 ContactID = contactID, InterestID = 2, EstimateCloseDate = new DateTime(2030, 1, 31), CustomerComments = "Needed soon",
-                CRMStatusID = 1, OpportunityFunnelStageID = 2, FollowUpDate = new DateTime(2030, 1, 15, 9, 30, 0)
+                CRMStatusID = 1, OpportunityFunnelStageID = 2, FollowUpDate = new DateTime(2030, 1, 15, 12, 30, 0)
             };
             model.QuoteItems.Add(new QuoteItem { ItemID = "A1", QuotePrice = 1200m, ItemDesc = "Gas oven", ItemNote = "As is" });
             model.QuoteItems.Add(new QuoteItem { ItemID = "B2", QuotePrice = 800m, ItemDesc = "Mixer" });
@@ -61,6 +61,7 @@ namespace ZENTEVEL.Tests
             model.QuoteItems = new List<QuoteItem> { new QuoteItem { ItemID = "C3", QuotePrice = 500m, ItemDesc = "Slicer" } };
             model.Quote.EstimateSalePrice = 450m;
             model.Quote.CustomerComments = "Only the slicer";
+            model.Quote.FollowUpDate = new DateTime(2031, 3, 12);
             bool updated = QuoteBLL.SaveQuote(model);
             Quote after = QuoteBLL.GetQuotationDetailsBasedOnQuoteID(quoteID, 1);
 
@@ -75,13 +76,14 @@ namespace ZENTEVEL.Tests
             Assert.Equal(2, stored.OpportunityFunnelStageID);
             Assert.Equal("http://localhost/quote-lookup/" + model.ContactDetails.Email + "/" + quoteID, stored.CustomerLink);
             Assert.Equal(2000m, stored.EstimateSalePrice);
-            Assert.Equal(new DateTime(2030, 1, 15, 9, 30, 0), stored.FollowUpDate);
+            Assert.Equal(new DateTime(2030, 1, 15, 12, 30, 0), stored.FollowUpDate);
             Assert.Equal(new[] { "A1|1200.00|Gas oven|As is", "B2|800.00|Mixer|" }, items.Select(i => i.ItemID + "|" + i.QuotePrice + "|" + i.ItemDesc + "|" + i.ItemNote));
             Assert.True(updated);
             Assert.Equal(quotationID, after.QuotationID);
             Assert.Equal(stored.CustomerLink, after.CustomerLink);
             Assert.Equal("Only the slicer", after.CustomerComments);
             Assert.Equal(450m, after.EstimateSalePrice);
+            Assert.Equal(new DateTime(2031, 3, 12), after.FollowUpDate);
             Assert.Equal(new[] { "C3" }, QuoteBLL.GetQuoteItems(quotationID).Select(i => i.ItemID));
             Assert.Equal(2, SalesData.Count("SELECT COUNT(*) FROM ContactSource WHERE ContactID = " + contactID));
         }
@@ -113,6 +115,8 @@ namespace ZENTEVEL.Tests
             Assert.Equal(new[] { others, pizza, sent }, ids(QuoteBLL.GetQuotationsListForAdminForView(1, 0, 0, false, 0)));
             Assert.Equal(new[] { others }, ids(QuoteBLL.GetQuotationsListForAdminForView(1, 1, 0, false, 0)));
             Assert.Equal(new[] { pizza }, ids(QuoteBLL.GetPizzaQuotationsList(1, new QuoteListViewModel())));
+            Assert.Equal(new[] { pizza }, ids(QuoteBLL.GetPizzaQuotationsList(1, new QuoteListViewModel { IsEbayLead = true })));
+            Assert.Equal(new DateTime(2031, 3, 10, 14, 0, 0), QuoteBLL.GetQuotationDetails(sent, 1).FollowUpDate);
             Assert.Equal(new[] { "Hot:1", "Warm:1", "Cold:0" }, QuoteBLL.GetInterestStageCountsForSalesman(salesmanID).Select(i => i.InterestName + ":" + i.QuoteCount));
             Assert.Equal(new[] { 0, 1, 0 }, QuoteBLL.GetInterestStageCountsForSalesman(salesmanID, true).Select(i => i.QuoteCount));
             Assert.Equal(2, QuoteBLL.GetSalesUsersAssignments().Single(s => s.UserID == salesmanID).QuoteCount);

@@ -98,6 +98,7 @@ namespace ZENTEVEL.Tests
             first.AddSellYourEquipmentDetails(first);
             int leadID = first.contactViewModel.SellYourEquipmentID;
             first.AddSellYourEquipmentAttachment(leadID, "oven.jpg");
+            first.AddSellYourEquipmentAttachment(leadID, "IMG_2041.JPG");
             first.AddSellYourEquipmentAttachment(leadID, "manual.pdf");
             SellYourEquipment again = SalesData.NewForm("Ann", company, "555-0111");
             again.AddUpdateContactFromRequestFormV2(again);
@@ -122,7 +123,7 @@ namespace ZENTEVEL.Tests
             Assert.Equal("United States", details.objContact.Country);
             Assert.Contains(">Ann  Buyer</a>", details.CustomerInformation);
             Assert.Contains(company, details.CustomerInformation);
-            Assert.Equal(new[] { "oven.jpg" }, details.lstSellYourEquipmentImageAttachement.Select(a => a.AttachmentName));
+            Assert.Equal(new[] { "oven.jpg", "IMG_2041.JPG" }, details.lstSellYourEquipmentImageAttachement.Select(a => a.AttachmentName));
             Assert.Equal(new[] { "manual.pdf" }, details.lstSellYourEquipmentOtherAttachement.Select(a => a.AttachmentName));
             Assert.Empty(details.lstSellYourEquipmentResponse);
         }

@@ -182,7 +182,7 @@ namespace ZENTEVEL.BLL
 
                 optionExists = (int)parameterExists.Value;
 
-                ((ItemSpecification)specificationOption).ItemSpecificationID = (int)parameterSpecificationOptionID.Value;
+                specificationOption.ItemSpecificationOptionID = (int)parameterSpecificationOptionID.Value;
             }
 
             catch (Exception ex)
