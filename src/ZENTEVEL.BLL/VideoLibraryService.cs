@@ -40,8 +40,8 @@ namespace ZENTEVEL.BLL
                 var r = dbContext.Database.SqlQuery<VideoLibrary>("AddUpdateVideoLibrary @VideoLibraryID, @Title , @Link, @Description, @IsEnable , @IsDeleted",
                     new SqlParameter("@VideoLibraryID", System.Data.SqlDbType.Int) { Value = model.VideoLibraryID },
                     new SqlParameter("@Title", System.Data.SqlDbType.NVarChar, 200) { Value = model.Title },
-                    new SqlParameter("@Link ", System.Data.SqlDbType.NVarChar, 200) { Value = model.Link },
-                    new SqlParameter("@Description ", System.Data.SqlDbType.NVarChar, -1) { Value = model.Description },
+                    new SqlParameter("@Link ", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.Link ?? DBNull.Value },
+                    new SqlParameter("@Description ", System.Data.SqlDbType.NVarChar, -1) { Value = (object)model.Description ?? DBNull.Value },
                     new SqlParameter("@IsEnable  ", System.Data.SqlDbType.Bit) { Value = model.IsEnable },
                     new SqlParameter("@IsDeleted  ", System.Data.SqlDbType.Bit) { Value = model.IsDeleted }).FirstOrDefault();
             }

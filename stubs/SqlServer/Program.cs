@@ -16,6 +16,8 @@
 // * An RPC by procedure name ([dbo].[Name], CommandType.StoredProcedure) matches its named
 //   parameters to the procedure's (information_schema.PARAMETERS; "p_OldURL" matches "@OldURL");
 //   unmatched procedure parameters get NULL (an unmatched OUT one a spare variable); OUT/INOUT as above.
+// * A parameter sent with no value (fDefaultValue: SqlParameter.Value left null) is refused as SQL Server
+//   does: "expects the parameter '@a', which was not supplied" (neither sp_executesql nor these procedures have defaults).
 // * Output values go back typed as the client declared them. Counts: rows affected by a CALL (as
 //   MariaDB reports them: the last statement's). A MariaDB error becomes an ERROR of class 16
 //   (SIGNAL SQLSTATE '45000' as number 50000 with its MESSAGE_TEXT); the connection stays usable.
@@ -504,11 +506,12 @@ sealed class Session(TcpClient client, string baseCs)
             int procId = nameLen == 0xFFFF ? r.U16() : 0;
             r.U16(); // option flags
             var ps = new List<Param>();
-            Exception bad = null;
+            Exception bad = null; string notSupplied = null;
             while (!r.End && r.U8() is var len && len is not (0x80 or 0xFF))
             {
                 string pname = r.Chars(len);
                 byte status = r.U8();
+                if ((status & 0x03) == 0x02) notSupplied ??= pname; // fDefaultValue: the client sent no value (C# null)
                 try
                 {
                     var t = r.ReadTypeInfo();
@@ -517,6 +520,8 @@ sealed class Session(TcpClient client, string baseCs)
                 catch (NotSupportedException e) { bad = e; r.Pos = body.Length; }
             }
             var outs = new Dictionary<Param, object>();
+            if (notSupplied != null && (procId == 10 || name == "sp_executesql")) bad = new InvalidOperationException($"The parameterized query '({(ps.Count > 1 ? Tds.Text(ps[1].Value) : "")}){(ps.Count > 0 ? Tds.Text(ps[0].Value) : "")}' expects the parameter '{notSupplied}', which was not supplied.");
+            else if (notSupplied != null) bad = new InvalidOperationException($"Procedure or function '{ProcName(name ?? "")}' expects parameter '{notSupplied}', which was not supplied.");
             if (bad != null) Execute(0xFF, () => throw bad, ps, outs);
             else if (procId == 10 || string.Equals(name, "sp_executesql", StringComparison.OrdinalIgnoreCase))
                 Execute(0xFF, () => RunText(ps.Count > 0 ? Tds.Text(ps[0].Value) : "", ps.Skip(2).ToList(), 0xFF, outs), ps, outs);

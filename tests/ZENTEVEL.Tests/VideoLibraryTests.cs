@@ -19,7 +19,7 @@ namespace ZENTEVEL.Tests
             foreach (string title in titles)
             {
                 service.AddUpdateVideoLibraryInformation(new VideoLibrary { Title = title, Link = "https://video/" + title,
-                    Description = "About " + title, IsEnable = title != titles[2] });
+                    Description = title != titles[2] ? "About " + title : null, IsEnable = title != titles[2] });
             }
             int[] ids = titles.Select(t => service.GetVideoLibraryList().Single(v => v.Title == t).VideoLibraryID).ToArray();
 

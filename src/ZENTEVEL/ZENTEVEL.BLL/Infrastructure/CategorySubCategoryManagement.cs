@@ -435,13 +435,13 @@ namespace ZENTEVEL.BLL
                                   new SqlParameter("@LanguageID", SqlDbType.Int) { Value = modelSubCategory.objSubCategoryBE.LanguageID },
                                   new SqlParameter("@Name", SqlDbType.NVarChar, 500) { Value = modelSubCategory.objSubCategoryBE.Name },
                                   new SqlParameter("@DisplayName", SqlDbType.NVarChar, 250) { Value = modelSubCategory.objSubCategoryBE.DisplayName },
-                                  new SqlParameter("@Description", SqlDbType.NText) { Value = modelSubCategory.objSubCategoryBE.Description },
-                                  new SqlParameter("@SEOTitle", SqlDbType.NVarChar, 255) { Value = modelSubCategory.objSubCategoryBE.SEOTitle },
-                                  new SqlParameter("@SEOMetaKeyWords", SqlDbType.NVarChar, 2000) { Value = modelSubCategory.objSubCategoryBE.SEOMetaKeyWords },
-                                  new SqlParameter("@SEOMetaDescription", SqlDbType.NVarChar, 4000) { Value = modelSubCategory.objSubCategoryBE.SEOMetaDescription },
+                                  new SqlParameter("@Description", SqlDbType.NText) { Value = (object)modelSubCategory.objSubCategoryBE.Description ?? DBNull.Value },
+                                  new SqlParameter("@SEOTitle", SqlDbType.NVarChar, 255) { Value = (object)modelSubCategory.objSubCategoryBE.SEOTitle ?? DBNull.Value },
+                                  new SqlParameter("@SEOMetaKeyWords", SqlDbType.NVarChar, 2000) { Value = (object)modelSubCategory.objSubCategoryBE.SEOMetaKeyWords ?? DBNull.Value },
+                                  new SqlParameter("@SEOMetaDescription", SqlDbType.NVarChar, 4000) { Value = (object)modelSubCategory.objSubCategoryBE.SEOMetaDescription ?? DBNull.Value },
                                   new SqlParameter("@SortField1", SqlDbType.VarChar, 250) { Value = modelSubCategory.objSubCategoryBE.SortField1 },
                                   new SqlParameter("@SortField2", SqlDbType.VarChar, 250) { Value = modelSubCategory.objSubCategoryBE.SortField2 },
-                                  new SqlParameter("@SortField3", SqlDbType.VarChar, 250) { Value = modelSubCategory.objSubCategoryBE.SortField3 },
+                                  new SqlParameter("@SortField3", SqlDbType.VarChar, 250) { Value = (object)modelSubCategory.objSubCategoryBE.SortField3 ?? DBNull.Value },
                                   paramretVale, paramSubCategoryIDOUT
                                   ).ToList();
 
