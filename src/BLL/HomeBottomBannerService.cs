@@ -46,6 +46,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in AddupdateHomeBottomBanner() method of HomeBottomBannerService.cs", ex);
+                throw;
             }
         }
         public void AddUpdateHomeBottomBannerMLInformation(int HomePageImageID, HomeBottomBanner model)
@@ -72,6 +73,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in AddUpdateHomeBottomBannerMLInformation() method of HomeBottomBannerService.cs", ex);
+                throw;
             }
         }
 

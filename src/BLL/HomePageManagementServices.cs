@@ -45,6 +45,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in AddupdateHomePageImage() method of HomePageManagementService.cs", ex);
+                throw;
             }
         }
             public void AddupdateHomePageImageInformation(int HomePageImageID, HomePageManagement model)
@@ -70,6 +71,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in AddupdateHomePageImageInformation() method of HomePageManagementService.cs", ex);
+                throw;
             }
         }
        

@@ -55,6 +55,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in UpdateStatusForEmailUs() method of RequestForm.cs", ex);
+                throw;
             }
         }
 
@@ -70,6 +71,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in UpdateSalesman() method of RequestForm.cs", ex);
+                throw;
             }
         }
 
@@ -130,8 +132,8 @@ namespace ZENTEVEL.BLL
                         if (ContactID > 0)
                         {
                             CustomerDetails = Contact.GetCustomerDetailsText(ContactID);
-                            emailText = emailText.Replace("#CustomerDetails#", CustomerDetails);
                         }
+                        emailText = emailText.Replace("#CustomerDetails#", CustomerDetails);
 
                         string strResponse = System.Net.WebUtility.HtmlEncode(ReplyComment).Replace("\r\n", "<br/>");
                         emailText = emailText.Replace("#ResponseText#", strResponse);

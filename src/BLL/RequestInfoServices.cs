@@ -53,9 +53,9 @@ namespace ZENTEVEL.BLL
         {
             try
             {
-                using (ZENTEVELEntities ctx = this._dbEntities)
+                using (ZENTEVELEntities ctx = new ZENTEVELEntities())
                 {
-                    this._dbEntities.Database.ExecuteSqlCommand("InsertRequestInfo @APMOBJECTID,@Comments,@ContactID",
+                    ctx.Database.ExecuteSqlCommand("InsertRequestInfo @APMOBJECTID,@Comments,@ContactID",
                     new SqlParameter("@APMOBJECTID", SqlDbType.NVarChar, 100) { Value = APMOBJECTID },
                     new SqlParameter("@Comments", SqlDbType.NVarChar, 510) { Value = model.Comments },
                     new SqlParameter("@ContactID", SqlDbType.Int) { Value = model.ContactID });
@@ -66,6 +66,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in InsertRequestInfo() method of Contact.cs", ex);
+                throw;
             }
         }
 

@@ -67,6 +67,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in AddUpdateUser() method of User.cs", ex);
+                throw;
             }
         }
 
@@ -182,6 +183,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in DeleteUser() method of User.cs", ex);
+                throw;
             }
         }
 

@@ -31,12 +31,14 @@ namespace ZENTEVEL.Tests
             using (RequestInfoServices services = new RequestInfoServices())
             {
                 services.InsertRequestInfo(new ContactViewModel { ContactID = contactID, Comments = "Is the bowl included?" }, stockNumber);
+                services.InsertRequestInfo(new ContactViewModel { ContactID = contactID, Comments = "And the guard?" }, stockNumber);
             }
 
             Assert.True(added);
             Assert.False(addedAgain);
             Assert.True(SessionValues.IsItemExistsInWebsiteRequestInfo(stockNumber));
             Assert.Equal(1, SalesData.Count("SELECT COUNT(*) FROM RequestInfo WHERE ContactID = " + contactID + " AND APMOBJECTID = '" + stockNumber + "' AND Comments = 'Is the bowl included?'"));
+            Assert.Equal(1, SalesData.Count("SELECT COUNT(*) FROM RequestInfo WHERE ContactID = " + contactID + " AND Comments = 'And the guard?'"));
         }
     }
 }

@@ -64,6 +64,7 @@ namespace ZENTEVEL.Tests
             GetUserDetails details = user.UpdateUserDetails.objUserDetails;
             user.GetUsers();
             bool listed = user.UserList.Any(u => u.UserId == userID && u.FirstName == "Pat");
+            Exception taken = Record.Exception(() => user.AddUpdateUser(new UserBE { UserName = userName, FirstName = "Other" }));
             user.DeleteUser(userID);
             user.GetUsers();
 
@@ -74,6 +75,7 @@ namespace ZENTEVEL.Tests
             Assert.NotNull(details.LastLoginDate);
             Assert.NotNull(details.LastLogoutDate);
             Assert.True(listed);
+            Assert.NotNull(taken);
             Assert.DoesNotContain(user.UserList, u => u.UserId == userID);
             user.GetUserDetails(userID);
             Assert.Null(user.UpdateUserDetails.objUserDetails);
