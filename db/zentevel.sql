@@ -2605,14 +2605,14 @@ BEGIN
   ORDER BY QuotationID DESC;
 END //
 
--- The pizza quotes (from the pizza website, source 5), filtered as in GetQuotationsListForView but for
--- p_QuoteFrom, which the caller fills from the eBay flag.
+-- The pizza quotes (from the pizza website, source 5), filtered as in GetQuotationsListForAdminForView.
 CREATE PROCEDURE GetPizzaQuotationsList(IN p_LanguageID INT, IN p_Status INT, IN p_View INT,
   IN p_IsEBAYLead TINYINT(1), IN p_QuoteFrom INT)
 BEGIN
   SELECT * FROM QuoteView
   WHERE QuoteFrom = 5 AND (IFNULL(p_Status, 0) = 0 OR Status = p_Status)
     AND (IFNULL(p_View, 0) = 0 OR IsLookedUp = (p_View = 1)) AND (IFNULL(p_IsEBAYLead, 0) = 0 OR IsEbayLead = 1)
+    AND (IFNULL(p_QuoteFrom, 0) = 0 OR QuoteFrom = p_QuoteFrom)
   ORDER BY QuotationID DESC;
 END //
 

@@ -257,7 +257,7 @@ namespace ZENTEVEL.BLL
                             SalesProfUserDetailsText = SalesProfUserDetailsText + "<br>" + objUserDetails.Title;
                         }
                         //Email
-                        SalesProfUserDetailsText = SalesProfUserDetailsText + "<br> <a href=\"mailto:'" + objUserDetails.Email + "'\" >" + objUserDetails.Email + "</a>";
+                        SalesProfUserDetailsText = SalesProfUserDetailsText + "<br> <a href=\"mailto:" + objUserDetails.Email + "\" >" + objUserDetails.Email + "</a>";
 
                         //Phone
                         if (objUserDetails.Phone != string.Empty)
@@ -332,7 +332,7 @@ namespace ZENTEVEL.BLL
                                     SalesProfUserDetailsText = SalesProfUserDetailsText + "<br>" + UpdateUserDetails.objUserDetails.Title;
                                 }
                                 //Email
-                                SalesProfUserDetailsText = SalesProfUserDetailsText + "<br> <a href=\"mailto:'" + UpdateUserDetails.objUserDetails.Email + "'\" >" + UpdateUserDetails.objUserDetails.Email + "</a>";
+                                SalesProfUserDetailsText = SalesProfUserDetailsText + "<br> <a href=\"mailto:" + UpdateUserDetails.objUserDetails.Email + "\" >" + UpdateUserDetails.objUserDetails.Email + "</a>";
 
                                 //Phone
                                 if (!string.IsNullOrEmpty(UpdateUserDetails.objUserDetails.Phone))

@@ -14,6 +14,11 @@ namespace ZENTEVEL.Utilities
         /// Actions recorded when a contact is added or updated from a request form
         /// </summary>
         public static readonly string[] CRMContactActionText = { "Contact added from request form", "Contact updated from request form" };
+
+        /// <summary>
+        /// Extensions (lower case) of the image files that may be uploaded to the website's image folders
+        /// </summary>
+        public static readonly string[] ImageExtensions = { ".jpg", ".jpeg", ".gif", ".png" };
     }
 
     /// <summary>

@@ -29,7 +29,10 @@ namespace ZENTEVEL.Utilities
             {
                 lock (_lockingObject)
                 {
-                    _instance = new Utility();
+                    if (_instance == null)
+                    {
+                        _instance = new Utility();
+                    }
                 }
             }
             return _instance;

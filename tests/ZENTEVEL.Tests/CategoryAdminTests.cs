@@ -82,11 +82,14 @@ namespace ZENTEVEL.Tests
             string expectedFile = Path.Combine(CategoryFolder, categoryID + "_grill.jpg");
 
             int saved = management.ProcessImageUpdate(new CategoryBE { CategoryID = categoryID }, new PostedFile("grill.jpg", new byte[] { 1, 2, 3 }));
+            int refused = management.ProcessImageUpdate(new CategoryBE { CategoryID = categoryID }, new PostedFile("price-list.pdf", new byte[] { 4 }));
             string recorded = GetCategory(categoryID).Image;
             bool fileWritten = File.Exists(expectedFile);
             int deleted = management.DeleteCategoryImage(categoryID, categoryID + "_grill.jpg");
 
             Assert.Equal(1, saved);
+            Assert.Equal(0, refused);
+            Assert.False(File.Exists(Path.Combine(CategoryFolder, categoryID + "_price-list.pdf")));
             Assert.True(fileWritten);
             Assert.Equal(categoryID + "_grill.jpg", recorded);
             Assert.Equal(0, deleted);

@@ -30,9 +30,10 @@ namespace ZENTEVEL.Tests
             List<HttpPostedFileBase> files = new List<HttpPostedFileBase>
             {
                 new PostedFile(stock + "_1.jpg", jpeg), new PostedFile("X" + stock + "_1.jpg", jpeg),
-                new PostedFile("freezer.jpg", jpeg), new PostedFile(stock + "_2.txt", jpeg), new PostedFile(stock + "_3.jpg", jpeg)
+                new PostedFile("freezer.jpg", jpeg), new PostedFile(stock + "_2.txt", jpeg), new PostedFile(stock + "_3.jpg", jpeg),
+                new PostedFile(stock + "_4.jpg.bak", jpeg)
             };
-            string list = stock + "_1.jpg,X" + stock + "_1.jpg,freezer.jpg," + stock + "_2.txt";
+            string list = stock + "_1.jpg,X" + stock + "_1.jpg,freezer.jpg," + stock + "_2.txt," + stock + "_4.jpg.bak";
             ItemImageServices services = new ItemImageServices();
 
             string first = services.UploadItemimg(files, bulkFolder, itemFolder, list);
@@ -43,6 +44,7 @@ namespace ZENTEVEL.Tests
             Assert.Contains("Item information not found for the image: <b>x" + stock.ToLower() + "_1.jpg</b>", first);
             Assert.Contains("Incorrect file name format of the image: <b>freezer.jpg</b>", first);
             Assert.Contains("In correct file extension for file: <b>" + (stock + "_2.txt").ToLower() + "</b>", first);
+            Assert.Contains("In correct file extension for file: <b>" + (stock + "_4.jpg.bak").ToLower() + "</b>", first);
             Assert.DoesNotContain("_3.jpg", first);
             Assert.Equal("<br/><span class=\"success-text\"><b>1</b> img uploaded successfully.</span>", again);
             Assert.Single(recorded);

@@ -116,6 +116,7 @@ namespace ZENTEVEL.Tests
             Assert.Equal(new[] { others }, ids(QuoteBLL.GetQuotationsListForAdminForView(1, 1, 0, false, 0)));
             Assert.Equal(new[] { pizza }, ids(QuoteBLL.GetPizzaQuotationsList(1, new QuoteListViewModel())));
             Assert.Equal(new[] { pizza }, ids(QuoteBLL.GetPizzaQuotationsList(1, new QuoteListViewModel { IsEbayLead = true })));
+            Assert.Empty(ids(QuoteBLL.GetPizzaQuotationsList(1, new QuoteListViewModel { QuoteFrom = 1 })));
             Assert.Equal(new DateTime(2031, 3, 10, 14, 0, 0), QuoteBLL.GetQuotationDetails(sent, 1).FollowUpDate);
             Assert.Equal(new[] { "Hot:1", "Warm:1", "Cold:0" }, QuoteBLL.GetInterestStageCountsForSalesman(salesmanID).Select(i => i.InterestName + ":" + i.QuoteCount));
             Assert.Equal(new[] { 0, 1, 0 }, QuoteBLL.GetInterestStageCountsForSalesman(salesmanID, true).Select(i => i.QuoteCount));

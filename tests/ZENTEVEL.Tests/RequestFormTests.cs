@@ -75,7 +75,7 @@ namespace ZENTEVEL.Tests
             Assert.Contains("Your message:<br />Do you have a 3-door cooler?", reply);
             Assert.Contains("Your details:<br />" + contact.FirstName + " Buyer<br>Joe&#39;s Diner<br>1 Main St<br>Austin, Texas - 78701", reply);
             Assert.Contains("Best regards,<br />Ed  Seller<br />Ed  Seller<br>", reply);
-            Assert.Contains("<a href=\"mailto:'" + email + "'", reply);
+            Assert.Contains("<a href=\"mailto:" + email + "\"", reply);
             Assert.Equal(string.Empty, noReply);
             Assert.Equal(contactID, quote.ContactID);
             Assert.Equal("Do you have a 3-door cooler?", quote.CustomerComments);
@@ -113,7 +113,7 @@ namespace ZENTEVEL.Tests
             Assert.Contains("Dear " + model.ContactDetails.FirstName + " Buyer,", autoHtml);
             Assert.Contains("<img src=\"http://localhost/Content/img/User/quincy.jpg\" alt=\"Quincy Seller\" /><br />Quincy Seller", autoHtml);
             Assert.Contains("href='http://localhost/auto/17'><b>View Your Quote Now</b>", autoHtml);
-            Assert.Contains("<p>Quincy  Seller<br> <a href=\"mailto:'" + salesmanEmail + "'", autoHtml);
+            Assert.Contains("<p>Quincy  Seller<br> <a href=\"mailto:" + salesmanEmail + "\"", autoHtml);
             Assert.Contains("<img src=\"http://localhost/Content/img/logo.png\"", autoHtml);
             Assert.Contains("href='" + QuoteBLL.GetQuotationDetails(linkedID, 1).CustomerLink + "'", linkedHtml);
             Assert.Equal(string.Empty, QuoteBLL.GetSendQuoteEmailHTML(0, contactID, 1, false));

@@ -219,7 +219,7 @@ namespace ZENTEVEL.Tests
             Assert.Contains("Dear " + firstName + ",", letter);
             Assert.Contains("Two gas ovens<br />Asking price: 2500", letter);
             Assert.Contains(firstName + " Buyer<br>Joe&#39;s Diner<br>1 Main St", letter);
-            Assert.Contains("Rita Seller<br />Rita  Seller<br> <a href=\"mailto:'" + salesmanEmail + "'", letter);
+            Assert.Contains("Rita Seller<br />Rita  Seller<br> <a href=\"mailto:" + salesmanEmail + "\"", letter);
             Assert.Single(mails);
             Assert.Contains("From: " + salesmanEmail, mails[0]);
             Assert.Contains("To: " + firstName + "@customer.test", mails[0]);

@@ -77,12 +77,14 @@ namespace ZENTEVEL.Tests
 
             int image = management.ProcessImageUpdate(new SubCategoryBE { SubCategoryID = subCategoryID }, new PostedFile("mixer.jpg", new byte[] { 1 }));
             int logo = management.ProcessImageUpdate(new SubCategoryBE { SubCategoryID = subCategoryID, IsLogoUpdate = true }, new PostedFile("brand.png", new byte[] { 2 }));
+            int refused = management.ProcessImageUpdate(new SubCategoryBE { SubCategoryID = subCategoryID }, new PostedFile("mixer.pdf", new byte[] { 3 }));
             SubCategoryBE stored = GetSubCategory(subCategoryID);
             int logoDeleted = management.DeleteSubCategoryImage(subCategoryID, subCategoryID + "_brand.png", true);
             SubCategoryBE afterLogo = GetSubCategory(subCategoryID);
 
             Assert.Equal(1, image);
             Assert.Equal(1, logo);
+            Assert.Equal(0, refused);
             Assert.Equal(subCategoryID + "_mixer.jpg", stored.Image);
             Assert.Equal(subCategoryID + "_brand.png", stored.Logo);
             Assert.Equal(0, logoDeleted);

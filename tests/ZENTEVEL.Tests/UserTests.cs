@@ -119,7 +119,7 @@ namespace ZENTEVEL.Tests
             UtilityBLL utility = new UtilityBLL();
             utility.GetListOfSalesPersonForRequestForm();
 
-            string expected = "Sally  Seller<br>Sales Manager<br> <a href=\"mailto:'" + email + "'\" >" + email + "</a><br>Phone: 555-0100";
+            string expected = "Sally  Seller<br>Sales Manager<br> <a href=\"mailto:" + email + "\" >" + email + "</a><br>Phone: 555-0100";
             Assert.EndsWith("@zentevel.test", email);
             Assert.Equal(expected, text);
             Assert.Equal("Sally  Seller", SessionValues.SalesPersonName__);

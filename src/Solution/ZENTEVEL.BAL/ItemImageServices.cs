@@ -56,12 +56,11 @@ namespace ZENTEVEL.BLL
                     if (item != null && Array.Exists(AttachmentToBeUploaded.Split(','),
                         s => s.Equals(item.FileName)))
                     {
-                        ItemimgName = item.FileName;
+                        ItemimgName = Path.GetFileName(item.FileName);
                         ItemimgName = ItemimgName.ToLower();
                         logMessage = ItemimgName;
 
-                        if (ItemimgName.Contains(".jpg") | ItemimgName.Contains(".jpeg") |
-                            ItemimgName.Contains(".gif") | ItemimgName.Contains(".png"))
+                        if (Constants.ImageExtensions.Contains(Path.GetExtension(ItemimgName)))
                         {
                             string[] images = null;
                             images = GetImageInfoFromFile(logMessage);
@@ -229,6 +228,7 @@ namespace ZENTEVEL.BLL
             catch (Exception exc)
             {
                 SystemMessaging.WriteToLog("Error in ResizeAndSaveItemImag() method of Item Image Service. ", exc);
+                resultValue = false;
             }
             return resultValue;
         }

@@ -5,5 +5,6 @@ namespace ZENTEVEL.BE.ViewModel
         public bool IsEbayLead { get; set; }
         public int QuoteStatusID { get; set; }
         public int View { get; set; }
+        public int QuoteFrom { get; set; }
     }
 }

@@ -17,6 +17,7 @@ namespace ZENTEVEL.BLL
 {
     public class QuoteBLL
     {
+        [ThreadStatic]
         private static ZENTEVELEntities dbContext;
 
         public enum RequestAssignedBy
@@ -221,6 +222,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in ReassignQuote() method of QuoteBLL.aspx page.", ex); ;
+                IsAssigned = false;
             }
             return IsAssigned;
         }
@@ -463,7 +465,7 @@ namespace ZENTEVEL.BLL
                          new SqlParameter("@CustomerLink", System.Data.SqlDbType.NVarChar, 500) { Value = (object)quoteDetails.Quote.CustomerLink ?? DBNull.Value },
                          new SqlParameter("@CRMStatusID", System.Data.SqlDbType.Int) { Value = quoteDetails.Quote.CRMStatusID },
                          new SqlParameter("@OpportunityFunnelStageID", System.Data.SqlDbType.Int) { Value = quoteDetails.Quote.OpportunityFunnelStageID },
-                         new SqlParameter("@Keywords", System.Data.SqlDbType.NVarChar, 500) { Value = (object)quoteDetails.Quote.Keywords ?? DBNull.Value },
+                         new SqlParameter("@Keywords", System.Data.SqlDbType.NVarChar, 4000) { Value = (object)quoteDetails.Quote.Keywords ?? DBNull.Value },
                          new SqlParameter("@IsMakeOfferRequest", System.Data.SqlDbType.Bit) { Value = quoteDetails.Quote.IsMakeOfferRequest },
                          new SqlParameter("@MakeOfferID", System.Data.SqlDbType.Int) { Value = quoteDetails.Quote.MakeOfferID },
                          new SqlParameter("@IsRequestInfo", System.Data.SqlDbType.Bit) { Value = quoteDetails.Quote.IsRequestInfo },
@@ -657,7 +659,7 @@ namespace ZENTEVEL.BLL
 
                     isSaved = dbContext.Database.ExecuteSqlCommand("InsertContactSourceWebRequest @ContactID, @ContactSourceID_Return OUT",
                          new SqlParameter("@ContactID", System.Data.SqlDbType.Int) { Value = quoteDetails.Quote.ContactID },
-                         new SqlParameter("@ContactSourceID_Return", System.Data.SqlDbType.Int) { Value = quoteDetails.Quote.InterestID }
+                         outParam
                          );
                 }
 
@@ -1185,7 +1187,7 @@ namespace ZENTEVEL.BLL
                         new SqlParameter("@Status", System.Data.SqlDbType.Int) { Value = model.QuoteStatusID },
                         new SqlParameter("@View", System.Data.SqlDbType.Int) { Value = model.View },
                         new SqlParameter("@IsEBAYLead", System.Data.SqlDbType.Bit) { Value = model.IsEbayLead },
-                        new SqlParameter("@QuoteFrom", System.Data.SqlDbType.Int) { Value = model.IsEbayLead }).ToList();
+                        new SqlParameter("@QuoteFrom", System.Data.SqlDbType.Int) { Value = model.QuoteFrom }).ToList();
                 }
             }
             catch (Exception ex)
@@ -1348,7 +1350,7 @@ namespace ZENTEVEL.BLL
                                         {
                                             SalesDetails = SalesDetails + "<br>" + userDetails.Title;
                                         }
-                                        SalesDetails = SalesDetails + "<br> <a href=\"mailto:'" + userDetails.Email + "'\" >" + userDetails.Email + "</a>";
+                                        SalesDetails = SalesDetails + "<br> <a href=\"mailto:" + userDetails.Email + "\" >" + userDetails.Email + "</a>";
                                         if (!string.IsNullOrEmpty(userDetails.Phone))
                                         {
                                             SalesDetails = SalesDetails + "<br>Phone: " + userDetails.Phone;

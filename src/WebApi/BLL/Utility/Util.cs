@@ -36,7 +36,10 @@ namespace ZENTEVEL.BLL.Utilities
             {
                 lock (_lockingObject)
                 {
-                    _instance = new Util();
+                    if (_instance == null)
+                    {
+                        _instance = new Util();
+                    }
                 }
             }
             return _instance;

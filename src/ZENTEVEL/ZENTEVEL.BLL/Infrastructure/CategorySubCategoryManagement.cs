@@ -142,7 +142,7 @@ namespace ZENTEVEL.BLL
             string fileName = string.Empty;
             try
             {
-                if (httpPostedFile != null && model.CategoryID > 0)
+                if (httpPostedFile != null && model.CategoryID > 0 && Constants.ImageExtensions.Contains(Path.GetExtension(httpPostedFile.FileName).ToLower()))
                 {
                     fileName = Path.GetFileName(httpPostedFile.FileName);
                     fileName = model.CategoryID + "_" + fileName;
@@ -514,7 +514,7 @@ namespace ZENTEVEL.BLL
             string fileName = string.Empty;
             try
             {
-                if (httpPostedFile != null && model.SubCategoryID > 0)
+                if (httpPostedFile != null && model.SubCategoryID > 0 && Constants.ImageExtensions.Contains(Path.GetExtension(httpPostedFile.FileName).ToLower()))
                 {
                     fileName = Path.GetFileName(httpPostedFile.FileName);
                     fileName = model.SubCategoryID + "_" + fileName;
