@@ -376,9 +376,9 @@ namespace ZENTEVEL.BLL
                     if (file != null && Array.Exists(FilesToBeUploaded.Split(','), s => s.Equals(file.FileName)))
                     {
                         i = i + 1;
-                        filename = file.FileName;
+                        filename = System.IO.Path.GetFileName(file.FileName);
                         string Extension = System.IO.Path.GetExtension(file.FileName);
-                        if (!filename.ToLower().Contains("thumbs.db"))
+                        if (!filename.ToLower().Contains("thumbs.db") && Constants.ImageExtensions.Contains(Extension.ToLower()))
                         {
                             filename = APMOBJECTID + '-' + filename;
                             ZENTEVEL.BE.ViewModel.ObjectImage objObjectImage = new ZENTEVEL.BE.ViewModel.ObjectImage();
@@ -521,9 +521,9 @@ namespace ZENTEVEL.BLL
                     if (file != null && Array.Exists(AttachmentToBeUploaded.Split(','), s => s.Equals(file.FileName)))
                     {
                         i = i + 1;
-                        filename = file.FileName;
+                        filename = System.IO.Path.GetFileName(file.FileName);
                         string Extension = System.IO.Path.GetExtension(file.FileName);
-                        if (!filename.ToLower().Contains("thumbs.db"))
+                        if (!filename.ToLower().Contains("thumbs.db") && !Constants.ScriptExtensions.Contains(Extension.ToLower()))
                         {
                             filename = APMOBJECTID + '-' + filename;
                             ZENTEVEL.BE.ViewModel.ItemAttachment objItemAttachment = new ZENTEVEL.BE.ViewModel.ItemAttachment();
@@ -575,7 +575,7 @@ namespace ZENTEVEL.BLL
                 {
                     foreach (ItemAttachment objItemAttachment in lstItemAttachment)
                     {
-                        objItemAttachment.FilePath = HttpContext.Current.Server.MapPath("/") + "/" + Utility.GetWebConfigVar("ItemAttachments") + objItemAttachment.FileName;
+                        objItemAttachment.FilePath = HttpContext.Current.Server.MapPath("/") + "/" + Utility.GetWebConfigVar("ItemAttachments") + "/" + objItemAttachment.FileName;
                         objItemAttachment.FilePath = objItemAttachment.FilePath.Replace("\\", "/");
                         objItemAttachment.FilePath = objItemAttachment.FilePath.Replace("//", "/");
                     }

@@ -184,57 +184,57 @@ namespace ZENTEVEL.BLL
                     {
                         customerName += objSellYourEquipmentViewModel.objContact.LastName.ToString();
                     }
-                    string strContactName = customerName;
+                    string strContactName = System.Net.WebUtility.HtmlEncode(customerName);
                     string strWinOpen = "\"javascript:window.open(this.href, 'mywin','location=no,resizable=1,toolbar=0,status=0,scrollbars=1,menubar=0,width=1800'); return false;\"";
                     sbCustomerInfo.Append(trStart + "<a runat='Server' href='" + ContactUrl + "' OnClick=" + strWinOpen + ">" + strContactName + "</a>" + trEnd);
 
                     if (objSellYourEquipmentViewModel.objContact.Company != null && objSellYourEquipmentViewModel.objContact.Company.ToString() != string.Empty)
                     {
-                        sbCustomerInfo.Append(trStart + objSellYourEquipmentViewModel.objContact.Company.ToString() + trEnd);
+                        sbCustomerInfo.Append(trStart + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.Company.ToString()) + trEnd);
                     }
                     if (objSellYourEquipmentViewModel.objContact.Address1 != null && objSellYourEquipmentViewModel.objContact.Address1.ToString() != string.Empty)
                     {
-                        sbCustomerInfo.Append(trStart + objSellYourEquipmentViewModel.objContact.Address1.ToString() + trEnd);
+                        sbCustomerInfo.Append(trStart + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.Address1.ToString()) + trEnd);
                     }
                     if (objSellYourEquipmentViewModel.objContact.Address2 != null && objSellYourEquipmentViewModel.objContact.Address2.ToString() != string.Empty)
                     {
-                        sbCustomerInfo.Append(trStart + objSellYourEquipmentViewModel.objContact.Address2.ToString() + trEnd);
+                        sbCustomerInfo.Append(trStart + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.Address2.ToString()) + trEnd);
                     }
                     if (objSellYourEquipmentViewModel.objContact.City != null && objSellYourEquipmentViewModel.objContact.City.ToString() != string.Empty)
                     {
-                        sbCustomerInfo.Append(trStart + objSellYourEquipmentViewModel.objContact.City.ToString() + ", ");
+                        sbCustomerInfo.Append(trStart + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.City.ToString()) + ", ");
                     }
                     if (objSellYourEquipmentViewModel.objContact.State != null && objSellYourEquipmentViewModel.objContact.State.ToString() != string.Empty)
                     {
-                        sbCustomerInfo.Append(trStart + objSellYourEquipmentViewModel.objContact.State.ToString() + " - ");
+                        sbCustomerInfo.Append(trStart + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.State.ToString()) + " - ");
                     }
                     if (objSellYourEquipmentViewModel.objContact.ZipCode != null && objSellYourEquipmentViewModel.objContact.ZipCode.ToString() != string.Empty)
                     {
-                        sbCustomerInfo.Append(objSellYourEquipmentViewModel.objContact.ZipCode.ToString() + trEnd);
+                        sbCustomerInfo.Append(System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.ZipCode.ToString()) + trEnd);
                     }
                     if (objSellYourEquipmentViewModel.objContact.Country != null && objSellYourEquipmentViewModel.objContact.Country.ToString() != string.Empty)
                     {
-                        sbCustomerInfo.Append(trStart + objSellYourEquipmentViewModel.objContact.Country.ToString() + trEnd);
+                        sbCustomerInfo.Append(trStart + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.Country.ToString()) + trEnd);
                     }
                     if (objSellYourEquipmentViewModel.objContact.Phone != null)
                     {
-                        sbCustomerInfo.Append(trStart + "Phone: " + objSellYourEquipmentViewModel.objContact.Phone.ToString() + trEnd);
+                        sbCustomerInfo.Append(trStart + "Phone: " + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.Phone.ToString()) + trEnd);
                     }
                     if (objSellYourEquipmentViewModel.objContact.Phone2 != null)
                     {
-                        sbCustomerInfo.Append(trStart + "2nd Phone: " + objSellYourEquipmentViewModel.objContact.Phone2.ToString() + trEnd);
+                        sbCustomerInfo.Append(trStart + "2nd Phone: " + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.Phone2.ToString()) + trEnd);
                     }
                     if (objSellYourEquipmentViewModel.objContact.Email != null)
                     {
-                        sbCustomerInfo.Append(trStart + objSellYourEquipmentViewModel.objContact.Email.ToString() + trEnd);
+                        sbCustomerInfo.Append(trStart + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.Email.ToString()) + trEnd);
                     }
                     if (objSellYourEquipmentViewModel.objContact.SecEmail != null)
                     {
-                        sbCustomerInfo.Append(trStart + objSellYourEquipmentViewModel.objContact.SecEmail.ToString() + trEnd);
+                        sbCustomerInfo.Append(trStart + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.SecEmail.ToString()) + trEnd);
                     }
                     if (objSellYourEquipmentViewModel.objContact.Mobile != null && objSellYourEquipmentViewModel.objContact.Mobile.ToString() != string.Empty)
                     {
-                        sbCustomerInfo.Append(trStart + "Cell: " + objSellYourEquipmentViewModel.objContact.Mobile.ToString() + trEnd);
+                        sbCustomerInfo.Append(trStart + "Cell: " + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.Mobile.ToString()) + trEnd);
                     }
 
                 }
@@ -373,12 +373,12 @@ namespace ZENTEVEL.BLL
                     else
                     {
                         string SentLetterHTML = this.LoadEmailTemplate(SellYourEquipmentID, ContactID, objSellYourEquipmentViewModel, ref LoggedInUserEmail);
-                        string strCCEmailAddressList = string.Empty;
-                        string strBCCEmailAddressList = string.Empty;
+                        string strCCEmailAddressList = objSellYourEquipmentViewModel.objSellYourEquipmentMessage.CCEmail ?? string.Empty;
+                        string strBCCEmailAddressList = objSellYourEquipmentViewModel.objSellYourEquipmentMessage.BCCEmail ?? string.Empty;
                         string strBCCEmailSite = Utility.GetWebConfigVar("SellUsYourEquipmentReplyBccList");
                         if (!string.IsNullOrEmpty(strBCCEmailSite))
                         {
-                            if (objSellYourEquipmentViewModel.objSellYourEquipmentMessage.BCCEmail == string.Empty)
+                            if (strBCCEmailAddressList == string.Empty)
                             {
                                 strBCCEmailAddressList = strBCCEmailSite;
                             }
@@ -469,7 +469,7 @@ namespace ZENTEVEL.BLL
                     {
                         if (lstAttachements[i] != string.Empty)
                         {
-                            string filename = Path.Combine(HttpContext.Current.Server.MapPath(Utility.GetWebConfigVar("SellYourEquipmentUpload")), lstAttachements[i]);
+                            string filename = Path.Combine(HttpContext.Current.Server.MapPath(Utility.GetWebConfigVar("SellYourEquipmentUpload")), Path.GetFileName(lstAttachements[i]));
                             if (File.Exists(filename))
                             {
                                 attachementsList[i] = filename;

@@ -89,7 +89,7 @@ namespace ZENTEVEL.BLL
                     sb.AppendLine();
                     sb.Append("<changefreq>weekly</changefreq>");
                     sb.AppendLine();
-                    sb.Append("<priority>" + 0.9 + "</priority>");
+                    sb.Append("<priority>0.9</priority>");
                     sb.AppendLine();
                     sb.Append("</url>");
                     sb.AppendLine();
@@ -127,7 +127,7 @@ namespace ZENTEVEL.BLL
                     sb.AppendLine();
                     sb.Append("<changefreq>weekly</changefreq>");
                     sb.AppendLine();
-                    sb.Append("<priority>" + 0.85 + "</priority>");
+                    sb.Append("<priority>0.85</priority>");
                     sb.AppendLine();
                     sb.Append("</url>");
                     sb.AppendLine();
@@ -166,7 +166,7 @@ namespace ZENTEVEL.BLL
                     sb.AppendLine();
                     sb.Append("<changefreq>weekly</changefreq>");
                     sb.AppendLine();
-                    sb.Append("<priority>" + 0.80 + "</priority>");
+                    sb.Append("<priority>0.8</priority>");
                     sb.AppendLine();
                     sb.Append("</url>");
                     sb.AppendLine();
@@ -202,7 +202,7 @@ namespace ZENTEVEL.BLL
                     sb.AppendLine();
                     sb.Append("<changefreq>weekly</changefreq>");
                     sb.AppendLine();
-                    sb.Append("<priority>" + 0.75 + "</priority>");
+                    sb.Append("<priority>0.75</priority>");
                     sb.AppendLine();
                     sb.Append("</url>");
                     sb.AppendLine();
@@ -222,7 +222,7 @@ namespace ZENTEVEL.BLL
             UtilityBLL objUtilityBLL = new UtilityBLL();
             try
             {
-                List<ItemDetails> lstCategory = objUtilityBLL.GenerateSiteMapImageTags(Utility.DefaultLanguateID());
+                List<ItemDetails> lstCategory = objUtilityBLL.GenerateSiteMapImageTags(LanguageID);
                 foreach (var item in lstCategory)
                 {
                     if (item.ItemImage != null && item.ItemImage != "")
@@ -234,7 +234,7 @@ namespace ZENTEVEL.BLL
                         sb.AppendLine();
                         sb.Append("<loc>" + Utility.GetWebConfigVar("SiteURL") + "</loc>");
                         sb.AppendLine();
-                        sb.Append("<priority>" + 1.0 + "</priority>");
+                        sb.Append("<priority>1</priority>");
                         sb.AppendLine();
                         sb.Append("<image:image>");
                         sb.AppendLine();

@@ -19,6 +19,11 @@ namespace ZENTEVEL.Utilities
         /// Extensions (lower case) of the image files that may be uploaded to the website's image folders
         /// </summary>
         public static readonly string[] ImageExtensions = { ".jpg", ".jpeg", ".gif", ".png" };
+
+        /// <summary>
+        /// Extensions (lower case) of the files the web server runs or reads as settings, never stored from an upload
+        /// </summary>
+        public static readonly string[] ScriptExtensions = { ".asp", ".aspx", ".ascx", ".asax", ".ashx", ".asmx", ".axd", ".svc", ".cshtml", ".vbhtml", ".config" };
     }
 
     /// <summary>

@@ -185,8 +185,8 @@ namespace ZENTEVEL.Tests
 
             management.UploadItemImages(stock, new List<HttpPostedFileBase>
             {
-                new PostedFile("front.jpg", jpeg), new PostedFile("side.jpg", jpeg), new PostedFile("skipped.jpg", jpeg)
-            }, "front.jpg,side.jpg", ItemFolder);
+                new PostedFile("front.jpg", jpeg), new PostedFile("side.jpg", jpeg), new PostedFile("skipped.jpg", jpeg), new PostedFile("spec.pdf", jpeg)
+            }, "front.jpg,side.jpg,spec.pdf", ItemFolder);
             List<ObjectImage> images = management.GetItemImages(stock);
             ObjectImage side = images[1];
             management.UpdateDefaultImage(side.ObjectImageID, stock);

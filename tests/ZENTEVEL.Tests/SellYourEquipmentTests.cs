@@ -89,7 +89,7 @@ namespace ZENTEVEL.Tests
 
         private static void WebsiteRequestFindsOrAddsItsContactAndIsStoredInSite()
         {
-            string company = TestData.Unique("Diner");
+            string company = TestData.Unique("Dine & Grill");
             SellYourEquipment first = SalesData.NewForm("Ann", company);
             first.AddUpdateContactFromRequestFormV2(first);
             first.contactViewModel.Comments = "Two gas ovens";
@@ -122,7 +122,7 @@ namespace ZENTEVEL.Tests
             Assert.Equal("555-0111", details.objContact.Phone);
             Assert.Equal("United States", details.objContact.Country);
             Assert.Contains(">Ann  Buyer</a>", details.CustomerInformation);
-            Assert.Contains(company, details.CustomerInformation);
+            Assert.Contains(company.Replace("&", "&amp;"), details.CustomerInformation);
             Assert.Equal(new[] { "oven.jpg", "IMG_2041.JPG" }, details.lstSellYourEquipmentImageAttachement.Select(a => a.AttachmentName));
             Assert.Equal(new[] { "manual.pdf" }, details.lstSellYourEquipmentOtherAttachement.Select(a => a.AttachmentName));
             Assert.Empty(details.lstSellYourEquipmentResponse);
@@ -195,7 +195,7 @@ namespace ZENTEVEL.Tests
             TestHost.TakeMails();
             SellYourEquipment lead = new SellYourEquipment();
             SellYourEquipmentViewModel model = lead.GetSellYourEquipmentDetails(leadID);
-            model.objSellYourEquipmentMessage = new SellYourEquipmentMessage { Subject = "Your ovens", Message = "We can buy them.", BCCEmail = "" };
+            model.objSellYourEquipmentMessage = new SellYourEquipmentMessage { Subject = "Your ovens", Message = "We can buy them.", CCEmail = "partner@customer.test", BCCEmail = "owner@zentevel.test" };
             model.IncludeAttachments = true;
             model.AllAttachments = "photo.jpg,spec.pdf";
 
@@ -221,6 +221,7 @@ namespace ZENTEVEL.Tests
             Assert.Contains(firstName + " Buyer<br>Joe&#39;s Diner<br>1 Main St", letter);
             Assert.Contains("Rita Seller<br />Rita  Seller<br> <a href=\"mailto:" + salesmanEmail + "\"", letter);
             Assert.Single(mails);
+            Assert.Contains("Cc: partner@customer.test", mails[0]);
             Assert.Contains("From: " + salesmanEmail, mails[0]);
             Assert.Contains("To: " + firstName + "@customer.test", mails[0]);
             Assert.Contains("Subject: Your ovens", mails[0]);

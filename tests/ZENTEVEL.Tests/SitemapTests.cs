@@ -54,6 +54,7 @@ namespace ZENTEVEL.Tests
             string products = sitemap.ProductLandingPages().ToString();
             string pages = sitemap.StaticPages().ToString();
             string imageTags = sitemap.GenerateSiteMapImageTags(1).ToString();
+            string otherLanguageTags = sitemap.GenerateSiteMapImageTags(2).ToString();
 
             Assert.Equal(1, Count(categories, url + "</loc>"));
             Assert.Equal(1, Count(subCategories, url + "/" + Slug(sub) + "</loc>"));
@@ -64,6 +65,7 @@ namespace ZENTEVEL.Tests
             Assert.Equal(0, Count(pages, Slug(hiddenPage)));
             Assert.Equal(1, Count(imageTags, "<image:loc>http://localhost/Content/img/Item/" + active + "-a.jpg</image:loc>"));
             Assert.Equal(0, Count(imageTags, sold));
+            Assert.Equal(0, Count(otherLanguageTags, active));
             Assert.Contains("<image:title>Steam-kettle-40-gal</image:title>", imageTags);
 
             Assert.Equal(new[] { sub, emptySub }, utility.GetCatgroyAndRelatedSubcategoryList(1).Where(s => s.CategoryName == category).Select(s => s.SubCategoryName));
