@@ -71,6 +71,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in AddUpdateStaffInformation() method of StaffProfileServices.cs", ex);
+                throw;
             }
         }
 
@@ -79,10 +80,10 @@ namespace ZENTEVEL.BLL
             int status = 0;
             try
             {
-                using (ZENTEVELEntities zenteVelEntities = this.dbContext)
+                using (ZENTEVELEntities zenteVelEntities = new ZENTEVELEntities())
                 {
                     var Param1 = new SqlParameter("@StaffProfileID", System.Data.SqlDbType.Int) { Value = StaffProfileID };
-                    status = dbContext.Database.ExecuteSqlCommand("DeleteStaffProfileData @StaffProfileID", Param1);
+                    status = zenteVelEntities.Database.ExecuteSqlCommand("DeleteStaffProfileData @StaffProfileID", Param1);
                 }
             }
             catch (Exception ex)

@@ -139,13 +139,13 @@ namespace ZENTEVEL.BLL
                     new SqlParameter("@PageID", SqlDbType.Int) { Value = objStaticPage.PageID },
                     new SqlParameter("@LanguageID", SqlDbType.Int) { Value = objStaticPage.LanguageID },
                     new SqlParameter("@Name", SqlDbType.NVarChar, 255) { Value = objStaticPage.Name },
-                    new SqlParameter("@Headline", SqlDbType.VarChar, 255) { Value = objStaticPage.HeadLine },
-                     new SqlParameter("@LinkName", SqlDbType.VarChar, 255) { Value = objStaticPage.LinkName },
-                      new SqlParameter("@LinkURL", SqlDbType.VarChar, 500) { Value = objStaticPage.LinkURL },
-                    new SqlParameter("@Description", SqlDbType.Text) { Value = objStaticPage.PageDescription },
-                    new SqlParameter("@SEOTitle", SqlDbType.VarChar, 255) { Value = objStaticPage.SEOTitle },
+                    new SqlParameter("@Headline", SqlDbType.NVarChar, 255) { Value = objStaticPage.HeadLine },
+                     new SqlParameter("@LinkName", SqlDbType.NVarChar, 255) { Value = objStaticPage.LinkName },
+                      new SqlParameter("@LinkURL", SqlDbType.NVarChar, 500) { Value = objStaticPage.LinkURL },
+                    new SqlParameter("@Description", SqlDbType.NText) { Value = objStaticPage.PageDescription },
+                    new SqlParameter("@SEOTitle", SqlDbType.NVarChar, 255) { Value = objStaticPage.SEOTitle },
                     new SqlParameter("@SEOMetaKeyWords", SqlDbType.NVarChar, 2000) { Value = objStaticPage.SEOMetaKeyWords },
-                    new SqlParameter("@SEOMetaDescription", SqlDbType.VarChar, 4000) { Value = objStaticPage.SEOMetaDescription },
+                    new SqlParameter("@SEOMetaDescription", SqlDbType.NVarChar, 4000) { Value = objStaticPage.SEOMetaDescription },
                     new SqlParameter("@IsAddNew", SqlDbType.Bit) { Value = objStaticPage.IsAddNew }
                     ).FirstOrDefault();
                 isStaticML = true;
@@ -383,11 +383,11 @@ namespace ZENTEVEL.BLL
                      new SqlParameter("@Headline", SqlDbType.NVarChar, 255) { Value = objStaticPageBanner.Headline },
                      new SqlParameter("@SubHeadline", SqlDbType.NVarChar, 500) { Value = objStaticPageBanner.SubHeadline },
                      new SqlParameter("@URL", SqlDbType.NVarChar, 500) { Value = objStaticPageBanner.URL },
-                      new SqlParameter("@BannerAltText", SqlDbType.VarChar, 255) { Value = objStaticPageBanner.BannerAltText },
+                      new SqlParameter("@BannerAltText", SqlDbType.NVarChar, 255) { Value = objStaticPageBanner.BannerAltText },
                     new SqlParameter("@Button1Text", SqlDbType.NVarChar, 500) { Value = objStaticPageBanner.Button1Text },
                     new SqlParameter("@Button1URL", SqlDbType.NVarChar, 500) { Value =objStaticPageBanner.Button1URL},
                     new SqlParameter("@Button2Text", SqlDbType.NVarChar, 500) { Value = objStaticPageBanner.Button2Text },
-                    new SqlParameter("@Button2URL", SqlDbType.VarChar, 500) { Value = objStaticPageBanner.Button2URL },
+                    new SqlParameter("@Button2URL", SqlDbType.NVarChar, 500) { Value = objStaticPageBanner.Button2URL },
                     new SqlParameter("@Button1OpenInNewWindow", SqlDbType.Bit) { Value = objStaticPageBanner.Button1OpenInNewWindow },
                     new SqlParameter("@Button2OpenInNewWindow", SqlDbType.Bit) { Value = objStaticPageBanner.Button2OpenInNewWindow },
                     new SqlParameter("@SortOrder", SqlDbType.Int) { Value = objStaticPageBanner.SortOrder },
@@ -562,8 +562,8 @@ namespace ZENTEVEL.BLL
                     new SqlParameter("@HeadLine", SqlDbType.NVarChar, 256) { Value = fullWidthTextSection.HeadLine },
                     new SqlParameter("@SubHeadLine", SqlDbType.NVarChar, 256) { Value = (object)fullWidthTextSection.SubHeadLine ?? DBNull.Value },
                     new SqlParameter("@Description", SqlDbType.NVarChar, -1) { Value = fullWidthTextSection.Description },
-                    new SqlParameter("@Button1Text", SqlDbType.VarChar, 500) { Value = fullWidthTextSection.Button1Text },
-                    new SqlParameter("@Button2Text", SqlDbType.VarChar, 500) { Value = (object)fullWidthTextSection.Button2Text ?? DBNull.Value },
+                    new SqlParameter("@Button1Text", SqlDbType.NVarChar, 500) { Value = fullWidthTextSection.Button1Text },
+                    new SqlParameter("@Button2Text", SqlDbType.NVarChar, 500) { Value = (object)fullWidthTextSection.Button2Text ?? DBNull.Value },
                     new SqlParameter("@Button1URL", SqlDbType.VarChar, 500) { Value = fullWidthTextSection.Button1URL },
                     new SqlParameter("@Button2URL", SqlDbType.VarChar, 500) { Value = (object)fullWidthTextSection.Button2URL ?? DBNull.Value },
                     new SqlParameter("@Button1OpenInNewWindow", SqlDbType.Bit) { Value = fullWidthTextSection.Button1OpenInNewWindow },
@@ -1332,7 +1332,7 @@ namespace ZENTEVEL.BLL
         public StaticPage GetStaticPageDetailsByName(string Name, int languageID = 1)
         {
             StaticPage objStaticPage = dbContext.Database.SqlQuery<StaticPage>("[dbo].GetStaticPageDetailsByName @Name, @LanguageID",
-                 new SqlParameter("@Name", SqlDbType.NVarChar, 50) { Value = Name },
+                 new SqlParameter("@Name", SqlDbType.NVarChar, 255) { Value = Name },
                  new SqlParameter("@LanguageID", SqlDbType.Int) { Value = languageID }).FirstOrDefault();
 
             return objStaticPage;

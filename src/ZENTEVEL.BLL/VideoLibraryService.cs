@@ -48,6 +48,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in AddupdateVideoLibraryInformation() method of VideoLibraryService.cs", ex);
+                throw;
             }
         }
         public VideoLibrary EditVideoLibraryDetails(int VideoLibraryID)
@@ -70,9 +71,9 @@ namespace ZENTEVEL.BLL
             int returnValue = 0;
             try
             {
-                using (ZENTEVELEntities db = dbContext)
+                using (ZENTEVELEntities db = new ZENTEVELEntities())
                 {
-                    returnValue = dbContext.Database.ExecuteSqlCommand("DeleteVideoLibraryDetails @VideoLibraryID",
+                    returnValue = db.Database.ExecuteSqlCommand("DeleteVideoLibraryDetails @VideoLibraryID",
                     new SqlParameter("@VideoLibraryID", System.Data.SqlDbType.Int) { Value = VideoLibraryID });
                 }
             }

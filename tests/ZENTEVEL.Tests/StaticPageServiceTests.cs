@@ -44,7 +44,7 @@ namespace ZENTEVEL.Tests
             int offMapID = AddPage(TestData.Unique("Offmap"), isDisplayOnSitemap: false);
 
             StaticPage page = service.GetStaticPageDetails(pageID, 1);
-            page.HeadLine = "New headline";
+            page.HeadLine = "New headline Новости";
             page.IsOpenInNewWindow = true;
             int sameID = 0;
             Assert.True(service.AddUpdateStaticPage(page, ref sameID));
@@ -59,7 +59,7 @@ namespace ZENTEVEL.Tests
             Assert.Equal("About " + name, page.SEOMetaDescription);
             Assert.True(page.IsDisplayOnSitemap);
             Assert.Equal(pageID, updated.PageID);
-            Assert.Equal("New headline", updated.HeadLine);
+            Assert.Equal("New headline Новости", updated.HeadLine);
             Assert.True(updated.IsOpenInNewWindow);
             Assert.Null(service.GetStaticPageDetailsByName(TestData.Unique("Nothing"), 1));
             Assert.True(admin.IndexOf(otherID) < admin.IndexOf(pageID));

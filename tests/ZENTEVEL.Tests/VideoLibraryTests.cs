@@ -39,10 +39,10 @@ namespace ZENTEVEL.Tests
             Assert.Empty(service.GetVideoLibraryDetailsByTitle(titles[2]));
 
             Assert.True(service.DeleteVideoLibraryDetails(ids[0]));
-            Assert.False(new VideoLibraryService().DeleteVideoLibraryDetails(ids[0]));
-            Assert.False(new VideoLibraryService().DeleteVideoLibraryDetails(-1));
-            service = new VideoLibraryService();
+            Assert.False(service.DeleteVideoLibraryDetails(ids[0]));
+            Assert.False(service.DeleteVideoLibraryDetails(-1));
             Assert.DoesNotContain(service.GetVideoLibraryList(), v => v.VideoLibraryID == ids[0]);
+            Assert.Contains(service.GetVideoLibraryList(), v => v.VideoLibraryID == ids[1]);
             Assert.Empty(service.GetVideoLibraryDetailsByTitle(titles[0]));
         }
     }
