@@ -520,7 +520,7 @@ sealed class Session(TcpClient client, string baseCs)
                 catch (NotSupportedException e) { bad = e; r.Pos = body.Length; }
             }
             var outs = new Dictionary<Param, object>();
-            if (notSupplied != null && (procId == 10 || name == "sp_executesql")) bad = new InvalidOperationException($"The parameterized query '({(ps.Count > 1 ? Tds.Text(ps[1].Value) : "")}){(ps.Count > 0 ? Tds.Text(ps[0].Value) : "")}' expects the parameter '{notSupplied}', which was not supplied.");
+            if (notSupplied != null && (procId == 10 || string.Equals(name, "sp_executesql", StringComparison.OrdinalIgnoreCase))) bad = new InvalidOperationException($"The parameterized query '({(ps.Count > 1 ? Tds.Text(ps[1].Value) : "")}){(ps.Count > 0 ? Tds.Text(ps[0].Value) : "")}' expects the parameter '{notSupplied}', which was not supplied.");
             else if (notSupplied != null) bad = new InvalidOperationException($"Procedure or function '{ProcName(name ?? "")}' expects parameter '{notSupplied}', which was not supplied.");
             if (bad != null) Execute(0xFF, () => throw bad, ps, outs);
             else if (procId == 10 || string.Equals(name, "sp_executesql", StringComparison.OrdinalIgnoreCase))
