@@ -2184,7 +2184,13 @@ END //
 -- No row for an unknown user name.
 CREATE PROCEDURE GetUserDetailsForSendEmail(IN p_UserName VARCHAR(200))
 BEGIN
-  SELECT UserName, Email, Password FROM Users WHERE UserName = p_UserName;
+  SELECT UserName, Email FROM Users WHERE UserName = p_UserName;
+END //
+
+-- The new password that a forgotten-password mail sends.
+CREATE PROCEDURE UpdateUserPassword(IN p_UserName VARCHAR(200), IN p_Password VARCHAR(200))
+BEGIN
+  UPDATE Users SET Password = p_Password WHERE UserName = p_UserName;
 END //
 
 -- The active salesmen (not disabled), by name.

@@ -81,7 +81,7 @@ namespace ZENTEVEL.BLL
             {
                 if (objEmailUsDetails != null && objEmailUsDetails.EmailUsID > 0)
                 {
-                    objEmailUsDetails = dbContext.Database.SqlQuery<EmailUsDetails>("GetEmailBelvanorDetails @EmailBelvanorID", new SqlParameter("@EmailBelvanorID", System.Data.SqlDbType.Int) { Value = objEmailUsDetails.EmailUsID }).FirstOrDefault();
+                    objEmailUsDetails = dbContext.Database.SqlQuery<EmailUsDetails>("GetEmailBelvanorDetails @EmailBelvanorID", new SqlParameter("@EmailBelvanorID", System.Data.SqlDbType.Int) { Value = objEmailUsDetails.EmailUsID }).FirstOrDefault() ?? new EmailUsDetails();
                     SessionValues.EmailUsComments = objEmailUsDetails.EmailBelvanorComments;
                 }
             }
@@ -207,6 +207,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in AddQuoteDetails() method of RequestForm.cs page.", ex);
+                throw;
             }
             return QuotationID;
         }

@@ -39,7 +39,12 @@ namespace ZENTEVEL.BLL
                         else
                         {
                         AddSelected = false;
+                        itemsAlreadyExists = APMObjectIDs;
                         }
+                    }
+                    else
+                    {
+                        itemsNotAvailable = APMObjectIDs;
                     }
             }
             catch (Exception ex)

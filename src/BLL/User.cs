@@ -141,7 +141,12 @@ namespace ZENTEVEL.BLL
                         strEmailBody = strEmailBody.Replace("#SiteURL#", SiteURL);
                         strEmailBody = strEmailBody.Replace("#FirstName#", UserDetailsSendEmail.UserName);
                         strEmailBody = strEmailBody.Replace("#UserName#", UserDetailsSendEmail.UserName);
-                        strEmailBody = strEmailBody.Replace("#Password#", UserDetailsSendEmail.Password);
+                        //A new password is set and sent, so that the stored one is never mailed
+                        string NewPassword = Membership.GeneratePassword(10, 2);
+                        dbContext.Database.ExecuteSqlCommand("UpdateUserPassword @UserName, @Password",
+                            new SqlParameter("@UserName", SqlDbType.NVarChar, 200) { Value = UserDetailsSendEmail.UserName },
+                            new SqlParameter("@Password", SqlDbType.NVarChar, 200) { Value = NewPassword });
+                        strEmailBody = strEmailBody.Replace("#Password#", System.Net.WebUtility.HtmlEncode(NewPassword));
                         strEmailBody = strEmailBody.Replace("#ApplicationName#", Utility.GetWebConfigVar("ApplicationName"));
                         strEmailBody = strEmailBody.Replace("#Logo#", Utility.GetWebConfigVar("SiteURL") + "Content/img/logo.png");
 

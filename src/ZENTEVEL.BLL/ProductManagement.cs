@@ -34,7 +34,7 @@ namespace ZENTEVEL.BLL
                 {
                     objItemDetails = dbContext.Database.SqlQuery<ItemDetails>("[dbo].GetItemDetails @ItemID, @LanguageID",
                             new SqlParameter("@ItemID", System.Data.SqlDbType.Int) { Value = objItemDetails.ItemID },
-                            new SqlParameter("@LanguageID", System.Data.SqlDbType.Int) { Value = objItemDetails.LanguageID }).ToList().FirstOrDefault();
+                            new SqlParameter("@LanguageID", System.Data.SqlDbType.Int) { Value = objItemDetails.LanguageID }).ToList().FirstOrDefault() ?? new ItemDetails();
 
                     // Set category to get Load Specification.
                     objCategorySubCategoryManagement.modelSubCategory.objSubCategoryBE.CategoryID = Convert.ToInt32(objItemDetails.CategoryID != null ? objItemDetails.CategoryID : 0);

@@ -96,6 +96,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in UpdateEquipmentRequestStatus() method of SellYourEquipment.cs", ex);
+                throw;
             }
         }
 
@@ -113,7 +114,7 @@ namespace ZENTEVEL.BLL
                 {
                     objSellYourEquipmentViewModel.objSellYourEquipmentBE = this.dbContext.Database.SqlQuery<SellYourEquipmentBE>(
                    "GetSellYourEquipmentDetails @SellYourEquipmentID",
-                    new SqlParameter("@SellYourEquipmentID", SqlDbType.Int) { Value = objSellYourEquipmentViewModel.objSellYourEquipmentBE.SellYourEquipmentID }).ToList().SingleOrDefault();
+                    new SqlParameter("@SellYourEquipmentID", SqlDbType.Int) { Value = objSellYourEquipmentViewModel.objSellYourEquipmentBE.SellYourEquipmentID }).ToList().SingleOrDefault() ?? new SellYourEquipmentBE();
                 }
                 if (objSellYourEquipmentViewModel.objSellYourEquipmentBE.ContactID > 0)
                 {
@@ -206,7 +207,7 @@ namespace ZENTEVEL.BLL
                     }
                     if (objSellYourEquipmentViewModel.objContact.State != null && objSellYourEquipmentViewModel.objContact.State.ToString() != string.Empty)
                     {
-                        sbCustomerInfo.Append(trStart + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.State.ToString()) + " - ");
+                        sbCustomerInfo.Append((string.IsNullOrEmpty(objSellYourEquipmentViewModel.objContact.City) ? trStart : string.Empty) + System.Net.WebUtility.HtmlEncode(objSellYourEquipmentViewModel.objContact.State.ToString()) + " - ");
                     }
                     if (objSellYourEquipmentViewModel.objContact.ZipCode != null && objSellYourEquipmentViewModel.objContact.ZipCode.ToString() != string.Empty)
                     {
@@ -449,6 +450,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in ProcessLead() method of SellYourEquipment.cs page. => ", ex);
+                objSellYourEquipmentViewModel.ErrorMessage = "Response could not be processed, please try again.";
             }
 
             return objSellYourEquipmentViewModel;

@@ -113,10 +113,10 @@ namespace ZENTEVEL.BLL
                 List<SubCategoryViewModel> lstCategory = objutilityBLL.GetCatgroyAndRelatedSubcategoryList(Utility.DefaultLanguateID());
                 foreach (SubCategoryViewModel item in lstCategory)
                 {
-                    sb.Append("<url>");
-                    sb.AppendLine();
                     string nameCategory = System.Text.RegularExpressions.Regex.Replace(item.CategoryName, @"[^a-zA-Z]+", "-").Trim(new char[] { '-' });
                     string nameSubCategory = System.Text.RegularExpressions.Regex.Replace(item.SubCategoryName, @"[^a-zA-Z]+", "-").Trim(new char[] { '-' });
+                    sb.Append("<url>");
+                    sb.AppendLine();
                     url = string.Empty;
                     url = Utility.GetWebConfigVar("SiteURL") + "food-equipment/";
                     nameCategory = System.Web.HttpUtility.HtmlEncode(nameCategory);
@@ -150,12 +150,12 @@ namespace ZENTEVEL.BLL
                 List<ItemDetails> lstCategory = objutilityBLL.GetCatgroySubcategoryProductList(Utility.DefaultLanguateID());
                 foreach (ItemDetails item in lstCategory)
                 {
-                    sb.Append("<url>");
-                    sb.AppendLine();
                     string productid = item.APMOBJECTID;
                     string nameProduct = System.Text.RegularExpressions.Regex.Replace(item.APMObjectTitle, @"[^a-zA-Z]+", "-").Trim(new char[] { '-' });
                     string nameSubCategory = System.Text.RegularExpressions.Regex.Replace(item.SubCategoryName, @"[^a-zA-Z]+", "-").Trim(new char[] { '-' });
                     string nameCategory = System.Text.RegularExpressions.Regex.Replace(item.CategoryName, @"[^a-zA-Z]+", "-").Trim(new char[] { '-' });
+                    sb.Append("<url>");
+                    sb.AppendLine();
                     url = string.Empty;
                     url = Utility.GetWebConfigVar("SiteURL") + "food-equipment/";
                     nameCategory = System.Web.HttpUtility.HtmlEncode(nameCategory);
@@ -189,9 +189,9 @@ namespace ZENTEVEL.BLL
                 List<StaticPage> listStaticPages = objStaticPageService.GetStaticPageList(Utility.DefaultLanguateID(),true);
                 foreach (StaticPage item in listStaticPages)
                 {
+                    string nameCategory = System.Text.RegularExpressions.Regex.Replace(item.Name, @"[^a-zA-Z]+", "-").Trim(new char[] { '-' });
                     sb.Append("<url>");
                     sb.AppendLine();
-                    string nameCategory = System.Text.RegularExpressions.Regex.Replace(item.Name, @"[^a-zA-Z]+", "-").Trim(new char[] { '-' });
                     url = string.Empty;
                     name = string.Empty;
                     url = Utility.GetWebConfigVar("SiteURL") + "food-equipment/";

@@ -150,6 +150,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in SortStaffProfileSortOrder() method of StaffProfileServices.cs", ex);
+                throw;
             }
         }
         public List<StaffProfile> GetStaffProfileListForWebSite()

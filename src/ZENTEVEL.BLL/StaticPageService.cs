@@ -394,6 +394,10 @@ namespace ZENTEVEL.BLL
                     new SqlParameter("@OpenInNewWindow", SqlDbType.Bit) { Value = objStaticPageBanner.OpenInNewWindow },
                      param);
                 int returnvalue = (int)param.Value;
+                if (returnvalue != 0)
+                {
+                    returnBannerID = 0;
+                }
             }
             catch (Exception ex)
             {

@@ -133,6 +133,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in SortVideoLibraryOrder() method of VideoLibraryServices.cs", ex);
+                throw;
             }
         }
     }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 using ZENTEVEL.BE;
 using ZENTEVEL.BE.ViewModel;
@@ -82,7 +84,12 @@ namespace ZENTEVEL.Tests
         }
 
         [Fact]
-        public void ForgottenPasswordIsMailedToAKnownUserOnly()
+        public void ForgottenPasswordIsReplacedAndMailedToAKnownUserOnly()
+        {
+            TestHost.RunInSite(ForgottenPasswordIsReplacedAndMailedToAKnownUserOnlyInSite);
+        }
+
+        private static void ForgottenPasswordIsReplacedAndMailedToAKnownUserOnlyInSite()
         {
             string userName = "pwd" + Guid.NewGuid().ToString("N");
             TestData.AddUser(userName);
@@ -96,7 +103,10 @@ namespace ZENTEVEL.Tests
             Assert.False(sentToUnknown);
             Assert.Single(mails);
             Assert.Contains("To: " + userName + "@zentevel.test", mails[0]);
-            Assert.Contains("User name: " + userName + "<br />Password: secret", mails[0]);
+            string mailed = WebUtility.HtmlDecode(Regex.Match(mails[0], "User name: " + userName + "<br />Password: (.+?)</p>").Groups[1].Value);
+            Assert.NotEqual("secret", mailed);
+            Assert.Equal(1, TestHost.ExecuteSql("UPDATE Users SET Title = 'Reset' WHERE UserName = '" + userName
+                + "' AND Password = '" + mailed.Replace("\\", "\\\\").Replace("'", "''") + "'"));
         }
 
         [Fact]

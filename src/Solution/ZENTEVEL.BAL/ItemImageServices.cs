@@ -141,6 +141,7 @@ namespace ZENTEVEL.BLL
             catch (Exception exc)
             {
                 SystemMessaging.WriteToLog("Error in AddItemImage() method of Item Image Service. ", exc);
+                ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">Error uploading Item Image: <b>" + logMessage + "</b></span>";
             }
 
             if (ReplacedCount > 0)
@@ -171,6 +172,7 @@ namespace ZENTEVEL.BLL
             catch (Exception exc)
             {
                 SystemMessaging.WriteToLog("Error in AddItemImage() method of Item Image Service. ", exc);
+                throw;
             }
         }
 

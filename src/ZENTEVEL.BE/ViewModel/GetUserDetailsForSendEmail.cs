@@ -3,7 +3,6 @@ namespace ZENTEVEL.BE.ViewModel
     public class GetUserDetailsForSendEmail
     {
         public string Email { get; set; }
-        public string Password { get; set; }
         public string UserName { get; set; }
     }
 }

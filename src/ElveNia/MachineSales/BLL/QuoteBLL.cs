@@ -123,6 +123,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in InsertUpdateQuote() method of QuoteBLL.cs page. => ", ex);
+                throw;
             }
         }
 
@@ -166,6 +167,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in AssignSalesmanForQuote() method of QuoteBLL.aspx page.", ex);
+                throw;
             }
         }
 
@@ -289,6 +291,7 @@ namespace ZENTEVEL.BLL
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in ReassignWebsiteRequest() method of QuoteBLL.cs page. => ", ex);
+                throw;
             }
         }
 
@@ -1599,7 +1602,12 @@ namespace ZENTEVEL.BLL
                     else
                     {
                         isItemAdded = false;
+                        itemsAlreadyExists = APMObjectIDs;
                     }
+                }
+                else
+                {
+                    itemsNotAvailable = APMObjectIDs;
                 }
             }
             catch (Exception ex)

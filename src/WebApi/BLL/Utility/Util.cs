@@ -14,7 +14,6 @@ namespace ZENTEVEL.BLL.Utilities
     public sealed class Util
     {
         #region Private Member Variables
-        private ZENTEVELEntities dbContext;
         private static volatile Util _instance;
         private static object _lockingObject = new object();
         private List<BE.Country> _countries;
@@ -142,11 +141,13 @@ namespace ZENTEVEL.BLL.Utilities
         /// </summary>
         public List<BE.Country> GetCountryList()
         {
-            List<BE.Country> lstCountry = null;
-            dbContext = new ZENTEVELEntities();
+            List<BE.Country> lstCountry = new List<BE.Country>();
             try
             {
-                lstCountry = dbContext.Database.SqlQuery<BE.Country>("GetCountryList").ToList();
+                using (ZENTEVELEntities dbContext = new ZENTEVELEntities())
+                {
+                    lstCountry = dbContext.Database.SqlQuery<BE.Country>("GetCountryList").ToList();
+                }
             }
             catch (Exception ex)
             {
@@ -158,13 +159,14 @@ namespace ZENTEVEL.BLL.Utilities
 
         public List<BE.State> GetStateList(int countryID)
         {
-            List<BE.State> lstState = null;
-            dbContext = new ZENTEVELEntities();
+            List<BE.State> lstState = new List<BE.State>();
             try
             {
-                lstState = dbContext.Database.SqlQuery<BE.State>("GetStateListByCountryID @countryID",
-                    new SqlParameter("@countryID", System.Data.SqlDbType.Int) { Value = countryID }).ToList();
-
+                using (ZENTEVELEntities dbContext = new ZENTEVELEntities())
+                {
+                    lstState = dbContext.Database.SqlQuery<BE.State>("GetStateListByCountryID @countryID",
+                        new SqlParameter("@countryID", System.Data.SqlDbType.Int) { Value = countryID }).ToList();
+                }
             }
             catch (Exception ex)
             {
