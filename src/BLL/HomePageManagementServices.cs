@@ -32,9 +32,9 @@ namespace ZENTEVEL.BLL
                         , new SqlParameter("@Button1OpenInNewWindow", System.Data.SqlDbType.Bit) { Value = model.Button1OpenInNewWindow }
                         , new SqlParameter("@Button2OpenInNewWindow", System.Data.SqlDbType.Bit) { Value = model.Button2OpenInNewWindow }
                         , new SqlParameter("@Button3OpenInNewWindow", System.Data.SqlDbType.Bit) { Value = model.Button3OpenInNewWindow }
-                        , new SqlParameter("@Button1NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = model.Button1NavigateUrl }
-                        , new SqlParameter("@Button2NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = model.Button2NavigateUrl }
-                        , new SqlParameter("@Button3NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = model.Button3NavigateUrl }
+                        , new SqlParameter("@Button1NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.Button1NavigateUrl ?? DBNull.Value }
+                        , new SqlParameter("@Button2NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.Button2NavigateUrl ?? DBNull.Value }
+                        , new SqlParameter("@Button3NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.Button3NavigateUrl ?? DBNull.Value }
                        , NewImageID).FirstOrDefault();
 
                 model.HomePageImageID = Convert.ToInt32(NewImageID.Value);
@@ -56,16 +56,16 @@ namespace ZENTEVEL.BLL
                 dbContext.Database.SqlQuery<HomePageManagement>("AddUpdateHomePageImageML  @ImageID, @ImageHeading ,@ImageSubHeading,@Button1Text,@Button2Text ,@Button3Text ,@LanguageID , @ImageAlt,@Button1NavigateUrl ,@Button2NavigateUrl, @Button3NavigateUrl,@Description "
                         , new SqlParameter("@ImageID", System.Data.SqlDbType.Int) { Value = model.HomePageImageID }
                         , new SqlParameter("@ImageHeading ", System.Data.SqlDbType.NVarChar, 200) { Value = model.ImageHeading }
-                        , new SqlParameter("@ImageSubHeading  ", System.Data.SqlDbType.NVarChar, 200) { Value = model.ImageSubHeading }
+                        , new SqlParameter("@ImageSubHeading  ", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.ImageSubHeading ?? DBNull.Value }
                         , new SqlParameter("@Button1Text ", System.Data.SqlDbType.NVarChar, 200) { Value = model.Button1Text }
                         , new SqlParameter("@Button2Text  ", System.Data.SqlDbType.NVarChar, 200) { Value = model.Button2Text }
                         , new SqlParameter("@Button3Text ", System.Data.SqlDbType.NVarChar, 200) { Value = model.Button3Text }
                         , new SqlParameter("@LanguageID", System.Data.SqlDbType.Int) { Value = 1 }
-                        , new SqlParameter("@ImageAlt", System.Data.SqlDbType.NVarChar, 200) { Value = model.ImageAlt }
-                       , new SqlParameter("@Button1NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = model.Button1NavigateUrl }
-                       , new SqlParameter("@Button2NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = model.Button2NavigateUrl }
-                        , new SqlParameter("@Button3NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = model.Button3NavigateUrl },
-                        new SqlParameter("@Description", System.Data.SqlDbType.NVarChar, 500) { Value = model.Description }).FirstOrDefault();
+                        , new SqlParameter("@ImageAlt", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.ImageAlt ?? DBNull.Value }
+                       , new SqlParameter("@Button1NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.Button1NavigateUrl ?? DBNull.Value }
+                       , new SqlParameter("@Button2NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.Button2NavigateUrl ?? DBNull.Value }
+                        , new SqlParameter("@Button3NavigateUrl", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.Button3NavigateUrl ?? DBNull.Value },
+                        new SqlParameter("@Description", System.Data.SqlDbType.NVarChar, 500) { Value = (object)model.Description ?? DBNull.Value }).FirstOrDefault();
 
             }
             catch (Exception ex)

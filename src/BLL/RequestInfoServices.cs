@@ -62,7 +62,7 @@ namespace ZENTEVEL.BLL
                 {
                     ctx.Database.ExecuteSqlCommand("InsertRequestInfo @APMOBJECTID,@Comments,@ContactID",
                     new SqlParameter("@APMOBJECTID", SqlDbType.NVarChar, 100) { Value = APMOBJECTID },
-                    new SqlParameter("@Comments", SqlDbType.NVarChar, 510) { Value = model.Comments },
+                    new SqlParameter("@Comments", SqlDbType.NVarChar, 510) { Value = (object)model.Comments ?? DBNull.Value },
                     new SqlParameter("@ContactID", SqlDbType.Int) { Value = model.ContactID });
 
 

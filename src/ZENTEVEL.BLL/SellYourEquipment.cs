@@ -597,10 +597,10 @@ namespace ZENTEVEL.BLL
                 passOutParameter.Direction = ParameterDirection.Output;
                 this.dbContext.Database.SqlQuery<SellYourEquipment>("AddSellYourEquipment @ContactID,@Description,@AskingPrice,@WebSiteID,@SellTimeFrame, @LanguageID,@ID_Return OUT",
                            new SqlParameter("@ContactID", SqlDbType.Int) { Value = model.contactViewModel.ContactID },
-                           new SqlParameter("@Description", SqlDbType.NVarChar, 200) { Value = model.contactViewModel.Comments },
+                           new SqlParameter("@Description", SqlDbType.NVarChar, 200) { Value = (object)model.contactViewModel.Comments ?? DBNull.Value },
                            new SqlParameter("@AskingPrice", SqlDbType.Decimal) { Value = model.contactViewModel.AskingPrice },
                            new SqlParameter("@WebSiteID", SqlDbType.Int) { Value = 1 },
-                           new SqlParameter("@SellTimeFrame", SqlDbType.NVarChar, 200) { Value = model.SellYourEquipment_BE.SellTimeFrame },
+                           new SqlParameter("@SellTimeFrame", SqlDbType.NVarChar, 200) { Value = (object)model.SellYourEquipment_BE.SellTimeFrame ?? DBNull.Value },
                            new SqlParameter("@LanguageID", SqlDbType.Int) { Value = model.LanguageID },
                            passOutParameter).FirstOrDefault();
                 model.contactViewModel.SellYourEquipmentID = Convert.ToInt32(passOutParameter.Value);

@@ -62,9 +62,9 @@ namespace ZENTEVEL.BLL
                 var Param5 = new SqlParameter("@Description ", System.Data.SqlDbType.NVarChar, -1) { Value = model.Description };
                 var Param6 = new SqlParameter("@Email  ", System.Data.SqlDbType.NVarChar, 200) { Value = model.Email };
                 var Param7 = new SqlParameter("@Image ", System.Data.SqlDbType.NVarChar, 500) { Value = model.Image };
-                var Param8 = new SqlParameter("@SEOTitle", System.Data.SqlDbType.NVarChar, 500) { Value = model.SEOTitle };
-                var Param9 = new SqlParameter("@SEODescription", System.Data.SqlDbType.NVarChar, 500) { Value = model.SEOMetaDescription };
-                var Param10 = new SqlParameter("@SEOMetaKeyword", System.Data.SqlDbType.NVarChar, 500) { Value = model.SEOMetaKeyWords };
+                var Param8 = new SqlParameter("@SEOTitle", System.Data.SqlDbType.NVarChar, 500) { Value = (object)model.SEOTitle ?? DBNull.Value };
+                var Param9 = new SqlParameter("@SEODescription", System.Data.SqlDbType.NVarChar, 500) { Value = (object)model.SEOMetaDescription ?? DBNull.Value };
+                var Param10 = new SqlParameter("@SEOMetaKeyword", System.Data.SqlDbType.NVarChar, 500) { Value = (object)model.SEOMetaKeyWords ?? DBNull.Value };
                 var Param11 = new SqlParameter("@IsActive", System.Data.SqlDbType.Int) { Value = model.IsActive };
                 dbContext.Database.SqlQuery<StaffProfile>("AddUpdateStaffProfile  @StaffProfileID, @Name ,@Designation, @Description,@Email ,@Image ,@SEOTitle , @SEODescription,@SEOMetaKeyword ,@IsActive", Param2, Param3,Param4, Param5, Param6, Param7, Param8, Param9, Param10, Param11).FirstOrDefault();
             }

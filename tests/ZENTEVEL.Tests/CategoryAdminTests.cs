@@ -50,6 +50,23 @@ namespace ZENTEVEL.Tests
         }
 
         [Fact]
+        public void CategoryWithItsOptionalFieldsLeftEmptyIsSaved()
+        {
+            string name = TestData.Unique("Proofers");
+            CategorySubCategoryManagement management = new CategorySubCategoryManagement();
+            management.modelCategory.objCategoryBE = new CategoryBE { LanguageID = 1, Name = name };
+
+            int categoryID = management.AddUpdateCategoryDetails();
+            CategoryBE stored = GetCategory(categoryID);
+
+            Assert.True(categoryID > 0);
+            Assert.Equal(name, stored.Name);
+            Assert.Null(stored.DisplayName);
+            Assert.Null(stored.Description);
+            Assert.Null(stored.SEOMetaKeyWords);
+        }
+
+        [Fact]
         public void CategoryOrderChangesTheList()
         {
             int first = TestData.AddCategory(TestData.Unique("Fryers"));

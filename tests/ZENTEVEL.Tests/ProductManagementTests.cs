@@ -85,6 +85,28 @@ namespace ZENTEVEL.Tests
         }
 
         [Fact]
+        public void ItemWithItsOptionalFieldsLeftEmptyIsSaved()
+        {
+            int categoryID = TestData.AddCategory(TestData.Unique("Ovens"));
+            string stock = Stock();
+            ProductManagement management = new ProductManagement();
+            management.objItemDetails = new ItemDetails
+            {
+                LanguageID = 1, APMOBJECTID = stock, APMObjectTitle = "Convection oven", APMOBJSTAGE = 1, APMOBJECTTYPEID = 1,
+                CategoryID = categoryID, SubCategoryID = TestData.AddSubCategory(categoryID, "Convection"), CountryID = 1,
+                PurchaseDate = DateTime.Today, INSTOCK = 1
+            };
+
+            int added = management.AddUpdateItemDetails();
+            ItemDetails item = GetItem(management.objItemDetails.ItemID);
+
+            Assert.Equal(1, added);
+            Assert.Equal(stock, item.APMOBJECTID);
+            Assert.Null(item.NFMANUFACTURER);
+            Assert.Null(item.CITY);
+        }
+
+        [Fact]
         public void ItemSpecificationValuesAreStoredShownAndDeleted()
         {
             int categoryID = TestData.AddCategory(TestData.Unique("Kettles"));

@@ -80,6 +80,38 @@ namespace ZENTEVEL.Tests
         }
 
         [Fact]
+        public void PageBannerAndSectionsWithTheirOptionalFieldsLeftEmptyAreSaved()
+        {
+            StaticPageService service = new StaticPageService();
+            string name = TestData.Unique("Financing");
+            StaticPage page = new StaticPage { IsEnable = true, LanguageID = 1, Name = name, IsAddNew = true };
+            int pageID = 0;
+            bool saved = service.AddUpdateStaticPage(page, ref pageID);
+            page.PageID = pageID;
+            bool savedTexts = service.AddUpdateStaticPageML(page);
+            int bannerID = service.InsertUpdateStaticPageBanner(new StaticPageBanner { StaticPageID = pageID, Image = "b.jpg" }, 1);
+            int exist = -1;
+            service.InsertUpdateFullWidthTextSection(new SectionFullWidthText { SectionTypeID = 1, StaticPageID = pageID,
+                StaticPageSectionName = "Text" }, 1, ref exist);
+            service.InsertUpdateTextVideoLeftSection(new SectionTextVideoLeft { SectionTypeID = 6, StaticPageID = pageID,
+                StaticPageSectionName = "Video left", VideoURL = "https://video/left" }, 1, ref exist);
+            StaticPage stored = service.GetStaticPageDetails(pageID, 1);
+            List<StaticPageSection> sections = service.GetStaticPageSectionList(pageID, 1);
+
+            Assert.True(saved);
+            Assert.True(savedTexts);
+            Assert.Equal(name, stored.Name);
+            Assert.Null(stored.IconImageName);
+            Assert.Null(stored.LinkName);
+            Assert.True(bannerID > 0);
+            Assert.Null(service.GetStaticPageBannerList(pageID, 0, 1).Single().Button2Text);
+            Assert.Equal(0, exist);
+            Assert.Equal(new[] { "Text", "Video left" }, sections.Select(s => s.StaticPageSectionName));
+            Assert.Null(service.GetFullWidthTextSection(pageID, sections[0].StaticPageSectionID, 1).Description);
+            Assert.Null(service.GetTextVideoLeftSection(pageID, sections[1].StaticPageSectionID, 1).Button2Text);
+        }
+
+        [Fact]
         public void DestinationMenusAndCategoriesOfAPageAreReplaced()
         {
             StaticPageService service = new StaticPageService();

@@ -64,6 +64,24 @@ namespace ZENTEVEL.Tests
         }
 
         [Fact]
+        public void SubCategoryWithItsOptionalFieldsLeftEmptyIsSaved()
+        {
+            int categoryID = TestData.AddCategory(TestData.Unique("Warmers"));
+            string name = TestData.Unique("Food warmers");
+            CategorySubCategoryManagement management = new CategorySubCategoryManagement();
+            management.modelSubCategory.objSubCategoryBE = new SubCategoryBE { CategoryID = categoryID, LanguageID = 1, Name = name };
+
+            int added = management.AddUpdateSubCategoryDetails();
+            int subCategoryID = management.modelSubCategory.objSubCategoryBE.SubCategoryID;
+            SubCategoryBE stored = GetSubCategory(subCategoryID);
+
+            Assert.True(added > 0);
+            Assert.Equal(name, stored.Name);
+            Assert.Null(stored.DisplayName);
+            Assert.Empty(management.GetSortFieldsBySubCategoryID(subCategoryID));
+        }
+
+        [Fact]
         public void SubCategoryImageAndLogoAreSavedAndCleared()
         {
             TestHost.RunInSite(SubCategoryImageAndLogoAreSavedAndClearedInSite);

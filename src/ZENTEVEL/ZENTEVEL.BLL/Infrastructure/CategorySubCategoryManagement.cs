@@ -76,11 +76,11 @@ namespace ZENTEVEL.BLL
                                 new SqlParameter("@CategoryID", SqlDbType.Int) { Value = modelCategory.objCategoryBE.CategoryID },
                                   new SqlParameter("@LanguageID", SqlDbType.Int) { Value = modelCategory.objCategoryBE.LanguageID },
                                   new SqlParameter("@Name", SqlDbType.NVarChar,500) { Value = modelCategory.objCategoryBE.Name },
-                                  new SqlParameter("@DisplayName", SqlDbType.NVarChar,250) { Value = modelCategory.objCategoryBE.DisplayName },                           
-                                  new SqlParameter("@Description", SqlDbType.NText) { Value = modelCategory.objCategoryBE.Description },
-                                  new SqlParameter("@SEOTitle", SqlDbType.NVarChar,255) { Value = modelCategory.objCategoryBE.SEOTitle },
-                                  new SqlParameter("@SEOMetaKeyWords", SqlDbType.NVarChar,2000) { Value = modelCategory.objCategoryBE.SEOMetaKeyWords },
-                                  new SqlParameter("@SEOMetaDescription", SqlDbType.NVarChar,4000) { Value = modelCategory.objCategoryBE.SEOMetaDescription },
+                                  new SqlParameter("@DisplayName", SqlDbType.NVarChar,250) { Value = (object)modelCategory.objCategoryBE.DisplayName ?? DBNull.Value },                           
+                                  new SqlParameter("@Description", SqlDbType.NText) { Value = (object)modelCategory.objCategoryBE.Description ?? DBNull.Value },
+                                  new SqlParameter("@SEOTitle", SqlDbType.NVarChar,255) { Value = (object)modelCategory.objCategoryBE.SEOTitle ?? DBNull.Value },
+                                  new SqlParameter("@SEOMetaKeyWords", SqlDbType.NVarChar,2000) { Value = (object)modelCategory.objCategoryBE.SEOMetaKeyWords ?? DBNull.Value },
+                                  new SqlParameter("@SEOMetaDescription", SqlDbType.NVarChar,4000) { Value = (object)modelCategory.objCategoryBE.SEOMetaDescription ?? DBNull.Value },
                                   paramretVale
                                   ).ToList();
 
@@ -105,11 +105,11 @@ namespace ZENTEVEL.BLL
                                   new SqlParameter("@Name", SqlDbType.NVarChar,500) { Value = modelCategory.objCategoryBE.Name },
                                   new SqlParameter("@LanguageID", SqlDbType.Int) { Value = modelCategory.objCategoryBE.LanguageID },
                                  
-                                  new SqlParameter("@Description", SqlDbType.NText) { Value = modelCategory.objCategoryBE.Description },
-                                  new SqlParameter("@SEOTitle", SqlDbType.NVarChar,255) { Value = modelCategory.objCategoryBE.SEOTitle },
-                                  new SqlParameter("@SEOMetaKeyWords", SqlDbType.NVarChar,2000) { Value = modelCategory.objCategoryBE.SEOMetaKeyWords },
-                                  new SqlParameter("@SEOMetaDescription", SqlDbType.NVarChar,4000) { Value = modelCategory.objCategoryBE.SEOMetaDescription },
-                                    new SqlParameter("@DisplayName", SqlDbType.NVarChar,250) { Value = modelCategory.objCategoryBE.DisplayName }).ToList();
+                                  new SqlParameter("@Description", SqlDbType.NText) { Value = (object)modelCategory.objCategoryBE.Description ?? DBNull.Value },
+                                  new SqlParameter("@SEOTitle", SqlDbType.NVarChar,255) { Value = (object)modelCategory.objCategoryBE.SEOTitle ?? DBNull.Value },
+                                  new SqlParameter("@SEOMetaKeyWords", SqlDbType.NVarChar,2000) { Value = (object)modelCategory.objCategoryBE.SEOMetaKeyWords ?? DBNull.Value },
+                                  new SqlParameter("@SEOMetaDescription", SqlDbType.NVarChar,4000) { Value = (object)modelCategory.objCategoryBE.SEOMetaDescription ?? DBNull.Value },
+                                    new SqlParameter("@DisplayName", SqlDbType.NVarChar,250) { Value = (object)modelCategory.objCategoryBE.DisplayName ?? DBNull.Value }).ToList();
         }
 
         public int DeleteCategory(int CategoryID)
@@ -434,13 +434,13 @@ namespace ZENTEVEL.BLL
                                   new SqlParameter("@CategoryID", SqlDbType.Int) { Value = modelSubCategory.objSubCategoryBE.CategoryID },
                                   new SqlParameter("@LanguageID", SqlDbType.Int) { Value = modelSubCategory.objSubCategoryBE.LanguageID },
                                   new SqlParameter("@Name", SqlDbType.NVarChar, 500) { Value = modelSubCategory.objSubCategoryBE.Name },
-                                  new SqlParameter("@DisplayName", SqlDbType.NVarChar, 250) { Value = modelSubCategory.objSubCategoryBE.DisplayName },
+                                  new SqlParameter("@DisplayName", SqlDbType.NVarChar, 250) { Value = (object)modelSubCategory.objSubCategoryBE.DisplayName ?? DBNull.Value },
                                   new SqlParameter("@Description", SqlDbType.NText) { Value = (object)modelSubCategory.objSubCategoryBE.Description ?? DBNull.Value },
                                   new SqlParameter("@SEOTitle", SqlDbType.NVarChar, 255) { Value = (object)modelSubCategory.objSubCategoryBE.SEOTitle ?? DBNull.Value },
                                   new SqlParameter("@SEOMetaKeyWords", SqlDbType.NVarChar, 2000) { Value = (object)modelSubCategory.objSubCategoryBE.SEOMetaKeyWords ?? DBNull.Value },
                                   new SqlParameter("@SEOMetaDescription", SqlDbType.NVarChar, 4000) { Value = (object)modelSubCategory.objSubCategoryBE.SEOMetaDescription ?? DBNull.Value },
-                                  new SqlParameter("@SortField1", SqlDbType.VarChar, 250) { Value = modelSubCategory.objSubCategoryBE.SortField1 },
-                                  new SqlParameter("@SortField2", SqlDbType.VarChar, 250) { Value = modelSubCategory.objSubCategoryBE.SortField2 },
+                                  new SqlParameter("@SortField1", SqlDbType.VarChar, 250) { Value = (object)modelSubCategory.objSubCategoryBE.SortField1 ?? DBNull.Value },
+                                  new SqlParameter("@SortField2", SqlDbType.VarChar, 250) { Value = (object)modelSubCategory.objSubCategoryBE.SortField2 ?? DBNull.Value },
                                   new SqlParameter("@SortField3", SqlDbType.VarChar, 250) { Value = (object)modelSubCategory.objSubCategoryBE.SortField3 ?? DBNull.Value },
                                   paramretVale, paramSubCategoryIDOUT
                                   ).ToList();
