@@ -218,7 +218,7 @@ namespace ZENTEVEL.BLL
         public StringBuilder GenerateSiteMapImageTags(int LanguageID)
         {
             StringBuilder sb = new StringBuilder();
-            string productimgsiteurl = string.Empty;
+            string productImagesSiteUrl = string.Empty;
             UtilityBLL objUtilityBLL = new UtilityBLL();
             try
             {
@@ -227,9 +227,9 @@ namespace ZENTEVEL.BLL
                 {
                     if (item.ItemImage != null && item.ItemImage != "")
                     {
-                        productimgsiteurl = string.Empty;
+                        productImagesSiteUrl = string.Empty;
 
-                        productimgsiteurl = Utility.GetWebConfigVar("SiteURL") + Utility.GetWebConfigVar("itemimg");
+                        productImagesSiteUrl = Utility.GetWebConfigVar("SiteURL") + Utility.GetWebConfigVar("itemimg");
                         sb.Append("<url>");
                         sb.AppendLine();
                         sb.Append("<loc>" + Utility.GetWebConfigVar("SiteURL") + "</loc>");
@@ -238,7 +238,7 @@ namespace ZENTEVEL.BLL
                         sb.AppendLine();
                         sb.Append("<image:image>");
                         sb.AppendLine();
-                        sb.Append("<image:loc>" + productimgsiteurl + item.ItemImage + "</image:loc>");
+                        sb.Append("<image:loc>" + productImagesSiteUrl + item.ItemImage + "</image:loc>");
                         sb.AppendLine();
                         sb.Append("<image:title>" + Utility.FormatTextForURLRewrite(item.APMObjectTitle) + "</image:title>");
                         sb.AppendLine();

@@ -609,22 +609,22 @@ namespace ZENTEVEL.BLL
         /// <summary>
         /// Insert and update section of full width image of static page
         /// </summary>
-        /// <param name="fullWidthimgection">fullWidthimgection</param>
+        /// <param name="fullWidthImageSection">fullWidthImageSection</param>
         /// <param name="languageID">languageID</param>
         /// <returns>returns number of effected records</returns>
-        public int InsertUpdateFullWidthimgection(SectionFullWidthImage fullWidthimgection, int languageID, ref int sectionExist)
+        public int InsertUpdateFullWidthimgection(SectionFullWidthImage fullWidthImageSection, int languageID, ref int sectionExist)
         {
             int returnvalue = 0;
-            SqlParameter fullWidthimgectionparam = new SqlParameter();
-            fullWidthimgectionparam.ParameterName = "FullWidthimgectionID";
-            fullWidthimgectionparam.SqlDbType = SqlDbType.Int;
-            fullWidthimgectionparam.Value = fullWidthimgection.ID;
-            fullWidthimgectionparam.Direction = ParameterDirection.InputOutput;
+            SqlParameter fullWidthImageSectionparam = new SqlParameter();
+            fullWidthImageSectionparam.ParameterName = "FullWidthimgectionID";
+            fullWidthImageSectionparam.SqlDbType = SqlDbType.Int;
+            fullWidthImageSectionparam.Value = fullWidthImageSection.ID;
+            fullWidthImageSectionparam.Direction = ParameterDirection.InputOutput;
 
             SqlParameter staticPageSectionparam = new SqlParameter();
             staticPageSectionparam.ParameterName = "StaticPageSectionID";
             staticPageSectionparam.SqlDbType = SqlDbType.Int;
-            staticPageSectionparam.Value = fullWidthimgection.StaticPageSectionID;
+            staticPageSectionparam.Value = fullWidthImageSection.StaticPageSectionID;
             staticPageSectionparam.Direction = ParameterDirection.InputOutput;
 
             SqlParameter IsStaticPageSectionExistParam = new SqlParameter();
@@ -639,21 +639,21 @@ namespace ZENTEVEL.BLL
                     "@HeadLine, @SubHeadLine, @BannerHeadLine, @BannerSubHeadLine, @BannerImageName, @BannerAltText, @BannerURL, " +
                     "@ButtonText, " +
                     "@IsSectionExist OUT",
-                 fullWidthimgectionparam,
-                 new SqlParameter("@PageSectionTypeID", SqlDbType.Int) { Value = fullWidthimgection.SectionTypeID },
-                    new SqlParameter("@StaticPageID", SqlDbType.Int) { Value = fullWidthimgection.StaticPageID },
+                 fullWidthImageSectionparam,
+                 new SqlParameter("@PageSectionTypeID", SqlDbType.Int) { Value = fullWidthImageSection.SectionTypeID },
+                    new SqlParameter("@StaticPageID", SqlDbType.Int) { Value = fullWidthImageSection.StaticPageID },
                     staticPageSectionparam,
                     new SqlParameter("@LanguageID", SqlDbType.Int) { Value = languageID },
-                    new SqlParameter("@StaticPageSectionName", SqlDbType.NVarChar, 256) { Value = fullWidthimgection.StaticPageSectionName },
-                    new SqlParameter("@PageSectionURL", SqlDbType.VarChar, 256) { Value = (object)fullWidthimgection.PageSectionURL ?? DBNull.Value },
-                    new SqlParameter("@HeadLine", SqlDbType.NVarChar, 256) { Value = (object)fullWidthimgection.HeadLine ?? DBNull.Value },
-                     new SqlParameter("@SubHeadLine", SqlDbType.NVarChar, 256) { Value = (object)fullWidthimgection.SubHeadLine ?? DBNull.Value },
-                     new SqlParameter("@BannerHeadLine", SqlDbType.NVarChar, 256) { Value = (object)fullWidthimgection.BannerHeadLine ?? DBNull.Value },
-                     new SqlParameter("@BannerSubHeadLine", SqlDbType.NVarChar, 256) { Value = (object)fullWidthimgection.BannerSubHeadLine ?? DBNull.Value },
-                    new SqlParameter("@BannerImageName", SqlDbType.NVarChar, 256) { Value = fullWidthimgection.BannerImageName },
-                    new SqlParameter("@BannerAltText", SqlDbType.NVarChar, 256) { Value = (object)fullWidthimgection.BannerAltText ?? DBNull.Value },
-                     new SqlParameter("@BannerURL", SqlDbType.NVarChar, 500) { Value = (object)fullWidthimgection.BannerURL ?? DBNull.Value },
-                      new SqlParameter("@ButtonText", SqlDbType.NVarChar, 500) { Value = (object)fullWidthimgection.ButtonText ?? DBNull.Value },
+                    new SqlParameter("@StaticPageSectionName", SqlDbType.NVarChar, 256) { Value = fullWidthImageSection.StaticPageSectionName },
+                    new SqlParameter("@PageSectionURL", SqlDbType.VarChar, 256) { Value = (object)fullWidthImageSection.PageSectionURL ?? DBNull.Value },
+                    new SqlParameter("@HeadLine", SqlDbType.NVarChar, 256) { Value = (object)fullWidthImageSection.HeadLine ?? DBNull.Value },
+                     new SqlParameter("@SubHeadLine", SqlDbType.NVarChar, 256) { Value = (object)fullWidthImageSection.SubHeadLine ?? DBNull.Value },
+                     new SqlParameter("@BannerHeadLine", SqlDbType.NVarChar, 256) { Value = (object)fullWidthImageSection.BannerHeadLine ?? DBNull.Value },
+                     new SqlParameter("@BannerSubHeadLine", SqlDbType.NVarChar, 256) { Value = (object)fullWidthImageSection.BannerSubHeadLine ?? DBNull.Value },
+                    new SqlParameter("@BannerImageName", SqlDbType.NVarChar, 256) { Value = fullWidthImageSection.BannerImageName },
+                    new SqlParameter("@BannerAltText", SqlDbType.NVarChar, 256) { Value = (object)fullWidthImageSection.BannerAltText ?? DBNull.Value },
+                     new SqlParameter("@BannerURL", SqlDbType.NVarChar, 500) { Value = (object)fullWidthImageSection.BannerURL ?? DBNull.Value },
+                      new SqlParameter("@ButtonText", SqlDbType.NVarChar, 500) { Value = (object)fullWidthImageSection.ButtonText ?? DBNull.Value },
                     IsStaticPageSectionExistParam);
 
                 sectionExist = (int)IsStaticPageSectionExistParam.Value;
@@ -673,19 +673,19 @@ namespace ZENTEVEL.BLL
         /// <returns>returns full width image section</returns>
         public SectionFullWidthImage GetFullWidthimgection(int staticPageID, int staticPageSectionID, int languageID)
         {
-            SectionFullWidthImage SectionFullWidthimgection = new SectionFullWidthImage();
+            SectionFullWidthImage SectionFullWidthImageSection = new SectionFullWidthImage();
 
             if (staticPageSectionID > 0)
             {
-                SectionFullWidthimgection = GetSectionDetailsByID<SectionFullWidthImage>(staticPageSectionID, languageID);
+                SectionFullWidthImageSection = GetSectionDetailsByID<SectionFullWidthImage>(staticPageSectionID, languageID);
             }
 
-            if(SectionFullWidthimgection == null)
+            if(SectionFullWidthImageSection == null)
             {
-                SectionFullWidthimgection = new SectionFullWidthImage();
+                SectionFullWidthImageSection = new SectionFullWidthImage();
             }
-            SectionFullWidthimgection.StaticPageID = staticPageID;
-            return SectionFullWidthimgection;
+            SectionFullWidthImageSection.StaticPageID = staticPageID;
+            return SectionFullWidthImageSection;
         }
 
 

@@ -30,37 +30,37 @@ namespace ZENTEVEL.BLL
 
 
         /// <summary>
-        /// method to upload the item img into specified folder according to category and item folder
+        /// method to upload the item images into specified folder according to category and item folder
         /// </summary>
-        /// <param name="Itemimg">Posted image files</param>
-        /// <param name="ItemimgBulkUploadPath">Folder where the uploaded files are saved first</param>
+        /// <param name="ItemImages">Posted image files</param>
+        /// <param name="ItemImagesBulkUploadPath">Folder where the uploaded files are saved first</param>
         /// <param name="NewFilePath">Folder where the resized images are saved</param>
         /// <param name="AttachmentToBeUploaded">Comma separated names of the files to be uploaded</param>
         /// <returns>Result messages as HTML</returns>
-        public string UploadItemimg(List<HttpPostedFileBase> Itemimg, string ItemimgBulkUploadPath,
+        public string UploadItemimg(List<HttpPostedFileBase> ItemImages, string ItemImagesBulkUploadPath,
             string NewFilePath, string AttachmentToBeUploaded)
         {
             string logMessage = "";
-            string ItemimgName = string.Empty;
+            string ItemImagesName = string.Empty;
             string ObjectID = string.Empty;
-            string ItemimgFileName = null;
-            string NewItemimgName = null;
+            string ItemImagesFileName = null;
+            string NewItemImagesName = null;
             string ObjectabsolutePath = null;
-            string ItemimgErrorFileName = "";
+            string ItemImagesErrorFileName = "";
             StockItemImageBE objStockItemImageBE = new StockItemImageBE();
             int ReplacedCount = 0;
             try
             {
-                foreach (var item in Itemimg)
+                foreach (var item in ItemImages)
                 {
                     if (item != null && Array.Exists(AttachmentToBeUploaded.Split(','),
                         s => s.Equals(item.FileName)))
                     {
-                        ItemimgName = Path.GetFileName(item.FileName);
-                        ItemimgName = ItemimgName.ToLower();
-                        logMessage = ItemimgName;
+                        ItemImagesName = Path.GetFileName(item.FileName);
+                        ItemImagesName = ItemImagesName.ToLower();
+                        logMessage = ItemImagesName;
 
-                        if (Constants.ImageExtensions.Contains(Path.GetExtension(ItemimgName)))
+                        if (Constants.ImageExtensions.Contains(Path.GetExtension(ItemImagesName)))
                         {
                             string[] images = null;
                             images = GetImageInfoFromFile(logMessage);
@@ -73,12 +73,12 @@ namespace ZENTEVEL.BLL
                                 {
                                     var item1  = itemList.FirstOrDefault();
                                     ObjectID = item1.APMOBJECTID; 
-                                    ItemimgFileName = logMessage;
+                                    ItemImagesFileName = logMessage;
                                     bool blnAddImage = false;
                                     //Check for this item File already exist or not 
                                     List<int> ids = dbContext.Database.SqlQuery<int>("GetItemImageDetailsByImageName @APMOBJECTID,@ImageName",
                                 new SqlParameter("@APMOBJECTID", SqlDbType.NVarChar, 100) { Value = ObjectID }
-                                , new SqlParameter("@ImageName", SqlDbType.NVarChar, 255) { Value = ItemimgFileName }
+                                , new SqlParameter("@ImageName", SqlDbType.NVarChar, 255) { Value = ItemImagesFileName }
                                 ).ToList();
 
 
@@ -90,18 +90,18 @@ namespace ZENTEVEL.BLL
 
 
                                     //Replace if image already exist......
-                                    NewItemimgName = ItemimgBulkUploadPath + "/" + ItemimgName;
+                                    NewItemImagesName = ItemImagesBulkUploadPath + "/" + ItemImagesName;
                                     ObjectabsolutePath = NewFilePath;
-                                    item.SaveAs(NewItemimgName);
+                                    item.SaveAs(NewItemImagesName);
                                     //Resize the original image
-                                    if (ResizeAndSaveItemimg(ItemimgFileName, NewItemimgName, ObjectabsolutePath))
+                                    if (ResizeAndSaveItemimg(ItemImagesFileName, NewItemImagesName, ObjectabsolutePath))
                                     {
 
                                         if (blnAddImage)
                                         {
                                             //add in DB if not in DB .. as images are independent
                                             objStockItemImageBE.APMOBJECTID = ObjectID;
-                                            objStockItemImageBE.ImageName = ItemimgFileName;
+                                            objStockItemImageBE.ImageName = ItemImagesFileName;
                                             objStockItemImageBE.IsActive = true;
                                             AddItemImage(objStockItemImageBE);
                                         }
@@ -111,29 +111,29 @@ namespace ZENTEVEL.BLL
                                     }
                                     else
                                     {
-                                        ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">Error uploading Item Image: <b>" + logMessage + "</b></span>";
+                                        ItemImagesErrorFileName = ItemImagesErrorFileName + "<br/>" + "<span class=\"error-text\">Error uploading Item Image: <b>" + logMessage + "</b></span>";
                                     }
                                 }
                                 else
                                 {
 
-                                    ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">Item information not found for the image: <b>" + logMessage + "</b></span>";
+                                    ItemImagesErrorFileName = ItemImagesErrorFileName + "<br/>" + "<span class=\"error-text\">Item information not found for the image: <b>" + logMessage + "</b></span>";
                                 }
 
                             }
                             else
                             {
-                                ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">Incorrect file name format of the image: <b>" + logMessage + "</b></span>";
+                                ItemImagesErrorFileName = ItemImagesErrorFileName + "<br/>" + "<span class=\"error-text\">Incorrect file name format of the image: <b>" + logMessage + "</b></span>";
 
                             }
 
                         }
                         else
                         {
-                            ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">In correct file extension for file: <b>" + logMessage + "</b></span>";
+                            ItemImagesErrorFileName = ItemImagesErrorFileName + "<br/>" + "<span class=\"error-text\">In correct file extension for file: <b>" + logMessage + "</b></span>";
                         }
 
-                        DeleteFile(ItemimgName, ItemimgBulkUploadPath);
+                        DeleteFile(ItemImagesName, ItemImagesBulkUploadPath);
                     }
                 }
 
@@ -141,15 +141,15 @@ namespace ZENTEVEL.BLL
             catch (Exception exc)
             {
                 SystemMessaging.WriteToLog("Error in AddItemImage() method of Item Image Service. ", exc);
-                ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"error-text\">Error uploading Item Image: <b>" + logMessage + "</b></span>";
+                ItemImagesErrorFileName = ItemImagesErrorFileName + "<br/>" + "<span class=\"error-text\">Error uploading Item Image: <b>" + logMessage + "</b></span>";
             }
 
             if (ReplacedCount > 0)
             {
-                ItemimgErrorFileName = ItemimgErrorFileName + "<br/>" + "<span class=\"success-text\"><b>" + Convert.ToString(ReplacedCount) + "</b> img uploaded successfully.</span>";
+                ItemImagesErrorFileName = ItemImagesErrorFileName + "<br/>" + "<span class=\"success-text\"><b>" + Convert.ToString(ReplacedCount) + "</b> img uploaded successfully.</span>";
             }
 
-            return ItemimgErrorFileName;
+            return ItemImagesErrorFileName;
         }
 
         /// <summary>
@@ -180,12 +180,12 @@ namespace ZENTEVEL.BLL
         /// This method will delete a file
         /// </summary>
         /// <param name="FileNamePath">Name of the file to delete</param>
-        /// <param name="ItemimgBulkUploadPath">Folder of the file</param>
-        private void DeleteFile(string FileNamePath, string ItemimgBulkUploadPath)
+        /// <param name="ItemImagesBulkUploadPath">Folder of the file</param>
+        private void DeleteFile(string FileNamePath, string ItemImagesBulkUploadPath)
         {
             try
             {
-                FileNamePath = ItemimgBulkUploadPath + FileNamePath;
+                FileNamePath = ItemImagesBulkUploadPath + FileNamePath;
                 if (File.Exists(FileNamePath))
                 {
                     //Delete the file
