@@ -366,7 +366,7 @@ namespace ZENTEVEL.BLL
         public void UploadItemImages(string APMOBJECTID, List<HttpPostedFileBase> fileUpload, string FilesToBeUploaded, string NewFilePath)
         {
             string filename = string.Empty;
-            string selectedPath = string.Empty, categoryFileName = string.Empty;
+            string selectedPath = string.Empty, imageFileName = string.Empty;
             string fileUploadFolder = string.Empty;
             try
             {
@@ -388,10 +388,10 @@ namespace ZENTEVEL.BLL
                             {
                                 fileUploadFolder = Utility.GetWebConfigVar("itemimg");
                                 file.SaveAs(HttpContext.Current.Server.MapPath("/") + fileUploadFolder + "/OriginalImages/" + filename);
-                                categoryFileName = filename;
+                                imageFileName = filename;
 
                                 ItemImageServices objItemImageServices = new ItemImageServices();
-                                if (objItemImageServices.ResizeAndSaveItemimg(categoryFileName, HttpContext.Current.Server.MapPath("/") + fileUploadFolder + "/OriginalImages/" + filename, NewFilePath))
+                                if (objItemImageServices.ResizeAndSaveItemimg(imageFileName, HttpContext.Current.Server.MapPath("/") + fileUploadFolder + "/OriginalImages/" + filename, NewFilePath))
                                 {
                                     AddItemImageDetails(objObjectImage);
                                 }

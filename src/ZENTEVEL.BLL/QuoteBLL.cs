@@ -323,20 +323,20 @@ namespace ZENTEVEL.BLL
         /// <returns></returns>
         public static List<OpportunityFunnelStageBE> GetOpportunityFunnelStageList()
         {
-            List<OpportunityFunnelStageBE> objCRMStatus = new List<OpportunityFunnelStageBE>();
+            List<OpportunityFunnelStageBE> objFunnelStages = new List<OpportunityFunnelStageBE>();
 
             try
             {
                 using (dbContext = new ZENTEVELEntities())
                 {
-                    objCRMStatus = dbContext.Database.SqlQuery<OpportunityFunnelStageBE>("GetFunnelStage").ToList();
+                    objFunnelStages = dbContext.Database.SqlQuery<OpportunityFunnelStageBE>("GetFunnelStage").ToList();
                 }
             }
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in GetOpportunityFunnelStageList() method of QuoteService.cs", ex);
             }
-            return objCRMStatus == null ? new List<OpportunityFunnelStageBE>() : objCRMStatus;
+            return objFunnelStages == null ? new List<OpportunityFunnelStageBE>() : objFunnelStages;
         }
 
         /// <summary>

@@ -19,18 +19,18 @@ namespace ZENTEVEL.BLL
 
         public List<StaffProfileViewModel> GetStaffProfileList()
         {
-            List<StaffProfileViewModel> lstPartialCaseConfigViewModel = new List<StaffProfileViewModel>();
+            List<StaffProfileViewModel> lstStaffProfile = new List<StaffProfileViewModel>();
             try
             {
-                lstPartialCaseConfigViewModel = (dbContext.Database.SqlQuery<StaffProfileViewModel>("GetStaffProfileList ")).ToList();
+                lstStaffProfile = (dbContext.Database.SqlQuery<StaffProfileViewModel>("GetStaffProfileList ")).ToList();
             }
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in GetStaffProfileList() method of StaffProfileServices.cs", ex);
             }
-            if (lstPartialCaseConfigViewModel == null)
+            if (lstStaffProfile == null)
             { return new List<StaffProfileViewModel>(); }
-            return lstPartialCaseConfigViewModel;
+            return lstStaffProfile;
         }
         public StaffProfile EditStaffProfileDetails(int StaffProfileID)
         {
@@ -155,18 +155,18 @@ namespace ZENTEVEL.BLL
         }
         public List<StaffProfile> GetStaffProfileListForWebSite()
         {
-            List<StaffProfile> lstPartialCaseConfigViewModel = new List<StaffProfile>();
+            List<StaffProfile> lstStaffProfile = new List<StaffProfile>();
             try
             {
-                lstPartialCaseConfigViewModel = (dbContext.Database.SqlQuery<StaffProfile>("GetStaffProfileListForWebSite ")).ToList();
+                lstStaffProfile = (dbContext.Database.SqlQuery<StaffProfile>("GetStaffProfileListForWebSite ")).ToList();
             }
             catch (Exception ex)
             {
                 SystemMessaging.WriteToLog("Error in GetStaffProfileList() method of StaffProfileServices.cs", ex);
             }
-            if (lstPartialCaseConfigViewModel == null)
+            if (lstStaffProfile == null)
             { return new List<StaffProfile>(); }
-            return lstPartialCaseConfigViewModel;
+            return lstStaffProfile;
         }
         public StaffProfilePage GetStaffProfilePageInfo()
         {

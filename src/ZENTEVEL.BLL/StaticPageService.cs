@@ -432,9 +432,9 @@ namespace ZENTEVEL.BLL
         /// <returns>returns static page sections</returns>
         public List<StaticPageSectionType> GetStaticPageSectionTypes(int languageID)
         {
-            List<StaticPageSectionType> lstStaticPage = dbContext.Database.SqlQuery<StaticPageSectionType>("GetStaticPageSectionTypes @LanguageID",
+            List<StaticPageSectionType> lstStaticPageSectionType = dbContext.Database.SqlQuery<StaticPageSectionType>("GetStaticPageSectionTypes @LanguageID",
                 new SqlParameter("@LanguageID", SqlDbType.Int) { Value = languageID }).ToList();
-            return lstStaticPage;
+            return lstStaticPageSectionType;
         }
 
         /// <summary>
