@@ -51,7 +51,6 @@ namespace ZENTEVEL.BLL
         }
         public void AddUpdateHomeBottomBannerMLInformation(int HomePageImageID, HomeBottomBanner model)
         {
-            SqlParameter NewImageID = new SqlParameter();
             try
             {
                 dbContext.Database.SqlQuery<HomeBottomBanner>("AddUpdateHomeBottomBannerML  @ImageID, @ImageHeading ,@ImageSubHeading,@Button1Text,@Button2Text ,@Button3Text ,@LanguageID , @ImageAlt,@Button1NavigateUrl ,@Button2NavigateUrl, @Button3NavigateUrl,@SubHeadLine"

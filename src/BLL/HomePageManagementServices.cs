@@ -50,7 +50,6 @@ namespace ZENTEVEL.BLL
         }
             public void AddupdateHomePageImageInformation(int HomePageImageID, HomePageManagement model)
         {
-            SqlParameter NewImageID = new SqlParameter();
             try
             {
                 dbContext.Database.SqlQuery<HomePageManagement>("AddUpdateHomePageImageML  @ImageID, @ImageHeading ,@ImageSubHeading,@Button1Text,@Button2Text ,@Button3Text ,@LanguageID , @ImageAlt,@Button1NavigateUrl ,@Button2NavigateUrl, @Button3NavigateUrl,@Description "

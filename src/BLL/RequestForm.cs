@@ -170,7 +170,7 @@ namespace ZENTEVEL.BLL
                 objQuote.ContactID = ContactID;
                 objQuote.InterestID = 1;
                 objQuote.EstimateSalePrice = 0;
-                objQuote.EstimateCloseDate = Convert.ToDateTime(DateTime.Now.AddMonths(1).AddDays(-1));
+                objQuote.EstimateCloseDate = DateTime.Now.AddMonths(1).AddDays(-1);
                 objQuote.CustomerComments = SessionValues.EmailUsComments;
                 objQuote.CRMNotes = string.Empty;
                 objQuote.QuoteFrom = 1;

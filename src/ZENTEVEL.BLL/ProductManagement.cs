@@ -336,7 +336,7 @@ namespace ZENTEVEL.BLL
             List<Specification> lstSpec = new List<Specification>();
             try
             {
-                lstSpec = lstSpecifications.Cast<Specification>().ToList();
+                lstSpec = lstSpecifications.ToList();
 
                 foreach (Specification spec in lstSpec)
                 {

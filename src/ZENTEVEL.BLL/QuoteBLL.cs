@@ -157,11 +157,11 @@ namespace ZENTEVEL.BLL
         {
             try
             {
-                int RequestAssignedByID = 0;
+                int RequestAssignedByID = (int)RequestAssignedBy.None;
                 if (selectedSalesmanID != string.Empty)
                 {
                     RequestAssignedByID = (int)RequestAssignedBy.DropdownSelection;
-                    ReassignWebsiteRequest(QuotationID, new Guid(selectedSalesmanID), 2, (int)RequestAssignedByID);
+                    ReassignWebsiteRequest(QuotationID, new Guid(selectedSalesmanID), 2, RequestAssignedByID);
                 }
             }
             catch (Exception ex)
@@ -510,7 +510,7 @@ namespace ZENTEVEL.BLL
                     //Update the est sales amount for the quote with the total quote item value
                     if (quoteDetails.Quote.EstimateSalePrice == null)
                     {
-                        int result = UpdateEstSalesForQuote(quoteDetails.Quote.QuotationID);
+                        UpdateEstSalesForQuote(quoteDetails.Quote.QuotationID);
                     }
                 }
             }
@@ -1542,7 +1542,6 @@ namespace ZENTEVEL.BLL
                 emailText = emailText.Replace("#ResponseText#", strResponse);
                 emailText = emailText.Replace("#CustomerComments#", WebUtility.HtmlEncode(quoteDetails.Quote.CustomerComments));
 
-                string empty = string.Empty;
                 string salesProfCntDetails = User.GetSalesProfUserDetailsText(SessionValues.LoggedInUserID, ref salesProfesionalEmail);
                 emailText = emailText.Replace("#SalesContactDetails#", salesProfCntDetails);
 

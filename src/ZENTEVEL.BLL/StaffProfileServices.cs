@@ -53,7 +53,6 @@ namespace ZENTEVEL.BLL
 
         public void AddUpdateStaffInformation(StaffProfile model)
         {
-            var Param1 = new SqlParameter();
             try
             {
                 var Param2 = new SqlParameter("@StaffProfileID", System.Data.SqlDbType.Int) { Value = model.StaffProfileID };
@@ -100,7 +99,6 @@ namespace ZENTEVEL.BLL
         #region StaffProfilePage
         public void AddUpdateStaffProfilePageInformation(StaffProfileViewModel model)
         {
-            var Param1 = new SqlParameter();
             try
             {
                 var Param2 = new SqlParameter("@StaffProfilePageID", System.Data.SqlDbType.Int) { Value = model.StaffProfilePageID };

@@ -103,7 +103,7 @@ namespace ZENTEVEL.BLL
                 param.SqlDbType = SqlDbType.Int;
                 param.Direction = ParameterDirection.Output;
 
-                List<StaticPage> lstStaticPage = dbContext.Database.SqlQuery<StaticPage>("AddUpdateStaticPage @PageID, @SortOrder, @IsEnable, @IsDisplayInMenu, @IsDeleted, @IconImageName, @IsOpenInNewWindow, @IsDisplayAEKNavigation,@IsDisplayOnSitemap, @PageIDReturn OUT",
+                dbContext.Database.SqlQuery<StaticPage>("AddUpdateStaticPage @PageID, @SortOrder, @IsEnable, @IsDisplayInMenu, @IsDeleted, @IconImageName, @IsOpenInNewWindow, @IsDisplayAEKNavigation,@IsDisplayOnSitemap, @PageIDReturn OUT",
                     new SqlParameter("@PageID", SqlDbType.Int) { Value = objStaticPage.PageID },
                     new SqlParameter("@SortOrder", SqlDbType.Int) { Value = objStaticPage.SortOrder },
                     new SqlParameter("@IsEnable", SqlDbType.Bit) { Value = objStaticPage.IsEnable },
@@ -135,7 +135,7 @@ namespace ZENTEVEL.BLL
             bool isStaticML = false;
             try
             {
-                StaticPage lstStaticPageML = dbContext.Database.SqlQuery<StaticPage>("AddUpdateStaticPageML @PageID, @LanguageID, @Name, @Headline,@LinkName,@LinkURL, @Description, @SEOTitle, @SEOMetaKeyWords, @SEOMetaDescription, @IsAddNew",
+                dbContext.Database.SqlQuery<StaticPage>("AddUpdateStaticPageML @PageID, @LanguageID, @Name, @Headline,@LinkName,@LinkURL, @Description, @SEOTitle, @SEOMetaKeyWords, @SEOMetaDescription, @IsAddNew",
                     new SqlParameter("@PageID", SqlDbType.Int) { Value = objStaticPage.PageID },
                     new SqlParameter("@LanguageID", SqlDbType.Int) { Value = objStaticPage.LanguageID },
                     new SqlParameter("@Name", SqlDbType.NVarChar, 255) { Value = objStaticPage.Name },

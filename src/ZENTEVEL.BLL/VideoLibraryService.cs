@@ -33,11 +33,9 @@ namespace ZENTEVEL.BLL
         }
         public void AddUpdateVideoLibraryInformation(VideoLibrary model)
         {
-            SqlParameter returnValue = new SqlParameter();
-
             try
             {
-                var r = dbContext.Database.SqlQuery<VideoLibrary>("AddUpdateVideoLibrary @VideoLibraryID, @Title , @Link, @Description, @IsEnable , @IsDeleted",
+                dbContext.Database.SqlQuery<VideoLibrary>("AddUpdateVideoLibrary @VideoLibraryID, @Title , @Link, @Description, @IsEnable , @IsDeleted",
                     new SqlParameter("@VideoLibraryID", System.Data.SqlDbType.Int) { Value = model.VideoLibraryID },
                     new SqlParameter("@Title", System.Data.SqlDbType.NVarChar, 200) { Value = model.Title },
                     new SqlParameter("@Link ", System.Data.SqlDbType.NVarChar, 200) { Value = (object)model.Link ?? DBNull.Value },
@@ -125,7 +123,7 @@ namespace ZENTEVEL.BLL
                 foreach (string str in ImageArray)
                 {
                     string[] strSplit = str.Split('$');
-                    var returnValue = dbContext.Database.ExecuteSqlCommand("SortVideoLibraryOrder @VideoLibraryID, @SortOrder",
+                    dbContext.Database.ExecuteSqlCommand("SortVideoLibraryOrder @VideoLibraryID, @SortOrder",
                         new SqlParameter("@VideoLibraryID", System.Data.SqlDbType.Int) { Value = strSplit[1] },
                         new SqlParameter("@SortOrder", System.Data.SqlDbType.NVarChar, 20) { Value = strSplit[0] });
                 }

@@ -177,7 +177,7 @@ namespace ZENTEVEL.BLL
 
                 noOfRowsEffected = dbContext.Database.ExecuteSqlCommand("AddUpdateItemSpecificationOption @ItemSpecificationOptionID OUT, @ItemSpecificationID,@OptionName, @IsExists OUT",
                     parameterSpecificationOptionID,
-                     new SqlParameter("@ItemSpecificationID", SqlDbType.Int) { Value = ((ItemSpecification)specificationOption).ItemSpecificationID },
+                     new SqlParameter("@ItemSpecificationID", SqlDbType.Int) { Value = specificationOption.ItemSpecificationID },
                     new SqlParameter("@OptionName", SqlDbType.NVarChar, 500) { Value = specificationOption.OptionName }, parameterExists);
 
                 optionExists = (int)parameterExists.Value;
